@@ -1,0 +1,30 @@
+using System;
+using UnityEngine;
+[Serializable]
+public class AutoLips : MonoBehaviour
+{
+	public Transform upperPair;
+	public Transform lowerPair;
+	public float followRatio;
+
+	public AutoLips()
+	{
+	}
+
+	public virtual void LateUpdate()
+	{
+		// Ratios at or outside 0 and 1 leave the transform untouched; 0.5 places it midway.
+		if (!(followRatio <= 0) && !(followRatio >= 1))
+		{
+			Vector3 a = lowerPair.position;
+			Vector3 a2 = upperPair.position;
+			Vector3 vector = a - a2;
+			transform.position = upperPair.position + (vector * followRatio);
+			transform.rotation = Quaternion.Slerp(upperPair.rotation, lowerPair.rotation, followRatio);
+		}
+	}
+
+	public virtual void Main()
+	{
+	}
+}

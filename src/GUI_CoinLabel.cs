@@ -1,0 +1,19 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class GUI_CoinLabel : MonoBehaviour
+{
+ public virtual void OnEnable() {
+  // The stats list is indexed by the coin stat's hash code, so the bounds check avoids an
+  // out-of-range read before stats are filled.
+  if (UberManager.stats.Count > (Stat.coins).GetHashCode()) gameObject.GetComponent<UILabel>().text = UberManager.stats[(Stat.coins).GetHashCode()].ToString ("### ### ##0");
+ }
+
+ public virtual void OnDisable() {
+  if (UberManager.stats.Count > (Stat.coins).GetHashCode()) gameObject.GetComponent<UILabel>().text = UberManager.stats[(Stat.coins).GetHashCode()].ToString ("### ### ##0");
+ }
+
+ public virtual void Main() {
+ }
+}
