@@ -371,8 +371,8 @@ public class Bug : MonoBehaviour {
 	/// Only the flat body is reskinned here, so the bug is expected to use its flat body when
 	/// iconized.
 	/// </summary>
-	public virtual void Iconize (bool caught) {
-		if (caught)
+	public virtual void Iconize (bool boost) {
+		if (boost)
 			bugBodyPln.renderer.material = GUI_Control.bugCaughtMtl;
 		else
 			bugBodyPln.renderer.material = GUI_Control.bugEscapedMtl;
@@ -432,7 +432,7 @@ public class BugSpecies {
 	
 	public bool collected;
 	
-	public BugSpecies (int eyesDef,int noseDef, int colorDef, int rowDef, int columnDef, int caughtIndexDef, bool collectedDef) {
+	public BugSpecies (int eyesDef,int noseDef, int colorDef, int rowDef, int columnDef, int caughtIndexDef, bool hiddenInGUI) {
 		eyes=eyesDef;
 		nose=noseDef;
 		color=colorDef;
@@ -441,7 +441,7 @@ public class BugSpecies {
 		column=columnDef;
 		
 		caughtIndex=caughtIndexDef;
-		collected=collectedDef;
+		collected=hiddenInGUI;
 		
 	}
 }

@@ -53,11 +53,14 @@ public enum Stat{
 [System.Serializable]
 public enum Layers {
 	Mouth = 8,
+	MouthNode = 8,
 	InputPln = 9,
 	Eyes = 10,
+	Eye = 10,
 	Eyelids = 11,
 	Podest = 12,
 	AnimNode = 13,
+	AnimatedNode = 13,
 	Head = 14,
 	Polyps = 15,
 	LocalInput = 16,
@@ -67,6 +70,7 @@ public enum Layers {
 	HidingPlaces = 20,
 	Bugs = 21,
 	MouthCloser = 22,
+	Tongue = 22,
 	NGUI = 23,
 	GuiBugs = 24,
 	FeetReturner = 25,

@@ -60,7 +60,7 @@ public class Eye : MonoBehaviour {
 	private Vector3 relativeLimiterPos;
 	
 	public virtual void Start() {
-		inputController = (InputController)GameObject.Find("__Gameplay").GetComponent(typeof(InputController));
+		inputController = (InputController)GameObject.Find("UI Root").GetComponent(typeof(InputController));
 		
 		limit_Eyes = inputController.limit_Eyes;
 		limit_Eyes_Small = inputController.limit_Eyes_Small;

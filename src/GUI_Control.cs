@@ -371,16 +371,16 @@ public class GUI_Control : MonoBehaviour
 		// tutorial panel open.
 		if (UberManager.stats[Stat.everSeenScriptedTutorial.GetHashCode()] == 0)
 		{
-			((Component)((Component)this.tutorialHand.transform).parent).gameObject.SetActive(false);
+			((Component)this.tutorialHand.transform.parent).gameObject.SetActive(false);
 		}
 		else if (UberManager.stats[Stat.everSeenTutorial.GetHashCode()] == 0)
 		{
-			((Component)((Component)this.tutorialHand.transform).parent).gameObject.SetActive(false);
+			((Component)this.tutorialHand.transform.parent).gameObject.SetActive(false);
 			this.StartCoroutine_Auto(this.ForceTutorial());
 		}
 		else
 		{
-			((Component)((Component)this.tutorialHand.transform).parent).gameObject.SetActive(true);
+			((Component)this.tutorialHand.transform.parent).gameObject.SetActive(true);
 			this.DeactivateTutorialAtStart();
 			if (UberManager.stats[Stat.everClickedTutorial.GetHashCode()] == 0)
 			{

@@ -949,7 +949,7 @@ using System.Collections.Generic;
 			}
 		}
 	}
-	public void BugHuntEnded(bool bugCaught, bool gameFinished)
+	public void BugHuntEnded(bool success, bool finished)
 	{
 		StartCoroutine(DilatePupil(0, 5.0f));
 		
@@ -958,7 +958,7 @@ using System.Collections.Generic;
 			Statics.currentFlyingBug = staticTargetFront;
 			if(Statics.mouthClosed) 	
 			{
-				if(bugCaught && !Statics.pauseBehaviours && !gameFinished) 
+				if(success && !Statics.pauseBehaviours && !finished) 
 				{
 					monsterBehaviour.SetBehaviour("SmileBhv");
 					int randLaugh 			= Random.Range(0, randomBugHuntLaugh);
@@ -968,7 +968,7 @@ using System.Collections.Generic;
 						StartCoroutine(PlayLaugh(laugh_S, laugh_S.laughPitch+randomPitchT));
 					}
 				}
-				else if(!bugCaught && !Statics.pauseBehaviours && !gameFinished) SetEyesToFront();
+				else if(!success && !Statics.pauseBehaviours && !finished) SetEyesToFront();
 			}
 			else						monsterBehaviour.SetBehaviour("MouthSearchBhv");
 		}
