@@ -361,7 +361,7 @@ static class Program
 			}
 			return "[" + string.Join(", ", items) + (n > 8 ? ", … (" + n + ")" : "") + "]";
 		}
-		if (depth >= 2 || t.Namespace == "System" || !t.IsSerializable && !t.IsValueType) return t.Name;
+		if (depth >= 2 || t.Namespace == "System" || !t.IsDefined(typeof(SerializableAttribute), false) && !t.IsValueType) return t.Name;
 		List<string> fields = new List<string>();
 		foreach (FieldInfo f in t.GetFields(BindingFlags.Public | BindingFlags.Instance))
 			fields.Add(f.Name + "=" + Value(f.GetValue(v), depth + 1));
@@ -381,12 +381,31 @@ static class Program
 		foreach (GameObject go in objects) {
 			UILabel label = go.GetComponent<UILabel>();
 			if (label != null && label.enabled && !string.IsNullOrEmpty(label.text))
-				Console.WriteLine("  label " + go.name + ": " + label.text.Replace("\n", " / "));
+				Console.WriteLine("  label " + go.name + ": " + label.text.Trim().Replace("\n", " / "));
 			GUI_ButtonEvent button = go.GetComponent<GUI_ButtonEvent>();
-			if (button != null && button.enabled) Console.WriteLine("  button " + go.name + " (" + button.@event + ")");
+			UIWidget widget = go.GetComponent<UIWidget>();
+			if (button != null && button.enabled)
+				Console.WriteLine("  button " + go.name + " (" + button.@event + ")" + (widget != null && widget.color.a < 1 ? " half transparent" : ""));
 			UIProgressBar bar = go.GetComponent<UIProgressBar>();
 			if (bar != null && bar.enabled && !(bar is UIScrollBar)) Console.WriteLine("  " + (bar is UISlider ? "slider " : "bar ") + go.name + ": " + F(bar.value));
 		}
+		List<string> guiBugs = new List<string>();
+		foreach (GameObject go in objects) {
+			Bug bug = go.GetComponent<Bug>();
+			if (bug == null || go.layer != (int)Layers.GuiBugs) continue;
+			Renderer body = bug.bugBodyPln != null ? bug.bugBodyPln.GetComponent<Renderer>() : null;
+			string place = bug.myPlaceInGrid.x >= 0 && bug.myPlaceInGrid.y >= 0 && Statics.atBugsMenu ? " at " + bug.myPlaceInGrid.x + "," + bug.myPlaceInGrid.y : "";
+			guiBugs.Add(go.name + (body != null && body.sharedMaterial != null ? " (" + body.sharedMaterial.name + ")" : "") + place);
+		}
+		if (guiBugs.Count > 0) Console.WriteLine("  gui bugs: " + string.Join(", ", guiBugs));
+		// the tutorial's guides: circles and icons over the body parts, and the pointing hands
+		List<string> guides = new List<string>();
+		foreach (GameObject go in objects) {
+			UIWidget w = go.GetComponent<UISprite>();
+			if (w == null || !w.enabled || w.color.a <= 0) continue;
+			if (go.GetComponent<GUI_TutorialCircle>() != null || go.name.Contains("Hand")) guides.Add(go.name);
+		}
+		if (guides.Count > 0) Console.WriteLine("  guide: " + string.Join(", ", guides));
 		foreach (string s in GUI.Drawn) Console.WriteLine("  gui: " + s.Replace("\n", " / "));
 		foreach (GameObject go in objects) {
 			GUIText text = go.GetComponent<GUIText>();

@@ -139,11 +139,4 @@ static partial class Scenes
 		Engine.MakeAsset(go);
 		return go;
 	}
-
-	static AudioClip Sound(string name)
-	{
-		AudioClip c = Resources.Load(name) as AudioClip;
-		if (c == null) Debug.LogWarning("Player: no sound resource " + name);
-		return c;
-	}
 }

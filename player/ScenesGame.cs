@@ -46,11 +46,11 @@ static partial class Scenes
 		local.layer = (int)Layers.LocalInput;
 		Box(local, V(40, 40, 0.01f), true).enabled = false;
 
-		Limit("Limit_Mouth", V(3.5f, 2.5f, 0.01f));
-		Limit("Limit_Eyes_L", V(3, 3, 0.01f));
-		Limit("Limit_Eyes_S", V(1.5f, 1.5f, 0.01f));
-		Limit("Limit_Polyps", V(2, 2, 0.01f));
-		Limit("Limit_Toes", V(1.5f, 1.5f, 0.01f));
+		Limit("Limit_Mouth", V(3.5f, 2.5f, 0.2f));
+		Limit("Limit_Eyes_L", V(3, 3, 0.2f));
+		Limit("Limit_Eyes_S", V(1.5f, 1.5f, 0.2f));
+		Limit("Limit_Polyps", V(2, 2, 0.2f));
+		Limit("Limit_Toes", V(1.5f, 1.5f, 0.2f));
 
 		// camera and its targets
 		GameObject camTarget = Obj("CamTarget", null, V(0, 3.5f, 0), typeof(CamTarget));

@@ -157,6 +157,7 @@ static partial class Scenes
 		UIPlayTween p = Get<UIPlayTween>(go);
 		p.tweenGroup = 2;
 		p.disableWhenFinished = disable;
+		p.ifDisabledOnPlay = AnimationOrTween.EnableCondition.EnableThenPlay;
 		return p;
 	}
 
@@ -218,7 +219,7 @@ static partial class Scenes
 		gui.hiddenBugRelativeSize = 0.8f;
 		gui.hiddenBugRowOffset = 0.1f;
 		gui.awardedBugRelativeSize = 150;
-		gui.storageClearingSpeed = 2;
+		gui.storageClearingSpeed = 800;
 		gui.bugCoinValue = 100;
 		gui.testingUI = false;
 
@@ -239,8 +240,8 @@ static partial class Scenes
 		gui.referenceAtlas = Obj("Atlas_Reference", root, typeof(UIAtlas)).GetComponent<UIAtlas>();
 		gui.referenceCompressedAtlas = Obj("Atlas_Compressed_Reference", root, typeof(UIAtlas)).GetComponent<UIAtlas>();
 		gui.guiBugsLookAt = Obj("GuiBugs_LookAt", root, V(0, 0, -3600)).transform;
-		gui.defaultMusic = Sound("Music_Default");
-		gui.discoMusic = Sound("Music_Disco");
+		gui.defaultMusic = new AudioClip("Music_BugHunt", 96);
+		gui.discoMusic = new AudioClip("Music_Disco", 30);
 		gui.bugCoinMtl = Mat("BugCoin", new Color(1, 1, 1, 0.25f));
 		gui.realCoinMtl = Mat("RealCoin", new Color(1, 0.85f, 0.2f, 1));
 		gui.bugCell = BuildCellPrefab();
@@ -255,7 +256,7 @@ static partial class Scenes
 		gb.storageBackground = Inactive(Sprite("Background_Storage", bg, 0, 0));
 		gb.logo = Sprite("Logo", bg, 0, 250);
 		gui.backgroundContainer = bg;
-		bg.GetComponent<UIPlayTween>().tweenGroup = 0;
+		bg.GetComponent<UIPlayTween>().ifDisabledOnPlay = AnimationOrTween.EnableCondition.EnableThenPlay;
 
 		// 1 MainMenu
 		GameObject main = Container(root, "Container_MainMenu", true);
@@ -264,6 +265,7 @@ static partial class Scenes
 		GameObject storageMain = Btn("Storage", main, -300, -250);
 		gui.storageLblAtMainMenu = StorageLabel("MainMenu", storageMain);
 		Btn("Settings", main, 300, -250);
+		Lbl("Lbl_Coins_MainMenu", main, 500, 320).gameObject.AddComponent<GUI_CoinLabel>();
 		gui.rateBtnSD = Btn("RateButton", main, 0, -250);
 		gui.rateBtnHD = Btn("RateButton", main, 0, -250);
 		gui.rateBtnSD.AddComponent<GUI_AndroidOnly>();
@@ -327,6 +329,14 @@ static partial class Scenes
 		Btn("Back", pause, 0, 120);
 		Btn("Restart", pause, 0, 0);
 		Btn("Home", pause, 0, -120);
+		// the debug tools: glint and growth sliders, eye normal-map buttons
+		GameObject debug = Obj("Panel_Debug", pause, V(-450, 0, 0));
+		uber.gStrSlider = Obj("Slider_GlintStrength", debug, V(0, 100, 0), typeof(UISlider)).GetComponent<UISlider>();
+		uber.gStrLbl = Lbl("Lbl_GlintStrength", debug, 0, 130);
+		uber.gSzSlider = Obj("Slider_GlintSize", debug, V(0, 0, 0), typeof(UISlider)).GetComponent<UISlider>();
+		uber.gSzLbl = Lbl("Lbl_GlintSize", debug, 0, 30);
+		uber.growthSzSlider = Obj("Slider_Growth", debug, V(0, -100, 0), typeof(UISlider)).GetComponent<UISlider>();
+		for (int i = 1; i <= 5; i++) Btn("Nm" + i, debug, -60 + 30 * i, -200);
 
 		// 9 rSUR: the yes/no question; its buttons get their events from SetRusr
 		GameObject rsur = Container(root, "Container_rSUR", true);
@@ -340,8 +350,10 @@ static partial class Scenes
 		GameObject finished = Container(root, "Container_Finished", false);
 		BuildFinished(finished);
 
-		// 11 CoinHeader: shown all the time, over the other containers
-		GameObject header = Container(root, "Container_CoinHeader", false, false);
+		// 11 CoinHeader: the coin count over the monsters and storage screens (the main menu has its own)
+		GameObject header = Container(root, "Container_CoinHeader", false);
+		monsters.GetComponent<GUI_Container>().additionalContainers.Add(header.GetComponent<UIPlayTween>());
+		storage.GetComponent<GUI_Container>().additionalContainers.Add(header.GetComponent<UIPlayTween>());
 		gui.coinLabel = Lbl("Lbl_Coins", header, 500, 320);
 		gui.coinLabel.gameObject.AddComponent<GUI_CoinLabel>();
 		Pop(gui.coinLabel.gameObject).GetComponents<TweenScale>()[0].from = Vector3.one * 1.3f;
@@ -380,7 +392,7 @@ static partial class Scenes
 
 	static void Slider(UISlider slider, string function)
 	{
-		slider.eventReceiver = GameObject.Find("__UberManager") ?? uber.gameObject;
+		slider.eventReceiver = uber.gameObject;
 		slider.functionName = function;
 	}
 
@@ -409,13 +421,6 @@ static partial class Scenes
 		gui.tutorialHand = Sprite("TutorialHand", help, -80, -60);
 		gui.tutorialLbl = Inactive(Lbl("Lbl_Tutorial", panel, 0, 250, "Find the hidden bugs!").gameObject);
 
-		GameObject debug = Obj("Panel_Debug", panel, V(-500, 0, 0));
-		uber.gStrSlider = Obj("Slider_GlintStrength", debug, V(0, 100, 0), typeof(UISlider)).GetComponent<UISlider>();
-		uber.gStrLbl = Lbl("Lbl_GlintStrength", debug, 0, 130);
-		uber.gSzSlider = Obj("Slider_GlintSize", debug, V(0, 0, 0), typeof(UISlider)).GetComponent<UISlider>();
-		uber.gSzLbl = Lbl("Lbl_GlintSize", debug, 0, 30);
-		uber.growthSzSlider = Obj("Slider_Growth", debug, V(0, -100, 0), typeof(UISlider)).GetComponent<UISlider>();
-		for (int i = 1; i <= 5; i++) Btn("Nm" + i, debug, -60 + 30 * i, -200);
 
 		GameObject tutPanel = Obj("Panel_Tutorial", inGame, typeof(GUI_AllTutorials));
 		GUI_AllTutorials tuts = tutPanel.GetComponent<GUI_AllTutorials>();
@@ -455,10 +460,13 @@ static partial class Scenes
 	static void BuildStorage(GameObject storage, InputController input)
 	{
 		GameObject view = Obj("ScrollView", storage, typeof(UIPanel), typeof(UIScrollView));
+		view.GetComponent<UIPanel>().baseClipRegion = new Vector4(0, -25, 1280, 570);
 		gui.bugScrollView = view;
-		gui.bugsLimitTop = Obj("Limit_Top", view, V(0, 259, 0)).transform;
-		gui.bugsLimitBottom = Obj("Limit_Bottom", view, V(0, -310.21f, 0)).transform;
+		gui.bugsLimitTop = Sprite("Limit_Top", view, 0, 259).transform;
+		gui.bugsLimitBottom = Sprite("Limit_Bottom", view, 0, -310.21f).transform;
 		gui.bugScrollBar = Obj("ScrollBar", storage, V(620, 0, 0), typeof(UIScrollBar)).GetComponent<UIScrollBar>();
+		gui.bugScrollBar.value = 0;
+		view.GetComponent<UIScrollView>().verticalScrollBar = gui.bugScrollBar;
 		GameObject holder = Obj("BugsHolder", storage, typeof(GUI_BugHolder));
 		holder.GetComponent<GUI_BugHolder>().myScrollView = view.transform;
 		gui.guiBugsHolder = holder.transform;

@@ -85,10 +85,12 @@ public class TutorialManager : MonoBehaviour {
 	
 	public virtual void DoneArmLTut() {
 		Hide(armLCircle);
+		Hide(fatLCircle);
 	}
 	
 	public virtual void DoneArmRTut() {
 		Hide(armRCircle);
+		Hide(fatRCircle);
 	}
 	
 	public virtual void DoneTongueTut() {
@@ -136,8 +138,6 @@ public class TutorialManager : MonoBehaviour {
 	
 	public virtual void DoneLaughTut() {
 		Hide(bellyCircle);
-		Hide(fatLCircle);
-		Hide(fatRCircle);
 	}
 	
 	public virtual void ResetTutorialIcons() {

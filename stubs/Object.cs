@@ -43,7 +43,12 @@ namespace UnityEngine
 
 		public static void Destroy(Object obj) { Destroy(obj, 0f); }
 
-		public static void Destroy(Object obj, float t) { if (!IsNull(obj)) Engine.ScheduleDestroy(obj, t); }
+		public static void Destroy(Object obj, float t)
+		{
+			GameObject go = obj as GameObject ?? (obj as Component)?.go;
+			if (go != null && go.isAsset) Debug.LogError("Destroying assets is not permitted to avoid data loss.");
+			else if (!IsNull(obj)) Engine.ScheduleDestroy(obj, t);
+		}
 
 		public static void DestroyImmediate(Object obj) { if (!IsNull(obj)) Engine.DestroyNow(obj); }
 
