@@ -313,6 +313,9 @@ static class Program
 				sb.Append(":");
 				foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
 					sb.Append(" ").Append(f.Name).Append("=").Append(Value(f.GetValue(c), 0)).Append(";");
+				if (c is Animation) foreach (AnimationState s in (Animation)c) if (s.enabled) sb.Append(" playing ").Append(s.name).Append(";");
+				Material m = c is Renderer ? ((Renderer)c).sharedMaterial : null;
+				if (m != null) sb.Append(" material=").Append(m.name).Append(string.Concat(m.FloatNames.Select(n => " " + n + "=" + F(m.GetFloat(n))))).Append(";");
 				Console.WriteLine(sb.ToString());
 			}
 			return;

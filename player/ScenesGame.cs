@@ -408,8 +408,9 @@ static partial class Scenes
 		Mesh("PodestMesh", podest, Vector3.zero, V(12, 2, 12));
 		GameObject trunk = Mesh("Trunk", null, V(0, -10, 0), V(0.22f, 1.75f, 0.22f));
 		trunk.layer = (int)Layers.FeetReturner;
-		BoxCollider trunkBox = Box(trunk, V(20, 4, 20), true);
-		trunkBox.center = V(0, 0.3f, 0);
+		// in foot search its top, just above the podest's, takes a tap on the foot (collider off) or beside it
+		BoxCollider trunkBox = Box(trunk, V(40, 4, 40), true);
+		trunkBox.center = V(0, 1.5f, 0);
 		trunkBox.enabled = false;
 		mc.feetTrunkReturners = new[] { trunkBox };
 		GameObject returner = Obj("FeetReturner", null, V(0, 0, 15), typeof(MeshCollider));

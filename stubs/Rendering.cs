@@ -238,6 +238,7 @@ namespace UnityEngine
 		public Color GetColor(string name) { Color c; return colors.TryGetValue(name, out c) ? c : Color.white; }
 		public void SetFloat(string name, float value) { floats[name] = value; }
 		public float GetFloat(string name) { float f; return floats.TryGetValue(name, out f) ? f : 0f; }
+		public IEnumerable<string> FloatNames { get { return floats.Keys; } }	// for the inspector
 		public void SetInt(string name, int value) { floats[name] = value; }
 		public int GetInt(string name) { return (int)GetFloat(name); }
 		public void SetTexture(string name, Texture value) { textures[name] = value; }
