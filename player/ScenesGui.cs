@@ -523,11 +523,10 @@ static partial class Scenes
 		GameObject storeBtn = Btn("Storage", store, 0, 0);
 		gui.storageLblAtFinished = StorageLabel("Finished", storeBtn);
 		gui.finishButtons = new[] { storeBtn, Btn("Home", panel, -300, -200), Btn("Restart", panel, 300, -200) };
-		GameObject r1 = Obj("BugRejecter_Finished_1", store, V(-40, 60, 0));
-		GameObject r2 = Obj("BugRejecter_Finished_2", store, V(40, 60, 0));
-		Clips(r1, Clip("Rejecter_Throw", 1));
-		Clips(r2, Clip("Rejecter_Throw", 1));
-		gui.bugRejectersFinished = new[] { r1, r2 };
+		// A rejected award bug comes every 0.2 s and rides its rejecter for the 1 s clip: six are free to take one.
+		gui.bugRejectersFinished = new GameObject[6];
+		for (int i = 0; i < 6; i++)
+			Clips(gui.bugRejectersFinished[i] = Obj("BugRejecter_Finished_" + (i + 1), store, V(-40 + 16 * i, 60, 0)), Clip("Rejecter_Throw", 1));
 		gui.storageTutHand = Inactive(Sprite("StorageTutHand", panel, 80, -260));
 	}
 }
