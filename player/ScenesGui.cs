@@ -490,8 +490,12 @@ static partial class Scenes
 		gui.storageBugTut = Obj("StorageTut", storage);
 		GameObject hHand = Sprite("Hand_Horizontal", gui.storageBugTut, 0, 0);
 		GameObject vHand = Sprite("Hand_Vertical", gui.storageBugTut, 0, 0);
-		Tween<TweenPosition>(hHand, 2, 1f);
-		Tween<TweenPosition>(vHand, 2, 1f);
+		// the hands sweep in turn: the first plays when the tutorial shows, each finished sweep switches hands
+		TweenPosition hSweep = Tween<TweenPosition>(hHand, 2, 1f), vSweep = Tween<TweenPosition>(vHand, 2, 1f);
+		hSweep.enabled = true;
+		hSweep.eventReceiver = hHand;
+		vSweep.eventReceiver = vHand;
+		hSweep.callWhenFinished = vSweep.callWhenFinished = "SwitchHands";
 		hHand.AddComponent<GUI_StorageTut>().verticalHand = vHand;
 		vHand.AddComponent<GUI_StorageTut>().horizontalHand = hHand;
 		vHand.SetActive(false);

@@ -19,6 +19,8 @@ public class GUI_CoinGainEffect : MonoBehaviour
   } else {
    yield return (object) new WaitForSeconds (0f);
   }
+  myLabel.text = "+" + coins;
+  bonusLabel.text = "x" + multiplier;
   if (myTweener != null) {
    myTweener.tweenTarget.SetActive(true);
    // A panel at depth 1 is added only when none exists, so repeated calls never stack panels.

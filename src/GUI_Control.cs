@@ -1500,7 +1500,7 @@ public class GUI_Control : MonoBehaviour
 			UberManager.caughtSpecies[((Bug)collectedBug.GetComponent(typeof(Bug))).mySpeciesDef.caughtIndex].collected = true;
 		}
 		// Shows one entry per bug collected, at 10 per bug. Example: 4 bugs give (4, 40).
-		this.StartCoroutine_Auto(this.coinGainEffect.DisplayCoinGain(i, i * 10));
+		this.StartCoroutine_Auto(((GUI_CoinGainEffect)UnityEngine.Object.Instantiate(this.coinGainEffect)).DisplayCoinGain(i, i * 10));
 		this.StartCoroutine_Auto(this.MoveBugs());
 		if (Statics.bugTutActive)
 		{
