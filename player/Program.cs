@@ -14,7 +14,7 @@ using UnityEngine;
 /// </summary>
 static class Program
 {
-	const float Dt = 1f / 60f;
+	static float Dt = 1f / 60f;
 	static readonly CultureInfo Inv = CultureInfo.InvariantCulture;
 
 	static int Main(string[] args)
@@ -24,8 +24,9 @@ static class Program
 		for (int i = 0; i < args.Length; i++) {
 			if (args[i] == "--seed" && i + 1 < args.Length) seed = int.Parse(args[++i], Inv);
 			else if (args[i] == "--data" && i + 1 < args.Length) data = args[++i];
+			else if (args[i] == "--fps" && i + 1 < args.Length) Dt = 1f / float.Parse(args[++i], Inv);
 			else {
-				Console.Error.WriteLine("usage: Player [--seed N] [--data DIR]");
+				Console.Error.WriteLine("usage: Player [--seed N] [--data DIR] [--fps N]");
 				return 2;
 			}
 		}
@@ -103,7 +104,7 @@ static class Program
 		switch (w[0]) {
 			case "wait":
 				Need(w, 2, "wait S");
-				Frames(Mathf.RoundToInt(Num(w[1]) * 60));
+				Frames(Mathf.RoundToInt(Num(w[1]) / Dt));
 				break;
 			case "click":
 				Need(w, 2, "click NAME");
@@ -116,7 +117,7 @@ static class Program
 				break;
 			case "hold":
 				Need(w, 3, "hold NAME S");
-				Touch(w[1], new[] { ScreenPoint(FindActive(w[1])) }, 0, Mathf.RoundToInt(Num(w[2]) * 60));
+				Touch(w[1], new[] { ScreenPoint(FindActive(w[1])) }, 0, Mathf.RoundToInt(Num(w[2]) / Dt));
 				break;
 			case "drag":
 				Need(w, 3, "drag NAME DX DY [S] | drag NAME NAME2 ...");
@@ -201,7 +202,7 @@ static class Program
 		float dx, dy;
 		if (w.Count >= 4 && float.TryParse(w[2], NumberStyles.Float, Inv, out dx) && float.TryParse(w[3], NumberStyles.Float, Inv, out dy)) {
 			float s = w.Count > 4 ? Num(w[4]) : 0.5f;
-			Touch(w[1], new[] { start, start + new Vector2(dx, dy) }, Mathf.Max(1, Mathf.RoundToInt(s * 60)), 0);
+			Touch(w[1], new[] { start, start + new Vector2(dx, dy) }, Mathf.Max(1, Mathf.RoundToInt(s / Dt)), 0);
 			return;
 		}
 		List<Vector2> points = new List<Vector2> { start };

@@ -840,6 +840,8 @@ public class GUI_Control : MonoBehaviour
 			this.storageTutHand.SetActive(false);
 			Statics.scriptedTutorialActive = false;
 		}
+		UnityEngine.Time.timeScale = 1;
+		SoundManager.UnPause();
 		this.StartCoroutine_Auto(this.StartGame());
 		// Raises the canControl that Pause lowered, because Restart is reached from the pause
 		// screen.

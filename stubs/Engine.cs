@@ -306,6 +306,8 @@ namespace UnityEngine
 		public static void Quit()
 		{
 			Debug.Log("Application.Quit");
+			// The engine writes the preferences to disk when the application quits.
+			PlayerPrefs.Save();
 			Engine.QuitRequested = true;
 		}
 	}
