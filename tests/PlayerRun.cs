@@ -8,11 +8,11 @@ static class PlayerRun
 {
 	public static string NewData() { return Directory.CreateTempSubdirectory("game-").FullName; }
 
-	public static string Run(string commands, string data = null, int seed = 1)
+	public static string Run(string commands, string data = null, int seed = 1, string args = "")
 	{
 		data = data ?? NewData();
 		string player = Path.Combine(AppContext.BaseDirectory, "Player.dll");
-		ProcessStartInfo start = new ProcessStartInfo("dotnet", "\"" + player + "\" --seed " + seed + " --data \"" + data + "\"") {
+		ProcessStartInfo start = new ProcessStartInfo("dotnet", "\"" + player + "\" --seed " + seed + " --data \"" + data + "\" " + args) {
 			RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true, UseShellExecute = false
 		};
 		using (Process p = Process.Start(start)) {
