@@ -143,6 +143,11 @@ static class Program
 				break;
 			case "set":
 				Need(w, 4, "set NAME COMPONENT.FIELD V");
+				if (!Engine.AllObjects.Any(o => o != null && o.name == w[1]) && GameObject.Find(w[1]) == null) {
+					sceneSets.Add(new string[] { w[1], w[2], w[3] });
+					Console.WriteLine("player: " + w[1] + " is not loaded; set when its scene loads");
+					break;
+				}
 				Set(FindAny(w[1]), w[2], w[3]);
 				break;
 			case "inspect":
@@ -164,10 +169,26 @@ static class Program
 		for (int i = 0; i < n && !Engine.QuitRequested; i++) Frame();
 	}
 
+	// `set` on an object of a scene not loaded: kept as the editor's scene file would hold it and set
+	// on each object of that name a scene load builds, before its Start.
+	static readonly List<string[]> sceneSets = new List<string[]>();
+	static readonly Dictionary<string[], GameObject> sceneSetOn = new Dictionary<string[], GameObject>();
+
 	static void Frame()
 	{
 		Engine.Frame(Dt);
 		Input.EngineEndFrame();
+		foreach (string[] s in sceneSets) {
+			GameObject go = Engine.AllObjects.FirstOrDefault(o => o != null && o.name == s[0]);
+			GameObject was;
+			if (go == null || sceneSetOn.TryGetValue(s, out was) && was == go) continue;
+			sceneSetOn[s] = go;
+			try {
+				Set(go, s[1], s[2]);
+			} catch (Exception e) {
+				Console.WriteLine("player: " + e.Message);
+			}
+		}
 	}
 
 	static void Frame(TouchPhase phase, Vector2 pos, Vector2 delta)
@@ -310,6 +331,8 @@ static class Program
 				if (c is Behaviour) sb.Append(((Behaviour)c).enabled ? "" : " (disabled)");
 				if (c is Collider) sb.Append(((Collider)c).enabled ? "" : " (disabled)");
 				if (c is Renderer) sb.Append(((Renderer)c).enabled ? "" : " (disabled)").Append(((Renderer)c).isVisible ? " visible" : "");
+				Material m = c is Renderer ? ((Renderer)c).sharedMaterial : null;
+				if (m != null) sb.Append(" material ").Append(m.name).Append(" {").Append(m.EngineValues()).Append("}");
 				sb.Append(":");
 				foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
 					sb.Append(" ").Append(f.Name).Append("=").Append(Value(f.GetValue(c), 0)).Append(";");

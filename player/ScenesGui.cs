@@ -66,6 +66,9 @@ static partial class Scenes
 		u.nm3 = new Texture2D(4, 4) { name = "EyeNormal_3" };
 		u.nm4 = new Texture2D(4, 4) { name = "EyeNormal_4" };
 		u.nm5 = new Texture2D(4, 4) { name = "EyeNormal_5" };
+		// the species testingGuiBugs puts in place of the storage
+		u.testingSpecies.Add(new BugSpecies(2, 2, 4, 0, 0, 0, false));
+		u.testingSpecies.Add(new BugSpecies(4, 1, 0, 0, 1, 1, false));
 
 		u.monster_1_Iris = new Color(0.25f, 0.6f, 0.95f, 1);
 		u.m1_leftEyeState = new EyeState(new Vector4(20, -20, 0, 0), true, true);

@@ -50,11 +50,9 @@ public class FPS_Counter  : MonoBehaviour {
 		fpsMin = 8000;
 		fpsMax = 0;
 		accum = 0;
-		var frame = 1;
 		while (Application.isPlaying && UberManager.qualityCheck){
-			// Divides by frame, which stays 1, not by frames, so fps is the summed per-frame
-			// rates; at 60 fps over 0.5s that is about 1800.
-			fps = (accum / (frames <= 0 ? 1 : frame));
+			// The mean of the per-frame rates summed since the last pass.
+			fps = (accum / (frames <= 0 ? 1 : frames));
 			sFPS = fps.ToString("f" + Mathf.Clamp( nbDecimal, 0, 10));
 			var cFPSMin = System.Convert.ToString( UberManager.minAccumFps);
 			sFpsMin = Mathf.Round (fpsMin).ToString();

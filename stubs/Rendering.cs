@@ -243,6 +243,16 @@ namespace UnityEngine
 		public void SetTexture(string name, Texture value) { textures[name] = value; }
 		public Texture GetTexture(string name) { Texture t; return textures.TryGetValue(name, out t) ? t : null; }
 		public bool HasProperty(string name) { return colors.ContainsKey(name) || floats.ContainsKey(name) || textures.ContainsKey(name) || name == "_Color" || name == "_MainTex"; }
+
+		// The values set on the material, as the player's inspector lists them.
+		public string EngineValues()
+		{
+			List<string> v = new List<string>();
+			foreach (var kv in colors) v.Add(kv.Key + "=" + kv.Value);
+			foreach (var kv in floats) v.Add(kv.Key + "=" + kv.Value.ToString("0.###", System.Globalization.CultureInfo.InvariantCulture));
+			foreach (var kv in textures) v.Add(kv.Key + "=" + (kv.Value != null ? kv.Value.name : "null"));
+			return string.Join(", ", v);
+		}
 	}
 
 	public partial class Texture : Object
