@@ -38,7 +38,7 @@ public class Job11bTests
 
 	static float Dilation(string o, int n)
 	{
-		return float.Parse(Regex.Match(At(o, "inspect Eyeball_L", n), @"_Dilation=([\d.]+);").Groups[1].Value, CultureInfo.InvariantCulture);
+		return float.Parse(Regex.Match(At(o, "inspect Eyeball_L", n), @"_Dilation=([\d.]+)").Groups[1].Value, CultureInfo.InvariantCulture);
 	}
 
 	[Fact]
