@@ -14,11 +14,9 @@ namespace UnityEngine
 	{
 		// Settable here so that scene builders can give a clip its length.
 		public float length = 1f;
-		public float frameRate = 30f;
 		public WrapMode wrapMode = WrapMode.Default;
 
 		public AnimationClip() { name = ""; }
-		public AnimationClip(string name, float length) { this.name = name; this.length = length; }
 	}
 
 	public partial class AnimationState
@@ -46,7 +44,6 @@ namespace UnityEngine
 		public AnimationClip clip;
 		public bool playAutomatically = true;
 		public WrapMode wrapMode = WrapMode.Default;
-		public bool animatePhysics;
 		[SerializeField] List<AnimationClip> m_Clips = new List<AnimationClip>();
 		[SerializeField] List<string> m_ClipNames = new List<string>();
 		[NonSerialized] List<AnimationState> states;
@@ -76,7 +73,6 @@ namespace UnityEngine
 			}
 		}
 
-		public int GetClipCount() { return States.Count; }
 		public IEnumerator GetEnumerator() { return new List<AnimationState>(States).GetEnumerator(); }
 
 		public void AddClip(AnimationClip clip, string newName)
@@ -95,14 +91,11 @@ namespace UnityEngine
 			if (j >= 0) { m_Clips.RemoveAt(j); m_ClipNames.RemoveAt(j); }
 		}
 
-		public AnimationClip GetClip(string name) { AnimationState s = this[name]; return s != null ? s.clip : null; }
-
 		public bool isPlaying { get { foreach (AnimationState s in States) if (s.enabled) return true; return false; } }
 
 		public bool IsPlaying(string name) { AnimationState s = this[name]; return s != null && s.enabled; }
 
 		public bool Play() { return clip != null && Play(clip.name, PlayMode.StopSameLayer); }
-		public bool Play(PlayMode mode) { return clip != null && Play(clip.name, mode); }
 		public bool Play(string animation) { return Play(animation, PlayMode.StopSameLayer); }
 
 		public bool Play(string animation, PlayMode mode)
@@ -130,19 +123,9 @@ namespace UnityEngine
 			s.fadeRate = 1f / fadeLength;
 		}
 
-		public void Blend(string animation, float targetWeight = 1f, float fadeLength = 0.3f)
-		{
-			AnimationState s = this[animation];
-			if (s == null) return;
-			s.enabled = true;
-			if (fadeLength <= 0f) s.weight = targetWeight;
-			else { s.fadeTarget = targetWeight; s.fadeRate = 1f / fadeLength; }
-		}
-
 		public void Stop() { foreach (AnimationState s in States) s.Stop(); }
 		public void Stop(string name) { AnimationState s = this[name]; if (s != null) s.Stop(); }
 		public void Rewind() { foreach (AnimationState s in States) s.time = 0f; }
-		public void Rewind(string name) { AnimationState s = this[name]; if (s != null) s.time = 0f; }
 		public void Sample() { }
 
 		void Start()

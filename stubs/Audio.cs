@@ -7,24 +7,12 @@ namespace UnityEngine
 	{
 		// Settable here: a clip is a name and a length in seconds.
 		public float length = 1f;
-		public int frequency = 44100;
-		public int channels = 1;
-
-		public AudioClip() { name = ""; }
 		public AudioClip(string name, float length) { this.name = name; this.length = length; }
-
-		public int samples { get { return (int)(length * frequency); } }
-
-		public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
-		{
-			return new AudioClip(name, frequency > 0 ? (float)lengthSamples / frequency : 0f) { channels = channels, frequency = frequency };
-		}
 	}
 
 	public partial class AudioListener : Behaviour
 	{
 		public static bool pause;
-		public static float volume = 1f;
 	}
 
 	public partial class AudioSource : Behaviour
@@ -57,22 +45,9 @@ namespace UnityEngine
 			Announce(this, clip);
 		}
 
-		public void Play(ulong delay) { Play(); }
 		public void Stop() { playing = false; paused = false; time = 0f; oneShotLeft = 0f; }
 		public void Pause() { if (playing) paused = true; }
 		public void UnPause() { paused = false; }
-
-		public void PlayOneShot(AudioClip clip, float volumeScale = 1f)
-		{
-			if (clip == null || !isActiveAndEnabled) return;
-			oneShotLeft = Mathf.Max(oneShotLeft, clip.length / Mathf.Max(Mathf.Abs(pitch), 0.01f));
-			Announce(this, clip);
-		}
-
-		public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume = 1f)
-		{
-			if (clip != null && !AudioListener.pause) Console.WriteLine("sound: " + clip.name);
-		}
 
 		void OnEnable() { if (playOnAwake && clip != null) Play(); }
 		void OnDisable() { Stop(); }

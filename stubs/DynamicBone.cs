@@ -3,7 +3,6 @@ using UnityEngine;
 
 public class DynamicBone : MonoBehaviour
 {
-	public Transform m_Root;
 	public float m_Stiffness = 0.1f;
 	public Vector3 m_Gravity = Vector3.zero;
 

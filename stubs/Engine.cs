@@ -265,7 +265,6 @@ namespace UnityEngine
 		public static float realtimeSinceStartup { get; private set; }
 		public static int frameCount { get; private set; }
 		public static float timeScale = 1f;
-		public static float fixedDeltaTime = 0.02f;
 
 		internal static void Advance(float dt)
 		{
@@ -281,7 +280,6 @@ namespace UnityEngine
 
 	public static class SleepTimeout
 	{
-		public const int NeverSleep = -1;
 		public const int SystemSetting = -2;
 	}
 
@@ -290,14 +288,11 @@ namespace UnityEngine
 		public static int width = 1280;
 		public static int height = 720;
 		public static int sleepTimeout = SleepTimeout.SystemSetting;
-		public static float dpi = 320f;
 	}
 
 	public static class Application
 	{
 		public static bool isPlaying { get { return true; } }
-
-		public static int loadedLevel { get { return Engine.LoadedLevel; } }
 
 		public static string persistentDataPath { get { return Engine.DataPath; } }
 
@@ -316,14 +311,8 @@ namespace UnityEngine
 	{
 		public static void Log(object message) { Console.WriteLine(message); }
 
-		public static void Log(object message, Object context) { Console.WriteLine(message); }
-
 		public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
 
-		public static void LogWarning(object message, Object context) { LogWarning(message); }
-
 		public static void LogError(object message) { Console.WriteLine("Error: " + message); }
-
-		public static void LogError(object message, Object context) { LogError(message); }
 	}
 }

@@ -35,23 +35,11 @@ namespace UnityEngine
 			wordWrap = other.wordWrap;
 			richText = other.richText;
 		}
-
-		public static GUIStyle none { get { return new GUIStyle(); } }
 	}
 
 	public class GUISkin
 	{
 		public GUIStyle label = new GUIStyle { name = "label", wordWrap = true };
-		public GUIStyle box = new GUIStyle { name = "box", alignment = TextAnchor.UpperCenter };
-		public GUIStyle button = new GUIStyle { name = "button", alignment = TextAnchor.MiddleCenter };
-		public GUIStyle window = new GUIStyle { name = "window", alignment = TextAnchor.UpperCenter };
-	}
-
-	public class GUIContent
-	{
-		public string text = "";
-		public GUIContent() { }
-		public GUIContent(string text) { this.text = text; }
 	}
 
 	public static class GUI
@@ -62,18 +50,11 @@ namespace UnityEngine
 		public static List<string> Drawn = new List<string>();
 		public static GUISkin skin = new GUISkin();
 		public static Color color = Color.white;
-		public static Color backgroundColor = Color.white;
-		public static Color contentColor = Color.white;
-		public static bool enabled = true;
-		public static int depth;
 
 		// Called by the frame loop before the OnGUI calls.
 		internal static void EngineBeginFrame() { Drawn.Clear(); }
 
-		public static void Label(Rect position, string text) { Label(position, text, skin.label); }
 		public static void Label(Rect position, string text, GUIStyle style) { if (!string.IsNullOrEmpty(text)) Drawn.Add(text); }
-		public static void Label(Rect position, GUIContent content) { Label(position, content.text, skin.label); }
-		public static void Box(Rect position, string text) { if (!string.IsNullOrEmpty(text)) Drawn.Add(text); }
 
 		public static Rect Window(int id, Rect clientRect, WindowFunction func, string title)
 		{
@@ -82,18 +63,13 @@ namespace UnityEngine
 			return clientRect;
 		}
 
-		public static Rect Window(int id, Rect clientRect, WindowFunction func, string title, GUIStyle style) { return Window(id, clientRect, func, title); }
-
 		public static void DragWindow(Rect position) { }
-		public static void DragWindow() { }
 	}
 
 	public partial class GUIText : Behaviour
 	{
 		public string text = "";
 		public Color color = Color.white;
-		public TextAnchor anchor = TextAnchor.UpperLeft;
-		public int fontSize;
 	}
 
 	public static class Gizmos
@@ -103,9 +79,5 @@ namespace UnityEngine
 		public static Color color = Color.white;
 
 		public static void DrawSphere(Vector3 center, float radius) { Calls.Add("DrawSphere " + center + " " + radius); }
-		public static void DrawWireSphere(Vector3 center, float radius) { Calls.Add("DrawWireSphere " + center + " " + radius); }
-		public static void DrawLine(Vector3 from, Vector3 to) { Calls.Add("DrawLine " + from + " " + to); }
-		public static void DrawCube(Vector3 center, Vector3 size) { Calls.Add("DrawCube " + center + " " + size); }
-		public static void DrawWireCube(Vector3 center, Vector3 size) { Calls.Add("DrawWireCube " + center + " " + size); }
 	}
 }

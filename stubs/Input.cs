@@ -39,9 +39,7 @@ namespace UnityEngine
 		static Vector3 mouse;
 		static bool mouseHeld, mouseWasHeld;
 
-		public static bool multiTouchEnabled = true;
 		public static bool simulateMouseWithTouches = true;
-		public static bool touchSupported { get { return true; } }
 
 		public static void EngineSetTouches(params Touch[] touches)
 		{
@@ -63,14 +61,9 @@ namespace UnityEngine
 		}
 
 		public static int touchCount { get { return touchList.Length; } }
-		public static Touch[] touches { get { return (Touch[])touchList.Clone(); } }
 		public static Touch GetTouch(int index) { return touchList[index]; }
 
-		public static bool GetKey(KeyCode key) { return held.Contains(key) || (key == KeyCode.Mouse0 && mouseHeld); }
 		public static bool GetKeyDown(KeyCode key) { return down.Contains(key) || (key == KeyCode.Mouse0 && mouseHeld && !mouseWasHeld); }
-		public static bool GetKeyUp(KeyCode key) { return up.Contains(key) || (key == KeyCode.Mouse0 && !mouseHeld && mouseWasHeld); }
-		public static bool anyKey { get { return held.Count > 0 || mouseHeld || touchList.Length > 0; } }
-		public static bool anyKeyDown { get { return down.Count > 0 || (mouseHeld && !mouseWasHeld); } }
 
 		public static Vector3 mousePosition { get { return mouse; } }
 		public static bool GetMouseButton(int button) { return button == 0 && mouseHeld; }

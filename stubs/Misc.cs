@@ -20,9 +20,6 @@ namespace UnityEngine
 		[NonSerialized] float lastParticleLeft;
 
 		public bool isPlaying { get { return playing && !paused; } }
-		public bool isPaused { get { return paused; } }
-		public bool isStopped { get { return !playing && !paused && lastParticleLeft <= 0f; } }
-		public int particleCount { get { return lastParticleLeft > 0f ? 1 : 0; } }
 
 		List<ParticleSystem> Tree(bool withChildren)
 		{
@@ -45,7 +42,6 @@ namespace UnityEngine
 		public void Stop(bool withChildren = true) { foreach (ParticleSystem p in Tree(withChildren)) { p.playing = false; p.paused = false; } }
 		public void Pause(bool withChildren = true) { foreach (ParticleSystem p in Tree(withChildren)) if (p.playing || p.lastParticleLeft > 0f) p.paused = true; }
 		public void Clear(bool withChildren = true) { foreach (ParticleSystem p in Tree(withChildren)) p.lastParticleLeft = 0f; }
-		public void Emit(int count) { if (count > 0) lastParticleLeft = startLifetime; }
 
 		public bool IsAlive(bool withChildren = true)
 		{
@@ -75,10 +71,7 @@ namespace UnityEngine
 		public static string[] names = { "Fastest", "Fast", "Simple", "Good", "Beautiful", "Fantastic", "Low", "High" };
 		static int level = 7;
 
-		public static int GetQualityLevel() { return level; }
 		public static void SetQualityLevel(int index, bool applyExpensiveChanges = true) { level = Mathf.Clamp(index, 0, names.Length - 1); }
-		public static void IncreaseLevel(bool applyExpensiveChanges = false) { SetQualityLevel(level + 1); }
-		public static void DecreaseLevel(bool applyExpensiveChanges = false) { SetQualityLevel(level - 1); }
 	}
 
 	public partial class Component
@@ -88,9 +81,6 @@ namespace UnityEngine
 		public Animation animation { get { return GetComponent<Animation>(); } }
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 		public GUIText guiText { get { return GetComponent<GUIText>(); } }
-		public Camera camera { get { return GetComponent<Camera>(); } }
-		public Light light { get { return GetComponent<Light>(); } }
-		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
 	}
 
 	public partial class GameObject
@@ -98,11 +88,6 @@ namespace UnityEngine
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public Collider collider { get { return GetComponent<Collider>(); } }
 		public Animation animation { get { return GetComponent<Animation>(); } }
-		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
-		public GUIText guiText { get { return GetComponent<GUIText>(); } }
-		public Camera camera { get { return GetComponent<Camera>(); } }
-		public Light light { get { return GetComponent<Light>(); } }
-		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
 	}
 
 	static class EngineRest

@@ -11,14 +11,7 @@ public class UICamera : MonoBehaviour
 		if (go != null && go.activeInHierarchy) go.SendMessage(funcName, obj, SendMessageOptions.DontRequireReceiver);
 	}
 
-	// The player's hooks: a touch that presses and releases a GUI object, as NGUI reports it.
-	public static void EnginePress(GameObject go, bool pressed)
-	{
-		hoveredObject = go;
-		Notify(go, "OnPress", pressed);
-		if (!pressed) hoveredObject = null;
-	}
-
+	// The player's hook: a touch that presses and releases a GUI object, as NGUI reports it.
 	public static void EngineClick(GameObject go)
 	{
 		hoveredObject = go;

@@ -5,9 +5,6 @@ using UnityEngine;
 public class UIWidget : MonoBehaviour
 {
 	public Color color = Color.white;
-	public int depth;
-
-	public float alpha { get { return color.a; } set { Color c = color; c.a = value; color = c; } }
 }
 
 public class UILabel : UIWidget
@@ -17,13 +14,11 @@ public class UILabel : UIWidget
 
 public class UISprite : UIWidget
 {
-	public string spriteName;
 }
 
 public class UIPanel : MonoBehaviour
 {
 	public int depth;
-	public float alpha = 1f;
 	public Vector4 baseClipRegion;
 }
 
@@ -48,8 +43,6 @@ public class UIButtonColor : MonoBehaviour
 	State mState = State.Normal;
 	Color mFrom, mTo;
 	float mLerp = 1f;
-
-	public State state { get { return mState; } set { SetState(value, false); } }
 
 	public Color defaultColor
 	{
@@ -234,5 +227,4 @@ public class UIScrollView : MonoBehaviour
 
 public class UIDragScrollView : MonoBehaviour
 {
-	public UIScrollView scrollView;
 }

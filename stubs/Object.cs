@@ -14,8 +14,6 @@ namespace UnityEngine
 
 		public virtual string name { get { return objName; } set { objName = value; } }
 
-		public int GetInstanceID() { return id; }
-
 		static bool IsNull(Object o) { return (object)o == null || o.destroyed; }
 
 		public static bool operator ==(Object a, Object b)
@@ -35,8 +33,6 @@ namespace UnityEngine
 
 		public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
-		public static Object Instantiate(Object original) { return Cloner.Clone(original, null, null); }
-
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Cloner.Clone(original, position, rotation); }
 
 		public static T Instantiate<T>(T original) where T : Object { return (T)Cloner.Clone(original, null, null); }
@@ -49,8 +45,6 @@ namespace UnityEngine
 			if (go != null && go.isAsset) Debug.LogError("Destroying assets is not permitted to avoid data loss.");
 			else if (!IsNull(obj)) Engine.ScheduleDestroy(obj, t);
 		}
-
-		public static void DestroyImmediate(Object obj) { if (!IsNull(obj)) Engine.DestroyNow(obj); }
 
 		public static void DontDestroyOnLoad(Object target)
 		{
@@ -91,8 +85,6 @@ namespace UnityEngine
 		public int layer;
 		public string tag = "Untagged";
 
-		public GameObject() : this("New Game Object") { }
-
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -109,8 +101,6 @@ namespace UnityEngine
 
 		public Transform transform { get { return tr; } }
 
-		public GameObject gameObject { get { return this; } }
-
 		public bool activeSelf { get { return selfActive; } }
 
 		public bool activeInHierarchy
@@ -123,16 +113,12 @@ namespace UnityEngine
 			}
 		}
 
-		public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
-
 		public void SetActive(bool value)
 		{
 			if (selfActive == value) return;
 			selfActive = value;
 			Engine.Refresh(this);
 		}
-
-		public bool CompareTag(string t) { return tag == t; }
 
 		public Component AddComponent(Type type)
 		{
@@ -211,13 +197,6 @@ namespace UnityEngine
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
 		}
 
-		public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			bool any = false;
-			foreach (Transform t in transform.GetComponentsInChildren<Transform>()) any |= Engine.Send(t.go, methodName, value);
-			if (!any && options == SendMessageOptions.RequireReceiver) Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
-		}
-
 		public static GameObject Find(string name)
 		{
 			if (name.Contains("/")) {
@@ -232,21 +211,6 @@ namespace UnityEngine
 			foreach (GameObject go in Engine.AllObjects) if (go.name == name && go.activeInHierarchy) return go;
 			return null;
 		}
-
-		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-
-		public static GameObject FindGameObjectWithTag(string tag)
-		{
-			foreach (GameObject go in Engine.AllObjects) if (go.tag == tag && go.activeInHierarchy) return go;
-			return null;
-		}
-
-		public static GameObject[] FindGameObjectsWithTag(string tag)
-		{
-			List<GameObject> found = new List<GameObject>();
-			foreach (GameObject go in Engine.AllObjects) if (go.tag == tag && go.activeInHierarchy) found.Add(go);
-			return found.ToArray();
-		}
 	}
 
 	public partial class Component : Object
@@ -259,37 +223,15 @@ namespace UnityEngine
 
 		public override string name { get { return go.name; } set { go.name = value; } }
 
-		public string tag { get { return go.tag; } set { go.tag = value; } }
-
-		public bool CompareTag(string t) { return go.tag == t; }
-
 		public Component GetComponent(Type type) { return go.GetComponent(type); }
 
 		public T GetComponent<T>() where T : class { return go.GetComponent<T>(); }
 
-		public Component GetComponent(string type) { return go.GetComponent(type); }
-
-		public Component[] GetComponents(Type type) { return go.GetComponents(type); }
-
 		public T[] GetComponents<T>() where T : class { return go.GetComponents<T>(); }
-
-		public Component GetComponentInChildren(Type type) { return go.GetComponentInChildren(type); }
-
-		public T GetComponentInChildren<T>() where T : class { return go.GetComponentInChildren<T>(); }
-
-		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) { return go.GetComponentsInChildren(type, includeInactive); }
 
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) where T : class { return go.GetComponentsInChildren<T>(includeInactive); }
 
 		public void SendMessage(string methodName) { go.SendMessage(methodName); }
-
-		public void SendMessage(string methodName, object value) { go.SendMessage(methodName, value); }
-
-		public void SendMessage(string methodName, object value, SendMessageOptions options) { go.SendMessage(methodName, value, options); }
-
-		public void SendMessage(string methodName, SendMessageOptions options) { go.SendMessage(methodName, options); }
-
-		public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { go.BroadcastMessage(methodName, value, options); }
 	}
 
 	public partial class Behaviour : Component
@@ -331,43 +273,11 @@ namespace UnityEngine
 			return Coroutines.Start(this, routine, methodName);
 		}
 
-		public void StopCoroutine(string methodName) { Coroutines.Stop(this, c => c.methodName == methodName); }
-
-		public void StopCoroutine(IEnumerator routine) { Coroutines.Stop(this, c => c.routine == routine); }
-
-		public void StopCoroutine(Coroutine routine) { Coroutines.Stop(this, c => c == routine); }
-
 		public void StopAllCoroutines() { Coroutines.Stop(this, c => true); }
-
-		public void Invoke(string methodName, float time) { StartCoroutine(InvokeLater(methodName, time)); }
-
-		IEnumerator InvokeLater(string methodName, float time)
-		{
-			yield return new WaitForSeconds(time);
-			Engine.CallNamed(this, methodName, null);
-		}
 
 		public static void print(object message) { Debug.Log(message); }
 	}
 
 	[AttributeUsage(AttributeTargets.Field)]
 	public class SerializeField : Attribute { }
-
-	[AttributeUsage(AttributeTargets.Field)]
-	public class HideInInspector : Attribute { }
-
-	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-	public class RequireComponent : Attribute
-	{
-		public RequireComponent(Type type) { }
-	}
-
-	[AttributeUsage(AttributeTargets.Class)]
-	public class ExecuteInEditMode : Attribute { }
-
-	[AttributeUsage(AttributeTargets.Class)]
-	public class AddComponentMenu : Attribute
-	{
-		public AddComponentMenu(string menuName) { }
-	}
 }

@@ -15,8 +15,6 @@ namespace UnityEngine
 		public float depth;
 
 		public float aspect { get { return Screen.height > 0 ? (float)Screen.width / Screen.height : 1f; } }
-		public int pixelWidth { get { return Screen.width; } }
-		public int pixelHeight { get { return Screen.height; } }
 
 		public static Camera main {
 			get {
@@ -41,8 +39,6 @@ namespace UnityEngine
 				return list.ToArray();
 			}
 		}
-
-		public static int allCamerasCount { get { return allCameras.Length; } }
 
 		// Camera space: x right, y up, z along the view (the transform's forward); scale is ignored.
 		Vector3 ToView(Vector3 world) { return Quaternion.Inverse(transform.rotation) * (world - transform.position); }
@@ -77,17 +73,12 @@ namespace UnityEngine
 			return ViewportToWorldPoint(new Vector3(position.x / Screen.width, position.y / Screen.height, position.z));
 		}
 
-		public Vector3 ScreenToViewportPoint(Vector3 position) { return new Vector3(position.x / Screen.width, position.y / Screen.height, position.z); }
-		public Vector3 ViewportToScreenPoint(Vector3 position) { return new Vector3(position.x * Screen.width, position.y * Screen.height, position.z); }
-
 		public Ray ScreenPointToRay(Vector3 position)
 		{
 			Vector3 start = ScreenToWorldPoint(new Vector3(position.x, position.y, nearClipPlane));
 			Vector3 dir = orthographic ? transform.forward : start - transform.position;
 			return new Ray(start, dir);
 		}
-
-		public Ray ViewportPointToRay(Vector3 position) { return ScreenPointToRay(ViewportToScreenPoint(position)); }
 
 		// True when the unit box of t (its local -0.5..0.5 cube) reaches into the view.
 		internal bool Sees(Transform t)
@@ -128,9 +119,6 @@ namespace UnityEngine
 			set { m_Material = value; }
 		}
 
-		public Material[] sharedMaterials { get { return new Material[] { m_Material }; } set { sharedMaterial = value != null && value.Length > 0 ? value[0] : null; } }
-		public Material[] materials { get { return new Material[] { material }; } set { material = value != null && value.Length > 0 ? value[0] : null; } }
-
 		public bool isVisible { get { return visible; } }
 
 		// Called by the frame loop after LateUpdate: recomputes isVisible for every renderer of the
@@ -162,7 +150,6 @@ namespace UnityEngine
 
 	public partial class SkinnedMeshRenderer : Renderer
 	{
-		public Mesh sharedMesh;
 		[SerializeField] List<float> m_BlendShapeWeights = new List<float>();
 
 		public void SetBlendShapeWeight(int index, float value)
@@ -194,7 +181,6 @@ namespace UnityEngine
 	{
 		internal MeshFilter owner;
 		public Vector3[] vertices = new Vector3[0];
-		public int vertexCount { get { return vertices.Length; } }
 	}
 
 	public partial class Shader : Object
@@ -239,11 +225,8 @@ namespace UnityEngine
 		public void SetFloat(string name, float value) { floats[name] = value; }
 		public float GetFloat(string name) { float f; return floats.TryGetValue(name, out f) ? f : 0f; }
 		public IEnumerable<string> FloatNames { get { return floats.Keys; } }	// for the inspector
-		public void SetInt(string name, int value) { floats[name] = value; }
-		public int GetInt(string name) { return (int)GetFloat(name); }
 		public void SetTexture(string name, Texture value) { textures[name] = value; }
 		public Texture GetTexture(string name) { Texture t; return textures.TryGetValue(name, out t) ? t : null; }
-		public bool HasProperty(string name) { return colors.ContainsKey(name) || floats.ContainsKey(name) || textures.ContainsKey(name) || name == "_Color" || name == "_MainTex"; }
 	}
 
 	public partial class Texture : Object
@@ -265,9 +248,7 @@ namespace UnityEngine
 		public LightType type = LightType.Point;
 		public Color color = Color.white;
 		public float intensity = 1f;
-		public float range = 10f;
 		public LightShadows shadows = LightShadows.None;
-		public float shadowStrength = 1f;
 		public float shadowBias = 0.05f;
 	}
 }

@@ -12,12 +12,9 @@ namespace UnityEngine
 	{
 		byte[] data;
 
-		public TextAsset() : this("") { }
-		public TextAsset(string text) { data = Encoding.UTF8.GetBytes(text); name = ""; }
 		internal TextAsset(byte[] bytes) { data = bytes; name = ""; }
 
 		public string text { get { return Encoding.UTF8.GetString(data); } }
-		public byte[] bytes { get { return data; } }
 		public override string ToString() { return text; }
 	}
 
@@ -46,7 +43,6 @@ namespace UnityEngine
 		}
 
 		public static Object Load(string path) { return Load(path, typeof(Object)); }
-		public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
 
 		public static Object Load(string path, Type systemTypeInstance)
 		{
@@ -136,8 +132,6 @@ namespace UnityEngine
 			}
 			return null;
 		}
-
-		public static void UnloadUnusedAssets() { }
 	}
 
 	// Kept as lines "kind<TAB>key<TAB>value" (kind f, i or s; tab, newline and backslash escaped) in
@@ -180,16 +174,11 @@ namespace UnityEngine
 			return b.ToString();
 		}
 
-		public static void SetFloat(string key, float value) { Prefs[key] = value; }
-		public static void SetInt(string key, int value) { Prefs[key] = value; }
 		public static void SetString(string key, string value) { Prefs[key] = value ?? ""; }
 
-		public static float GetFloat(string key, float defaultValue = 0f) { object v; return Prefs.TryGetValue(key, out v) && v is float ? (float)v : defaultValue; }
-		public static int GetInt(string key, int defaultValue = 0) { object v; return Prefs.TryGetValue(key, out v) && v is int ? (int)v : defaultValue; }
 		public static string GetString(string key, string defaultValue = "") { object v; return Prefs.TryGetValue(key, out v) && v is string ? (string)v : defaultValue; }
 
 		public static bool HasKey(string key) { return Prefs.ContainsKey(key); }
-		public static void DeleteKey(string key) { Prefs.Remove(key); }
 		public static void DeleteAll() { Prefs.Clear(); }
 
 		public static void Save()

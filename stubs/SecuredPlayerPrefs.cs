@@ -29,8 +29,6 @@ public static class SecuredPlayerPrefs
 
 	static void Write(string key, string text) { PlayerPrefs.SetString(key, Sign(text)); }
 
-	public static bool HasKey(string key) { return Read(key) != null; }
-
 	public static float GetFloat(string key, float defaultValue = 0f)
 	{
 		float v;
@@ -39,15 +37,6 @@ public static class SecuredPlayerPrefs
 	}
 
 	public static void SetFloat(string key, float value) { Write(key, value.ToString("R", System.Globalization.CultureInfo.InvariantCulture)); }
-
-	public static int GetInt(string key, int defaultValue = 0)
-	{
-		int v;
-		string text = Read(key);
-		return text != null && int.TryParse(text, out v) ? v : defaultValue;
-	}
-
-	public static void SetInt(string key, int value) { Write(key, value.ToString()); }
 
 	public static int[] GetIntArray(string key, int[] defaultValue = null)
 	{
