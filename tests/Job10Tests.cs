@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
+using static PlayerRun;
 
 // Jobs 4 (entering a game), 16 (pause and its exits) and 20 (save and reload), played through the player.
 public class Job10Tests
@@ -16,17 +17,6 @@ public class Job10Tests
 	// A storage clear pays bugCoinValue for each cell; Back leaves (from the finished screen, home).
 	const string Clear = "click Btn_Storage\nwait 3\nsend \"UI Root\" SimulateClearStorage\nwait 7\nclick Btn_Back\nwait 2\n";
 	const string Home = "key escape\nwait 1\nclick Btn_Home\nwait 2\n";
-
-	// The body of each echoed command equal to the given one, in order.
-	static List<string> Blocks(string output, string command)
-	{
-		List<string> found = new List<string>();
-		foreach (string block in ("\n" + output).Split("\n> ")) {
-			int nl = block.IndexOf('\n');
-			if (nl > 0 && block.Substring(0, nl) == command) found.Add(block.Substring(nl + 1));
-		}
-		return found;
-	}
 
 	static string Line(string block, string start)
 	{

@@ -3,6 +3,7 @@ using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
+using static PlayerRun;
 
 // Jobs 5 (mouth), 6 (eyes) and 7 (arms and tongue), played through the player in the first round.
 public class Job11aTests
@@ -34,8 +35,6 @@ public class Job11aTests
 		Assert.True(m.Success, "no field " + name + " in " + part);
 		return m.Groups[2].Success ? m.Groups[2].Value : m.Groups[4].Value;
 	}
-
-	static int Count(string part, string text) { return Regex.Matches(part, Regex.Escape(text)).Count; }
 
 	static float[] Pos(string part)
 	{

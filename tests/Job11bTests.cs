@@ -2,6 +2,7 @@ using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
+using static PlayerRun;
 
 // Jobs 8 to 12 (head search, foot search, laugh, camera, idle life) played through the player, as on a phone.
 public class Job11bTests
@@ -21,10 +22,7 @@ public class Job11bTests
 	}
 
 	// what the n-th (from 0) of these commands printed
-	static string At(string o, string command, int n = 0)
-	{
-		return o.Split("\n> ").Where(s => s.StartsWith(command + "\n")).ElementAt(n);
-	}
+	static string At(string o, string command, int n = 0) { return Blocks(o, command)[n]; }
 
 	static bool On(string o, string name, int n = 0)
 	{

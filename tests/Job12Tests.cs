@@ -2,6 +2,7 @@ using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
+using static PlayerRun;
 
 // Job 13 (bug hunt) and job 14 (round finish), played through the player.
 public class Job12Tests
@@ -14,8 +15,6 @@ public class Job12Tests
 		+ "drag Polyp_0 40 40 0.3\ndrag Polyp_1 40 40 0.3\ndrag Polyp_2 40 40 0.3\ndrag Polyp_3 40 40 0.3\ndrag Polyp_4 40 40 0.3\nwait 2\n";
 
 	static string Repeat(string command, int times) { return string.Concat(Enumerable.Repeat(command + "\n", times)); }
-
-	static int Count(string output, string text) { return Regex.Matches(output, Regex.Escape(text)).Count; }
 
 	static string Saved(string data, string name)
 	{

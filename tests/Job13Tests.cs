@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Text.RegularExpressions;
 using Xunit;
+using static PlayerRun;
 
 // Job 17, the storage, played through the player. The seed-1 first round (the scripted tutorial)
 // leaves 27 bugs in five columns (O orange, P purple, B blue; row 0 on top):
@@ -54,17 +55,8 @@ wait 2
 		return "drag " + string.Join(" ", Array.ConvertAll(places, B)) + "\nwait 1.2\n";
 	}
 
-	static int Count(string text, string what) { return Regex.Matches(text, Regex.Escape(what)).Count; }
-
 	/// <summary>What the player printed for the command echoed as "> line", up to the next command.</summary>
-	static string Block(string output, string line)
-	{
-		int at = output.IndexOf("> " + line + "\n", StringComparison.Ordinal);
-		Assert.True(at >= 0, line);
-		at += line.Length + 3;
-		int end = output.IndexOf("\n> ", at, StringComparison.Ordinal);
-		return end < 0 ? output.Substring(at) : output.Substring(at, end - at);
-	}
+	static string Block(string output, string line) { return Blocks(output, line)[0]; }
 
 	[Fact]
 	public void StorageOpensAfterTheTutorialAndItsClearPaysEveryCoinAndIsSaved()

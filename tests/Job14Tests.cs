@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using Xunit;
+using static PlayerRun;
 
 // Job 21 (the debug and test tools) and job 15 (the tutorial), played through the player.
 public class Job14Tests
@@ -32,10 +33,7 @@ wait 6
 ";
 
 	/// <summary>The output of each run of the given command, in order.</summary>
-	static string[] Outputs(string output, string command)
-	{
-		return ("\n" + output).Split("\n> ").Where(b => b.StartsWith(command + "\n") || b.StartsWith(command + " ")).ToArray();
-	}
+	static string[] Outputs(string output, string command) { return Blocks(output, command).ToArray(); }
 
 	[Fact]
 	public void DebugToolsWorkWhenPlayed()
