@@ -55,14 +55,14 @@ public class CameraControl : MonoBehaviour {
 		AnimationCurve smoothCurve = monsterControllerScript.smoothCurve;
 		
 		float initialX = x;
-		float targetX = 0;
+		float targetX = xDefault;
 		
 		Statics.canControl--;
 		Statics.rotateCamToDefault = true;
 		
 		// Picks xDefault or xDefault±360, whichever lies within half a turn, so the end value
 		// stays numerically near x. With xDefault 0 and x 200, the target is 360. If x equals
-		// xDefault, or x is a full turn or more away, no branch matches and targetX stays 0.
+		// xDefault, or x is a full turn or more away, no branch matches and targetX stays xDefault.
 		if (x > xDefault && x <= xDefault + 180)
 			targetX = xDefault; 
 		else if (x <= xDefault - 180 && x > xDefault - 360)

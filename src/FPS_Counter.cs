@@ -69,12 +69,13 @@ public class FPS_Counter  : MonoBehaviour {
 	
 	public void  Update () {
 		// Adds the time-scaled instantaneous rate, so at timeScale 0 nothing accumulates; min and
-		// max track the running sum, not single frames.
-		accum += Time.timeScale / Time.deltaTime;
-		if (accum < fpsMin)
-			fpsMin = accum;
-		if (accum > fpsMax)
-			fpsMax = accum;
+		// max track single frames.
+		float frameFps = Time.timeScale / Time.deltaTime;
+		accum += frameFps;
+		if (frameFps < fpsMin)
+			fpsMin = frameFps;
+		if (frameFps > fpsMax)
+			fpsMax = frameFps;
 		++frames;
 	}
 	

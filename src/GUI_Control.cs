@@ -584,6 +584,7 @@ public class GUI_Control : MonoBehaviour
 		}
 		yield return this.StartCoroutine_Auto(this.SwitchContainers(Containers.Finished.GetHashCode(), 1));
 		this.tutorialLbl.SetActive(false);
+		bool firstRound = UberManager.stats[Stat.everSeenScriptedTutorial.GetHashCode()] == 0;
 		// 0 caught counts as failed. Fewer than 10 counts as great once the scripted tutorial has
 		// been seen. 10 or more, or the first round of the scripted tutorial, counts as awesome.
 		if (0 == caughtInPlaythrough)
@@ -633,14 +634,13 @@ public class GUI_Control : MonoBehaviour
 		}
 		if (!Statics.stopAwardBugsAnim)
 		{
-			if (caughtInPlaythrough < 10 && UberManager.stats[Stat.everSeenScriptedTutorial.GetHashCode()] == 1)
+			if (caughtInPlaythrough < 10 && !firstRound)
 			{
 				yield return this.StartCoroutine_Auto(this.AnimateAwardedBugs(this.greatBugSpawner));
 			}
-			else if (10 <= caughtInPlaythrough || UberManager.stats[Stat.everSeenScriptedTutorial.GetHashCode()] == 0)
+			else if (10 <= caughtInPlaythrough || firstRound)
 			{
-				// The flag was already set above, so this branch is decided by the first round
-				// only through the 10-or-more test.
+				// The flag was already set above, so the first round is told by firstRound.
 				UberManager.stats[Stat.everSeenScriptedTutorial.GetHashCode()] = 1;
 				yield return this.StartCoroutine_Auto(this.AnimateAwardedBugs(this.awesomeBugSpawner));
 			}
@@ -775,11 +775,11 @@ public class GUI_Control : MonoBehaviour
 	{
 		Statics.canControl--;
 		this.ShakeRejectStorage();
-		GameObject bugRejecterFinished = null;
+		GameObject bugRejecterFinished = this.bugRejectersFinished[0];
 		int i = 0;
 		GameObject[] rejecters = this.bugRejectersFinished;
 		// Takes the last rejecter in the array whose animation is idle. If every one is playing,
-		// none is found.
+		// the first is started again.
 		for (int count = rejecters.Length; i < count; i++)
 		{
 			if (!rejecters[i].animation.isPlaying)
@@ -1538,9 +1538,8 @@ public class GUI_Control : MonoBehaviour
 
 	public static void UpdateCoinLabel()
 	{
-		// "### ### ###" groups digits in threes with spaces. A value of 0 comes out as an empty
-		// string.
-		GUI_Control.coinLabelStatic.text = UberManager.stats[Stat.coins.GetHashCode()].ToString("### ### ###");
+		// "### ### ##0" groups digits in threes with spaces. A value of 0 comes out as "0".
+		GUI_Control.coinLabelStatic.text = UberManager.stats[Stat.coins.GetHashCode()].ToString("### ### ##0");
 		((UIPlayTween)((Component)GUI_Control.coinLabelStatic).gameObject.GetComponent(typeof(UIPlayTween))).Play(true);
 	}
 

@@ -16,11 +16,12 @@ public class GUI_LabelReader : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Lines are appended, never cleared, so indices match LabelText only if this runs once. Needs
-	/// a Resources text asset named "L_" plus the language.
+	/// The list is cleared and refilled, so indices match LabelText on every run. Needs a Resources
+	/// text asset named "L_" plus the language.
 	/// </summary>
 	public virtual void ReadLabels() {
 		
+		labels.Clear();
 		TextAsset txtAsset = null;
 		txtAsset = ((TextAsset)Resources.Load("L_"+GUI_Control.language));
 		// Splits on '\n' only, so a file with CRLF endings leaves '\r' at the end of each label.

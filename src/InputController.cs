@@ -268,7 +268,7 @@ public class InputController : MonoBehaviour
                     else if (Statics.atBugsMenu)
                         OnClickHeldStorage(touch.position);
             }
-            else if (phase == UnityEngine.TouchPhase.Ended)
+            else if (phase == UnityEngine.TouchPhase.Ended || phase == UnityEngine.TouchPhase.Canceled)
             {
                 if (!ignoreInputHoldAndRelease)
                     if (!Statics.atBugsMenu)
@@ -777,6 +777,7 @@ public class InputController : MonoBehaviour
 				limit_Eyes.collider.enabled = false;		
 				limit_Eyes_Small.collider.enabled = false;
 				limit_Polyps.collider.enabled = false;				
+				limit_Toes.collider.enabled = false;
 				
 				Statics.clickedNode = false;
 			}

@@ -1415,7 +1415,7 @@ using System.Collections.Generic;
 			if(Statics.tutorialActive) GameObject.Find("__Gameplay").GetComponent<TutorialManager>().DoneMouthStretchTut();
 		}
 		
-		else if(draggedObj.layer == (int) Layers.Eye && eyeScripts[draggedIndex].eyePoked)
+		else if(draggedObj != null && draggedObj.layer == (int) Layers.Eye && eyeScripts[draggedIndex].eyePoked)
 		{	
 			Statics.dragDistanceNormalized = dragDistance/2;
 			

@@ -739,6 +739,7 @@ public class UberManager : MonoBehaviour
 		// Cleared and refilled below. Without this, colours from a previously loaded monster would
 		// remain.
 		Statics.bugMaterials.Clear();
+		hideAndSeek.bugPathAnimations.Clear();
 		BugColors bugColors = null;
 		AnimationClip animationClip = null;
 		if (loadedMonster == 1)
@@ -870,12 +871,16 @@ public class UberManager : MonoBehaviour
 			Statics.monsterAudioDef = "_Angry";
 			laugh_S.laughAnim = m4_laughingAnimations[0];
 			laugh_S.laughAudio = (Resources.Load("Laugh/Angry/-14208_cartoon_angry_creature_short_laughter_Edit_2") as AudioClip);
+			laugh_S.laughPitch = (float)1;
 			laugh_M.laughAnim = m4_laughingAnimations[1];
 			laugh_M.laughAudio = (Resources.Load("Laugh/Angry/-14209_cartoon_angry_creature_mid_short_laughter_Edit") as AudioClip);
+			laugh_M.laughPitch = (float)1;
 			laugh_L.laughAnim = m4_laughingAnimations[2];
 			laugh_L.laughAudio = (Resources.Load("Laugh/Angry/-14210_cartoon_angry_creature_mid_laughter_Edit") as AudioClip);
+			laugh_L.laughPitch = (float)1;
 			laugh_XL.laughAnim = m4_laughingAnimations[3];
 			laugh_XL.laughAudio = (Resources.Load("Laugh/Angry/14149_cartoon_angry_spasmatic_laughter_Edit_2") as AudioClip);
+			laugh_XL.laughPitch = (float)1;
 		}
 		// The same four LaughingAnimation objects are reused for every monster, and only their
 		// fields are overwritten.

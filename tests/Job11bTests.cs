@@ -70,7 +70,7 @@ public class Job11bTests
 	public void Job9_FootSearchIsolatesItsToesAndReturns()
 	{
 		string o = Play("tap Foot_L\nwait 2\ninspect Statics\ninspect Foot_L\ninspect Toe_L0\ninspect Toe_R0\ninspect Arm_L\n"
-			+ "drag Toe_L0 0 -60 0.3\nwait 0.5\ntap Foot_L\nwait 2\ninspect Statics\ninspect Foot_L\ninspect Toe_L0\ninspect Arm_L\ninspect Belly\n"
+			+ "drag Toe_L0 0 -60 0.3\nwait 0.5\ninspect Limit_Toes\ntap Foot_L\nwait 2\ninspect Statics\ninspect Foot_L\ninspect Toe_L0\ninspect Arm_L\ninspect Belly\n"
 			+ "tap Foot_R\nwait 2\ninspect Toe_R0\ntap FeetReturner\nwait 2\ninspect Statics\n");
 		Assert.Contains("feetSearchMode = true", At(o, "inspect Statics", 0));
 		Assert.False(On(o, "Foot_L"));
@@ -78,6 +78,8 @@ public class Job11bTests
 		Assert.False(On(o, "Toe_R0"));
 		Assert.False(On(o, "Arm_L"));
 		Assert.Contains("sound: Stretch", At(o, "drag Toe_L0 0 -60 0.3"));
+		// the toe let go, its limiter stops catching the input plane's rays
+		Assert.False(On(o, "Limit_Toes"));
 		// a tap on the foot again returns, colliders as before
 		Assert.Contains("feetSearchMode = false", At(o, "inspect Statics", 1));
 		Assert.True(On(o, "Foot_L", 1));

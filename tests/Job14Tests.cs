@@ -77,8 +77,8 @@ screen
 		Assert.True(File.Exists(Path.Combine(data, "Screenshot_000.png")));
 		Assert.True(File.Exists(Path.Combine(data, "Screenshot_001.png")));
 		string[] screens = Outputs(output, "screen");
-		// the frame counter's window shows the mean rate, ShowFPS's text the rate
-		Assert.Contains("gui: 60.0 | Min: 60", screens[0]);
+		// the frame counter's window shows the mean rate and the single frames' extremes, ShowFPS's text the rate
+		Assert.Contains("gui: 60.0 | Min: 60 | Max: 60 /", screens[0]);
 		Assert.Contains("text FPS_Text: 60", screens[0]);
 		string[] inspects = Outputs(output, "inspect");
 		// the spheres show: green while the player has control, red in pause; behaviours paused: red
