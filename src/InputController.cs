@@ -103,7 +103,7 @@ public class InputController : MonoBehaviour
 		
 		localInputPlane = GameObject.Find("LocalInputPlane");
 		
-		GameObject monsterObj = (GameObject)GameObject.Find("__MonsterController");
+		GameObject monsterObj = GameObject.Find("__MonsterController");
 		if(monsterObj)
 			monsterController = (MonsterController)monsterObj.GetComponent(typeof(MonsterController));
 		
@@ -124,11 +124,11 @@ public class InputController : MonoBehaviour
 		int footSearchMask = 1 << (int)Layers.FootSearch;
 		int mouthCloserMask = 1 << (int)Layers.MouthCloser;
 		int toesMask = 1 << (int)Layers.Toes;
-		int beComputedMask = 1 << (int)Layers.Belly;
+		int bellyLayerMask = 1 << (int)Layers.Belly;
 
 		// Used by OnClickCheckBelly, so a finger held on empty space can still reach a belly or
 		// blocker collider; the input blocker layer is also in the main mask.
-		bellyMask = inputBlockerMask | beComputedMask;
+		bellyMask = inputBlockerMask | bellyLayerMask;
 		
 		bugMask = 1 << (int)Layers.Bugs;
 		guiBugMask = 1 << (int)Layers.GuiBugs;
@@ -163,9 +163,9 @@ public class InputController : MonoBehaviour
 		ignoreInputHoldAndRelease = true;
 		
 		if(!Statics.atBugsMenu)
-			OnClickRelease((Vector2)Input.mousePosition);
+			OnClickRelease(Input.mousePosition);
 		else
-			OnClickReleaseStorage((Vector2)Input.mousePosition);
+			OnClickReleaseStorage(Input.mousePosition);
 	}
 	
 	/// <summary>
@@ -300,7 +300,7 @@ public class InputController : MonoBehaviour
 		clickStartPos = clickedAt;
 		Statics.dragTriggered = false;
 		
-		Vector3 planeNormal = new Vector3();
+		Vector3 limiterDirection = new Vector3();
 		Vector3 vector = new Vector3();
 		
 		Ray ray;
@@ -322,7 +322,7 @@ public class InputController : MonoBehaviour
 
         // This check runs before monsterController.Clicked, so a tap that cancels the laugh is
         // never reported as a click on the node.
-        if (Statics.playingLaughAnimation && clickedObj != null && clickedObj.layer == 13)// clicking an animated node during the laugh animation cancels the laugh.
+        if (Statics.playingLaughAnimation && clickedObj != null && clickedObj.layer == (int)Layers.AnimNode)// clicking an animated node during the laugh animation cancels the laugh.
         {
             Statics.stopFullAnimation = true;
             clickedObj = null;
@@ -338,11 +338,11 @@ public class InputController : MonoBehaviour
 		{
 			if(clickedObj != null)
 			{
-				if(clickedObj.layer == 10)     			// Eye		
+				if(clickedObj.layer == (int)Layers.Eyes)     			// Eye		
 					Statics.stopFullAnimation = true;
-				else if(clickedObj.layer == 8) 				// Mouth	
+				else if(clickedObj.layer == (int)Layers.Mouth) 				// Mouth	
 					Statics.stopFullAnimation = true;
-				else if(clickedObj.layer == 18 || clickedObj.layer == 14)			// FeetReturnerClickableScene Head 	
+				else if(clickedObj.layer == (int)Layers.FootSearch || clickedObj.layer == (int)Layers.Head)			// FeetReturnerClickableScene Head 	
 					Statics.stopFullAnimation = true;
 			}
 		}
@@ -357,7 +357,7 @@ public class InputController : MonoBehaviour
 				
 			}
 			
-			if(clickedObj.layer == 8) // Mouth
+			if(clickedObj.layer == (int)Layers.Mouth) // Mouth
 			{
 				clickedObjInitPos = clickedObj.transform.position;
 				
@@ -372,16 +372,16 @@ public class InputController : MonoBehaviour
                 // to the lip node, with depth ignored, so the drag limit is set by where on the
                 // lips the touch landed.
                 vector = clickedObj.transform.position - gameplayObj.transform.position;
-                planeNormal = new Vector3(vector.x, vector.y, 0);
+                limiterDirection = new Vector3(vector.x, vector.y, 0);
 				
-				limit_Mouth.transform.right = -planeNormal.normalized;
+				limit_Mouth.transform.right = -limiterDirection.normalized;
 				
 				Statics.clickedNode = true;
 				
 				clickedIndex = monsterController.lipsNodes.IndexOf(clickedObj.transform);
 				originalNodePos = clickedObj.transform.position;
 			}
-			else if(clickedObj.layer == 10) // Eye
+			else if(clickedObj.layer == (int)Layers.Eyes) // Eye
 			{
 				if(gameplayObj.collider.enabled)
 				{
@@ -406,7 +406,7 @@ public class InputController : MonoBehaviour
 				clickedIndex = monsterController.eyeScripts.IndexOf((Eye)clickedObj.GetComponent(typeof(Eye)));
 				originalNodePos = clickedObj.transform.position;
 			}
-			else if(clickedObj.layer == 15 || clickedObj.layer == 19) // Polyps, Toes
+			else if(clickedObj.layer == (int)Layers.Polyps || clickedObj.layer == (int)Layers.Toes) // Polyps, Toes
 			{
 				// For polyps and toes the local input plane is moved onto the node, and the
 				// limiter copies its rotation before any adjustment.
@@ -414,9 +414,9 @@ public class InputController : MonoBehaviour
 				
 				clickedObjInitPos = clickedObj.transform.position;
                 
-				if(clickedObj.layer == 15)				// Polyp
+				if(clickedObj.layer == (int)Layers.Polyps)				// Polyp
 					limiter = limit_Polyps;
-				else if(clickedObj.layer == 19) 		// Toes
+				else if(clickedObj.layer == (int)Layers.Toes) 		// Toes
 					limiter = limit_Toes;
 				
 				limiter.collider.enabled = true;
@@ -427,17 +427,17 @@ public class InputController : MonoBehaviour
 				
 				limiter.transform.rotation = localInputPlane.transform.rotation;
 				
-				if(clickedObj.layer == 15)		// Polyp
+				if(clickedObj.layer == (int)Layers.Polyps)		// Polyp
 				{
 					// The polyp's backward axis is projected onto the input plane. The angle
 					// between that and the plane's up axis rotates the limiter about Z, and the
 					// sign of cross.y sets the direction, so the limiter lines up with the polyp's
 					// facing.
-					planeNormal = ProjectVectorOnPlane(localInputPlane.transform.forward, -clickedObj.transform.forward);
+					limiterDirection = ProjectVectorOnPlane(localInputPlane.transform.forward, -clickedObj.transform.forward);
 					
-					var deltaAngle = Vector3.Angle(localInputPlane.transform.up, planeNormal);
+					var deltaAngle = Vector3.Angle(localInputPlane.transform.up, limiterDirection);
 					
-					Vector3 cross = Vector3.Cross(localInputPlane.transform.up, planeNormal);
+					Vector3 cross = Vector3.Cross(localInputPlane.transform.up, limiterDirection);
 					
 					Quaternion deltaRotation = new Quaternion();
 					
@@ -452,30 +452,30 @@ public class InputController : MonoBehaviour
 				
 				Statics.clickedNode = true;
 				
-				if(clickedObj.layer == 15)				// Polyps
+				if(clickedObj.layer == (int)Layers.Polyps)				// Polyps
 					clickedIndex = monsterController.polyps.IndexOf(clickedObj.transform);
-				else if(clickedObj.layer == 19)			// Toes
+				else if(clickedObj.layer == (int)Layers.Toes)			// Toes
 					clickedIndex = monsterController.toes.IndexOf(clickedObj.transform);
 				
 				originalNodePos = clickedObj.transform.position;
 			}
-            else if (clickedObj.layer == 21)	// hider clicked
+            else if (clickedObj.layer == (int)Layers.Bugs)	// hider clicked
             {
-                HideAndSeek hs = (HideAndSeek)gameplayObj.GetComponent(typeof(HideAndSeek));
-                hs.BugTapped(clickedObj);
+                HideAndSeek hideAndSeek = (HideAndSeek)gameplayObj.GetComponent(typeof(HideAndSeek));
+                hideAndSeek.BugTapped(clickedObj);
                 // The tap is handed to HideAndSeek and the target is cleared, so a hidden bug is
                 // never dragged or released like a body node.
                 clickedObj = null;
             }
-			else if(clickedObj.layer == 12 || clickedObj.layer == 25)	// Head or FeetReturnerClickableScene
+			else if(clickedObj.layer == (int)Layers.Podest || clickedObj.layer == (int)Layers.FeetReturner)	// Head or FeetReturnerClickableScene
 			{
 				Statics.rotateCam = true;
 			}
-			else if (clickedObj.layer == 13)	// AnimNode
+			else if (clickedObj.layer == (int)Layers.AnimNode)	// AnimNode
 			{
 				Statics.animatingNode = true;
 			}
-			else if (clickedObj.layer == 26)	// Laughable - head laughing
+			else if (clickedObj.layer == (int)Layers.Belly)	// Laughable - head laughing
             {
                 if (!Statics.playingLaughAnimation)
                 {
@@ -488,8 +488,6 @@ public class InputController : MonoBehaviour
 			// object only in the screen plane.
 			if(clickedObj && Physics.Raycast (ray, out hit, 100, raycastMask) && !Statics.rotateCam)
 			{
-				
-				Vector3 point = hit.point;
 				
 				initialHit = new Vector2(hit.point.x, hit.point.y);
 				initialClickedObjPos = new Vector2(clickedObj.transform.position.x, clickedObj.transform.position.y);
@@ -521,7 +519,7 @@ public class InputController : MonoBehaviour
 			{	
 				dragging = true;
 				
-				if(clickedObj != null && clickedObj.layer != 26)
+				if(clickedObj != null && clickedObj.layer != (int)Layers.Belly)
 				{	CheckHorizontalSwipe(Mathf.Abs(vector.y));	}
 			}
 			
@@ -539,7 +537,7 @@ public class InputController : MonoBehaviour
 					
 					if(hit.collider.gameObject.tag == "Limit")
 					{
-						if(clickedObj.layer == 8) // updates gameplay z when mouth
+						if(clickedObj.layer == (int)Layers.Mouth) // updates gameplay z when mouth
 						{
 							gameplayObj.transform.position = gameplayObj.transform.position.WithZ(originalNodePos.z - deltaZ);
 							
@@ -547,7 +545,7 @@ public class InputController : MonoBehaviour
 
 							hit.point = hit.point.WithZ(gameplayObj.transform.position.z);
 						}
-						else if(clickedObj.layer == 10) // updates poi z when eyes
+						else if(clickedObj.layer == (int)Layers.Eyes) // updates poi z when eyes
 						{
 							limiter.transform.position = limiter.transform.position.WithZ(gameplayObj.transform.position.z);							
 							originalNodePos = limiter.transform.position;
@@ -559,15 +557,15 @@ public class InputController : MonoBehaviour
 					}
 					else
 					{		
-						Vector3 planeNormal = new Vector3();
+						Vector3 limiterCenter = new Vector3();
 						Vector3 direction = new Vector3();
 						
 						// The hit missed the limiter, so a ray is cast from the hit point back
 						// toward the limiter centre at the gameplay depth; its first input-plane
 						// hit is used as the clamped drag point.
-						planeNormal = new Vector3(limiter.transform.position.x, limiter.transform.position.y, gameplayObj.transform.position.z);
+						limiterCenter = new Vector3(limiter.transform.position.x, limiter.transform.position.y, gameplayObj.transform.position.z);
 						
-						direction = hit.point - planeNormal;
+						direction = hit.point - limiterCenter;
 						
 						ray = new Ray(hit.point - new Vector3(0,0,0), -direction);
 						
@@ -577,13 +575,13 @@ public class InputController : MonoBehaviour
 							
 							deltaZ = (initialClickedObjPos - new Vector2(hit.point.x, hit.point.y)).magnitude;
 							
-							if(clickedObj.layer == 8) // updates gameplay z when mouth
+							if(clickedObj.layer == (int)Layers.Mouth) // updates gameplay z when mouth
 							{
 								gameplayObj.transform.position = gameplayObj.transform.position.WithZ(originalNodePos.z - deltaZ);
 								
 								limiter.transform.position = limiter.transform.position.WithZ(originalNodePos.z - deltaZ);
 							}
-							else if(clickedObj.layer == 10) // updates poi z when eyes
+							else if(clickedObj.layer == (int)Layers.Eyes) // updates poi z when eyes
 							{
 								limiter.transform.position = limiter.transform.position.WithZ(gameplayObj.transform.position.z);
 								originalNodePos = limiter.transform.position;
@@ -612,15 +610,15 @@ public class InputController : MonoBehaviour
 					{
 						deltaZ = (initialClickedObjPos - new Vector2(hit.point.x, hit.point.y)).magnitude;
 						
-						Vector3 planeNormal = new Vector3();
+						Vector3 limiterCenter = new Vector3();
 						Vector3 direction = new Vector3();
 						
 						// Same clamp for polyps and toes: a hit on the local input plane is pulled
 						// back toward the limiter's full 3D position until it meets an input-plane
 						// collider.
-						planeNormal = new Vector3(limiter.transform.position.x, limiter.transform.position.y, limiter.transform.position.z);
+						limiterCenter = new Vector3(limiter.transform.position.x, limiter.transform.position.y, limiter.transform.position.z);
 						
-						direction = hit.point - planeNormal;
+						direction = hit.point - limiterCenter;
 						
 						ray = new Ray(hit.point, -direction);
 						
@@ -650,12 +648,12 @@ public class InputController : MonoBehaviour
 				}
 			}	
 			// comando de mouth fechar lips, pra nao precisar clicar nela.
-			else if(clickedObj != null && dragging && clickedObj.layer == 22)
+			else if(clickedObj != null && dragging && clickedObj.layer == (int)Layers.MouthCloser)
 			{
 				DragClosestLipsNode(hit.point);
 			}
             // comando para dar trigger de animações no corpo
-			else if(clickedObj != null && dragging && clickedObj.layer == 26 && !Statics.playingLaughAnimation)
+			else if(clickedObj != null && dragging && clickedObj.layer == (int)Layers.Belly && !Statics.playingLaughAnimation)
 			{
 				monsterController.DoLaugh();
 			}
@@ -664,8 +662,7 @@ public class InputController : MonoBehaviour
 			{
 				// Horizontal movement divided by screen width: a 54 px move on a 1080 px screen
 				// gives 0.05 of camera input for this frame.
-				float newPosition = (1f/Screen.width)*1f*deltaMoved.x;
-				Statics.CamInputHorizontal = newPosition;
+				Statics.CamInputHorizontal = (1f/Screen.width)*1f*deltaMoved.x;
 				Statics.camAtDefaultPos = false;				
 			}
 
@@ -673,7 +670,7 @@ public class InputController : MonoBehaviour
             {
                 // With no target, or on layer 17, a held finger keeps probing for belly and
                 // blocker colliders.
-                if ((clickedObj == null) || (clickedObj != null && clickedObj.layer == 17))
+                if ((clickedObj == null) || (clickedObj != null && clickedObj.layer == (int)Layers.InputBlocker))
                 {
                     OnClickCheckBelly(holdAt);
                 }
@@ -722,7 +719,7 @@ public class InputController : MonoBehaviour
 				gameplayObj.transform.position = gameplayObj.transform.position.WithZ(clickedObj.transform.position.z);
 			}
 			
-			if (clickedObj.layer == 26)	// Laughable - head laughing
+			if (clickedObj.layer == (int)Layers.Belly)	// Laughable - head laughing
             {
                 if (!Statics.playingLaughAnimation)
                 {
@@ -787,23 +784,23 @@ public class InputController : MonoBehaviour
 				monsterController.ReleaseNode(clickedObj, dragging, deltaDis);
 			}
 			//nao use touchdistance para diferenciar o drag, use dragging que eh powerapp.
-			if(clickedObj != null && clickedObj.layer == 14) 
+			if(clickedObj != null && clickedObj.layer == (int)Layers.Head) 
 			{	StartCoroutine(monsterController.GoToHeadSearch());}
-			else if(clickedObj != null && !dragging && clickedObj.layer == 12 && Statics.headSearchMode) 			// HEAD
+			else if(clickedObj != null && !dragging && clickedObj.layer == (int)Layers.Podest && Statics.headSearchMode) 			// HEAD
 			{
 				if(Statics.canExitPolyps == 0)
 					StartCoroutine(monsterController.GoToDefaultSearch(true));
 			}
-			else if(clickedObj != null && !dragging && clickedObj.layer == 25 && Statics.feetSearchMode) 	// SCENE FEET
+			else if(clickedObj != null && !dragging && clickedObj.layer == (int)Layers.FeetReturner && Statics.feetSearchMode) 	// SCENE FEET
 			{	StartCoroutine(monsterController.GoToDefaultSearch(true));	}
-			else if(clickedObj != null && clickedObj.layer == 18)		// RETURNER FEET
+			else if(clickedObj != null && clickedObj.layer == (int)Layers.FootSearch)		// RETURNER FEET
 			{	
 				if(!Statics.feetSearchMode)
 					StartCoroutine(monsterController.GoToFootSearch((FootInfo)clickedObj.GetComponent(typeof(FootInfo))));
 				else
 					StartCoroutine(monsterController.GoToDefaultSearch(true));
 			}
-			else if(clickedObj != null && clickedObj.layer == 22)		// Lips Collider
+			else if(clickedObj != null && clickedObj.layer == (int)Layers.MouthCloser)		// Lips Collider
 			{
 				monsterController.ReleaseNode(clickedObj, dragging, deltaDis);
 			}
@@ -848,7 +845,7 @@ public class InputController : MonoBehaviour
 		{
 			// A chain starts only on a layer 24 bug and only when no chain exists. The scroll view
 			// is disabled so the drag links bugs and does not scroll the grid.
-			if(clickedObj.layer == 24 && connectedBugs.Count == 0)
+			if(clickedObj.layer == (int)Layers.GuiBugs && connectedBugs.Count == 0)
 			{
 				Statics.draggingBug = true; 
 				scrollCollider.enabled = false;
@@ -868,8 +865,6 @@ public class InputController : MonoBehaviour
 			
 			if(clickedObj && Physics.Raycast (ray, out hit, 100, raycastMask) && !Statics.rotateCam)
 			{
-				Vector3 point = hit.point;
-				
 				initialHit = new Vector2(hit.point.x, hit.point.y);
 				initialClickedObjPos = new Vector2(clickedObj.transform.position.x, clickedObj.transform.position.y);
 				
@@ -953,9 +948,9 @@ public class InputController : MonoBehaviour
 					placesAtConnected.Add(bugScript.myPlaceInGrid);
 				}
 				
-				GUI_Control guControl = (GUI_Control)this.gameObject.GetComponent(typeof(GUI_Control));
+				GUI_Control guiControl = (GUI_Control)this.gameObject.GetComponent(typeof(GUI_Control));
 				
-				guControl.CollectBugs(placesAtConnected);
+				guiControl.CollectBugs(placesAtConnected);
 				
 				scrollCollider.enabled = true;;
 			}
@@ -1012,7 +1007,7 @@ public class InputController : MonoBehaviour
 		
 		if(clickedObj)
 		{
-			if(clickedObj.layer == 15 || clickedObj.layer == 19)	// Polyp and Toes
+			if(clickedObj.layer == (int)Layers.Polyps || clickedObj.layer == (int)Layers.Toes)	// Polyp and Toes
 				return;
 		}
 		
