@@ -64,16 +64,16 @@ public class Bug : MonoBehaviour {
 		// nulls. The eyes and eyeballs lists are only appended to, so calling this twice leaves
 		// duplicates.
 		foreach (GameObject nullEye in eyeTypes[speciesDef.eyes].eyeNulls) {
-			GameObject numEye = (GameObject)Object.Instantiate(eyePrefab,nullEye.transform.position, Quaternion.identity);
+			GameObject eyeInstance = (GameObject)Object.Instantiate(eyePrefab,nullEye.transform.position, Quaternion.identity);
 			
-			numEye.transform.parent=nullEye.transform;
-			numEye.transform.localScale=Vector3.one;
-			numEye.transform.localEulerAngles=Vector3.zero;
-			numEye.transform.localPosition=Vector3.zero;
+			eyeInstance.transform.parent=nullEye.transform;
+			eyeInstance.transform.localScale=Vector3.one;
+			eyeInstance.transform.localEulerAngles=Vector3.zero;
+			eyeInstance.transform.localPosition=Vector3.zero;
 			
-			eyes.Add(numEye);
-			eyeballs.Add(((BugzEye)numEye.GetComponent(typeof(BugzEye))).eyeball.transform);
-			foreach(Transform childEye in numEye.transform) {
+			eyes.Add(eyeInstance);
+			eyeballs.Add(((BugzEye)eyeInstance.GetComponent(typeof(BugzEye))).eyeball.transform);
+			foreach(Transform childEye in eyeInstance.transform) {
 				childEye.gameObject.renderer.material = bugMtls[speciesDef.color];
 			}
 			

@@ -76,22 +76,22 @@ public class MonsterBehaviour:MonoBehaviour
 	public virtual void  Start (){
 		monsterController = (MonsterController)gameObject.GetComponent(typeof(MonsterController));
 		
-		// Face clips go on layer 3 with additive blending so they mix over the body animation
+		// Face clips go on layer 3 with Blend mode so they mix over the body animation
 		// instead of replacing it.
 		monsterAnimation = (Animation)monsterController.monster.GetComponent(typeof(Animation));
-		foreach (AnimationClip i in faceAnimations)
+		foreach (AnimationClip clip in faceAnimations)
 		{
-			monsterAnimation[i.name].blendMode = AnimationBlendMode.Blend;	
-			monsterAnimation[i.name].layer = 3;
+			monsterAnimation[clip.name].blendMode = AnimationBlendMode.Blend;	
+			monsterAnimation[clip.name].layer = 3;
 		}
 		
 		
 		// The idle presets come first and the named slots after; SetBehaviour searches this list
 		// by name, and if two presets share a name the later one wins.
 		allBehaviours.Clear();
-		foreach(BehaviourData i in idleBehaviours)
+		foreach(BehaviourData behaviour in idleBehaviours)
 		{
-			allBehaviours.Add(i);	
+			allBehaviours.Add(behaviour);	
 		}
 		allBehaviours.Add(mouthSearchBehaviour);
 		allBehaviours.Add(eyeSearchBehaviour);
@@ -117,11 +117,11 @@ public class MonsterBehaviour:MonoBehaviour
 	/// </summary>
 	public virtual void  SetBehaviour(string behaviourName){
 		BehaviourData newBehaviour = null;
-		foreach(BehaviourData i in allBehaviours)
+		foreach(BehaviourData behaviour in allBehaviours)
 		{
-			if (i.name == behaviourName)
+			if (behaviour.name == behaviourName)
 			{
-				newBehaviour = i;	
+				newBehaviour = behaviour;	
 			}
 		}
 		if (null == newBehaviour)
@@ -207,8 +207,8 @@ public class MonsterBehaviour:MonoBehaviour
 	}
 	
 	
-	public virtual void  SetEyelids(string toEyelids, float eyelidTranstionSpeed){
-		monsterController.SetEyelidsTo(toEyelids, eyelidTranstionSpeed);
+	public virtual void  SetEyelids(string toEyelids, float eyelidTransitionSpeed){
+		monsterController.SetEyelidsTo(toEyelids, eyelidTransitionSpeed);
 	}
 	
 	
@@ -286,57 +286,55 @@ public class MonsterBehaviour:MonoBehaviour
 	/// </summary>
 	public virtual void  SetFace(string toFace, bool setAsCurrent){
 		if(Statics.isDebug){Debug.Log("TheMagicDoctorBehaviour.SetFace to "+toFace);}
-		AnimationClip animation = null;
-		bool isOpened = false;
+		AnimationClip faceClip = null;
 		switch (toFace)
 		{
 			case "Default":
-				animation = faceAnimations[0];
+				faceClip = faceAnimations[0];
 				monsterController.SetMouthToClosed();
 				break;
 			case "Smile":
-				animation = faceAnimations[1];
+				faceClip = faceAnimations[1];
 				monsterController.SetMouthToNormal();
 				break;
 			case "Sad":
-				animation = faceAnimations[2];
+				faceClip = faceAnimations[2];
 				monsterController.SetMouthToNormal();
 				break;
 			case "Uu":
-				animation = faceAnimations[3];
+				faceClip = faceAnimations[3];
 				monsterController.SetMouthToNormal();
 				break;
 			case "Meh":
-				animation = faceAnimations[4];
+				faceClip = faceAnimations[4];
 				monsterController.SetMouthToNormal();
 				break;
 			// "Opened" has no clip, so the mouth opens but the face animation already playing and
 			// Statics.currentFace both stay as they are.
 			case "Opened":
-				animation = null;
-				isOpened = true;
+				faceClip = null;
 				monsterController.SetMouthToOpen();
 				break;
 			default:
 				Debug.LogWarning("Could not set face to "+toFace+". Face behaviour not defined");
 				return;
 		}
-		if (animation != null)
+		if (faceClip != null)
 		{
 			// Passing false crossfades the face without recording it as the current face.
 			if (setAsCurrent)
 				Statics.currentFace = toFace;
-			monsterAnimation[animation.name].speed = 1;
+			monsterAnimation[faceClip.name].speed = 1;
 			// Fades in over 0.2 seconds and stops other clips on layer 3, so only one face plays
 			// at a time.
-			monsterAnimation.CrossFade(animation.name, 0.20f, PlayMode.StopSameLayer);
+			monsterAnimation.CrossFade(faceClip.name, 0.20f, PlayMode.StopSameLayer);
 		}
 	}
 	
 	public virtual void  PlayTestFace(){
-		AnimationClip animation = faceAnimations[3];
-		monsterAnimation[animation.name].speed = 1;
-		monsterAnimation.CrossFade(animation.name, 0.20f, PlayMode.StopSameLayer);
+		AnimationClip faceClip = faceAnimations[3];
+		monsterAnimation[faceClip.name].speed = 1;
+		monsterAnimation.CrossFade(faceClip.name, 0.20f, PlayMode.StopSameLayer);
 	}
 	
 	
