@@ -27,7 +27,7 @@ public class AnimatedNode : MonoBehaviour
 		animation[myAnimation.name].blendMode = AnimationBlendMode.Blend;
 		animation[myAnimation.name].layer = animationsLayer;
 		// Speed zero holds the clip still; Blend and the layer let it mix with other clips.
-		animation[myAnimation.name].speed = (float) 0;
+		animation[myAnimation.name].speed = 0;
 	}
 
 	public virtual void Main()

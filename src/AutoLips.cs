@@ -16,9 +16,7 @@ public class AutoLips : MonoBehaviour
 		// Ratios at or outside 0 and 1 leave the transform untouched; 0.5 places it midway.
 		if (!(followRatio <= 0) && !(followRatio >= 1))
 		{
-			Vector3 a = lowerPair.position;
-			Vector3 a2 = upperPair.position;
-			Vector3 vector = a - a2;
+			Vector3 vector = lowerPair.position - upperPair.position;
 			transform.position = upperPair.position + (vector * followRatio);
 			transform.rotation = Quaternion.Slerp(upperPair.rotation, lowerPair.rotation, followRatio);
 		}

@@ -15,9 +15,9 @@ public class GUI_CoinGainEffect : MonoBehaviour
  /// </summary>
  public virtual System.Collections.IEnumerator DisplayCoinGain(int multiplier, int coins) {
   if (Time.timeScale != 0) {
-   yield return (object) new WaitForSeconds (0.8f);
+   yield return new WaitForSeconds (0.8f);
   } else {
-   yield return (object) new WaitForSeconds (0f);
+   yield return new WaitForSeconds (0f);
   }
   myLabel.text = "+" + coins;
   bonusLabel.text = "x" + multiplier;
@@ -30,9 +30,9 @@ public class GUI_CoinGainEffect : MonoBehaviour
    }
   }
   // After 1.75 seconds in total the whole popup object destroys itself.
-  yield return (object) new WaitForSeconds (1f);
-  yield return (object) new WaitForSeconds (0.25f);
-  yield return (object) new WaitForSeconds (0.5f);
+  yield return new WaitForSeconds (1f);
+  yield return new WaitForSeconds (0.25f);
+  yield return new WaitForSeconds (0.5f);
   Destroy (transform.gameObject);
  }
 

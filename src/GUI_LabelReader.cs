@@ -22,8 +22,7 @@ public class GUI_LabelReader : MonoBehaviour {
 	public virtual void ReadLabels() {
 		
 		labels.Clear();
-		TextAsset txtAsset = null;
-		txtAsset = ((TextAsset)Resources.Load("L_"+GUI_Control.language));
+		TextAsset txtAsset = (TextAsset)Resources.Load("L_"+GUI_Control.language);
 		// Splits on '\n' only, so a file with CRLF endings leaves '\r' at the end of each label.
 		List<string> lines = txtAsset.text.Split(new char[]{'\n'}).ToList();
 		

@@ -32,8 +32,7 @@ public class GUI_TutorialCircle : MonoBehaviour {
 		
 		if(__GameplayGO) {
 
-			TutorialManager scr = null;
-			scr  = ((TutorialManager)__GameplayGO.GetComponent(typeof(TutorialManager)));
+			TutorialManager scr = (TutorialManager)__GameplayGO.GetComponent(typeof(TutorialManager));
 			
 			// Only the circle types get a parent to follow. The icon types below are only
 			// registered and are never moved by Update.
@@ -110,10 +109,7 @@ public class GUI_TutorialCircle : MonoBehaviour {
 			Vector3 tmpVec = Camera.main.WorldToScreenPoint(myParent.position);
 			Vector3 screenToWorld = GUI_Control.nGuiCam.ScreenToWorldPoint(new Vector3(tmpVec.x, tmpVec.y, GUI_Control.nGuiCam.nearClipPlane));
 			
-			float tmpX = screenToWorld.x;
-			float tmpY = screenToWorld.y;
-			
-			transform.position = new Vector3(tmpX, tmpY, transform.position.z);
+			transform.position = new Vector3(screenToWorld.x, screenToWorld.y, transform.position.z);
 			
 			// Both values are squared distances. The +30 adds slack in squared units to the
 			// camera-to-blocker range, so the parent counts as near until a little past it.

@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 [Serializable]
 public class ShowFPS : MonoBehaviour
@@ -18,7 +17,7 @@ public class ShowFPS : MonoBehaviour
 
 	public virtual void Start()
 	{
-		if (!((UnityEngine.Object) guiText))
+		if (!guiText)
 		{
 			MonoBehaviour.print("FramesPerSecond needs a GUIText component!");
 			enabled = false;
@@ -45,14 +44,14 @@ public class ShowFPS : MonoBehaviour
 		{
 			if (showDelta)
 			{
-				guiText.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition((accum / (float) frames).ToString("f2"), " delta :"), Time.deltaTime.ToString()), " deltaSM :"), Time.smoothDeltaTime.ToString());
+				guiText.text = (accum / frames).ToString("f2") + " delta :" + Time.deltaTime.ToString() + " deltaSM :" + Time.smoothDeltaTime.ToString();
 			}
 			if (!showDelta)
 			{
-				guiText.text = (accum / (float) frames).ToString("f0");
+				guiText.text = (accum / frames).ToString("f0");
 			}
 			timeleft = updateInterval;
-			accum = (float) 0;
+			accum = 0;
 			frames = 0;
 		}
 	}

@@ -45,7 +45,6 @@ namespace Boo.Lang.Runtime
 			return Convert.ToInt32(value);
 		}
 
-		public static string op_Addition(string lhs, string rhs) { return lhs + rhs; }
 	}
 }
 
