@@ -1260,19 +1260,19 @@ using System.Collections.Generic;
 	}
 	public IEnumerator SetStartupAnimations()
 	{
-		foreach(AnimationClip s in startupAnimations)
+		foreach(AnimationClip clip in startupAnimations)
 		{
 			// A very large speed makes each startup clip finish within a frame, so its end pose is
 			// applied almost at once while the wait still follows clip order.
-			monsterAnimation[s.name].speed = 200000.0f;
-			monsterAnimation.Play(s.name);
+			monsterAnimation[clip.name].speed = 200000.0f;
+			monsterAnimation.Play(clip.name);
 			
 			while (monsterAnimation.isPlaying && !Statics.stopWhiles) yield return null; 
 		}
 		
-		foreach (Eye eye_ in eyeScripts) 
+		foreach (Eye eye in eyeScripts) 
 		{
-			StartCoroutine(eye_.SetEyelidState("Default", 200));
+			StartCoroutine(eye.SetEyelidState("Default", 200));
 		}
 		
 		while(!Statics.eyeStateFinished && !Statics.stopWhiles) yield return null;
@@ -1387,8 +1387,7 @@ using System.Collections.Generic;
 			
 			fingerEyeTgt.position 	 	= new Vector3(dragPos.x, dragPos.y, fingerEyeTgt.position.z);
 			
-			Vector3 result 				= new Vector3(dragPos.x, dragPos.y, dragPos.z);
-			Vector3 forceVector 		= result - originalPos;
+			Vector3 forceVector 		= dragPos - originalPos;
 
 			lipsNodeScripts[draggedIndex].MoveNode(forceVector, 1.0f, dragDistance*mouthNodeRotAmt);
 
@@ -1435,8 +1434,7 @@ using System.Collections.Generic;
 			
 			fingerEyeTgt.position 	 	= new Vector3(dragPos.x, dragPos.y, fingerEyeTgt.position.z);
 
-			Vector3 result 				= new Vector3(dragPos.x, dragPos.y, dragPos.z);
-			Vector3 forceVector 		= result - originalPos;
+			Vector3 forceVector 		= dragPos - originalPos;
 			
 			eyeScripts[draggedIndex].MoveEyelids(forceVector, 1.0f, forceVector.magnitude*eyelidNodeRotAmt, screenDragVector);
 		}
@@ -1454,8 +1452,7 @@ using System.Collections.Generic;
 			
 			fingerEyeTgt.position 	 	= new Vector3(dragPos.x, dragPos.y, fingerEyeTgt.position.z);
 
-			Vector3 result 				= new Vector3(dragPos.x, dragPos.y, dragPos.z);
-			Vector3 forceVector 		= result - originalPos;
+			Vector3 forceVector 		= dragPos - originalPos;
 
 			polypNodeScripts[draggedIndex].MoveNode(forceVector, 1.0f, 0);
 		}
@@ -1477,8 +1474,7 @@ using System.Collections.Generic;
 
 			fingerEyeTgt.position 	 	= new Vector3(dragPos.x, dragPos.y, fingerEyeTgt.position.z);
 
-			Vector3 result 				= new Vector3(dragPos.x, dragPos.y, dragPos.z);
-			Vector3 forceVector 		= result - originalPos;
+			Vector3 forceVector 		= dragPos - originalPos;
 
 			toeNodeScripts[draggedIndex].MoveNode(forceVector, 1.0f, dragDistance*toeNodeRotAmt);
 		}
@@ -1640,7 +1636,7 @@ using System.Collections.Generic;
 		
 		if(Statics.tongueIn) StartCoroutine(AnimateTongue(-1.0f, 3.0f));
 		
-		foreach (Node li in lipsNodeScripts) StartCoroutine(li.ReleaseStretch(mouthSpringSpeed, mouthSpringCurve));
+		foreach (Node lipNode in lipsNodeScripts) StartCoroutine(lipNode.ReleaseStretch(mouthSpringSpeed, mouthSpringCurve));
 		
 		StartCoroutine(SlapMouth(dragDistance));
 		
@@ -1741,18 +1737,18 @@ using System.Collections.Generic;
 	{	
 		Statics.canControl--;
 		
-		foreach (Eye pokedEye in eyeScripts) 
+		foreach (Eye eye in eyeScripts) 
 		{
-			if(pokedEye.eyePoked)
+			if(eye.eyePoked)
 			{
-				pokedEye.ReleaseEyeStretch(eyeSpringSpeed);
+				eye.ReleaseEyeStretch(eyeSpringSpeed);
 				
 				if(Statics.tutorialActive) 
 				{
-					GameObject.Find("__Gameplay").GetComponent<TutorialManager>().DoneEyeStretchTut(pokedEye.gameObject);
+					GameObject.Find("__Gameplay").GetComponent<TutorialManager>().DoneEyeStretchTut(eye.gameObject);
 				}
 			}
-			else StartCoroutine(pokedEye.CloseEye(blinkingSpeed));
+			else StartCoroutine(eye.CloseEye(blinkingSpeed));
 		}
 		
 		monsterAudio.PlaySlap();
@@ -2088,10 +2084,10 @@ using System.Collections.Generic;
 			
 			// Each lipsParent child must hold a segment child, which in turn holds the draggable
 			// node; upperLips and lowerLips must have at least as many children, matched by index.
-			Transform lSegm	= lipsAutomatic[l].GetChild(0);
-			Transform lTranform 	= lSegm.GetChild(0);
+			Transform lipSegment	= lipsAutomatic[l].GetChild(0);
+			Transform lipNode 	= lipSegment.GetChild(0);
 				
-			lipsNodes.Add(lTranform);
+			lipsNodes.Add(lipNode);
 			
 			((AutoLips) lipsAutomatic[l].GetComponent(typeof(AutoLips))).upperPair 			= upperLips[l];
 			((AutoLips) lipsAutomatic[l].GetComponent(typeof(AutoLips))).lowerPair 			= lowerLips[l];
@@ -2191,15 +2187,15 @@ using System.Collections.Generic;
 			eyeNodeScripts.Add((Node) n.gameObject.GetComponent(typeof(Node)));
 		}
 		
-		foreach (Eye eye_ in eyeScripts) 
+		foreach (Eye eye in eyeScripts) 
 		{
-			eye_.eyeWiggleX		= eyeWiggleX;
-			eye_.eyeWiggleY		= eyeWiggleY;
+			eye.eyeWiggleX		= eyeWiggleX;
+			eye.eyeWiggleY		= eyeWiggleY;
 			
-			eye_.SetVars();
+			eye.SetVars();
 			
-			foreach(GameObject hidingPlace in eye_.myHidingPlaces) hideAndSeek.eyeHidingPlaces.Add(hidingPlace);
-			foreach(GameObject lidMesh in eye_.eyelidMeshes) 
+			foreach(GameObject hidingPlace in eye.myHidingPlaces) hideAndSeek.eyeHidingPlaces.Add(hidingPlace);
+			foreach(GameObject lidMesh in eye.eyelidMeshes) 
 			monsterEyelidMeshes.Add(lidMesh);
 		}
 		
@@ -2274,11 +2270,11 @@ using System.Collections.Generic;
 
 	public void SetMouthNodesOriginalPositions()
 	{	
-		foreach (Node object_ in lipsNodeScripts) 
+		foreach (Node node in lipsNodeScripts) 
 		{
-			object_.SetOriginalPos();
+			node.SetOriginalPos();
 			
-			if(debuggingMouth && object_.gameObject.renderer) object_.gameObject.renderer.material = debugMat1;
+			if(debuggingMouth && node.gameObject.renderer) node.gameObject.renderer.material = debugMat1;
 		}
 		
 		Statics.mouthStretched = false;
@@ -2286,19 +2282,19 @@ using System.Collections.Generic;
 	
 	public void SetEyesNodesOriginalPositions()
 	{	
-		foreach (Node object_ in eyeNodeScripts) object_.SetOriginalPos();
+		foreach (Node node in eyeNodeScripts) node.SetOriginalPos();
 	
 		Statics.eyeStretched = false;
 	}
 	
 	public void SetPolypNodesOriginalPositions()
 	{
-		foreach (Node object_ in polypNodeScripts) object_.SetOriginalPos();
+		foreach (Node node in polypNodeScripts) node.SetOriginalPos();
 	}
 	
 	public void SetToeNodesOriginalPositions()
 	{
-		foreach (Node object_ in toeNodeScripts) object_.SetOriginalPos();
+		foreach (Node node in toeNodeScripts) node.SetOriginalPos();
 		
 		Statics.toeStretched = false;
 	}
