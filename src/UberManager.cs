@@ -12,7 +12,7 @@ public class UberManager : MonoBehaviour
 	/// Upper bound for music volume, copied from the instance field musicVolume in Start.
 	/// </summary>
 	[NonSerialized]
-	public static float maxMusicVolume = (float)0.8;
+	public static float maxMusicVolume = 0.8f;
 
 	public float appVersion;
 
@@ -20,7 +20,7 @@ public class UberManager : MonoBehaviour
 
 	public List<BugSpecies> testingSpecies = new List<BugSpecies>();
 
-	public float musicVolume = (float)0.8;
+	public float musicVolume = 0.8f;
 
 	public int storageLimit = 400;
 
@@ -324,7 +324,7 @@ public class UberManager : MonoBehaviour
 	public UberManager()
 	{
 		testingSpecies = new List<BugSpecies>();
-		musicVolume = (float)0.8;
+		musicVolume = 0.8f;
 		storageLimit = 400;
 		debugSortedSpecies = new List<BugSpecies>();
 		debugCaughtSpecies = new List<BugSpecies>();
@@ -335,10 +335,10 @@ public class UberManager : MonoBehaviour
 		debugCaughtColumn_4 = new List<BugSpecies>();
 		debugCaughtColumn_5 = new List<BugSpecies>();
 		debugVisibleGuiBugs = new List<GameObject>();
-		laugh_S = new LaughingAnimation(null, null, (float)1);
-		laugh_M = new LaughingAnimation(null, null, (float)1);
-		laugh_L = new LaughingAnimation(null, null, (float)1);
-		laugh_XL = new LaughingAnimation(null, null, (float)1);
+		laugh_S = new LaughingAnimation(null, null, 1);
+		laugh_M = new LaughingAnimation(null, null, 1);
+		laugh_L = new LaughingAnimation(null, null, 1);
+		laugh_XL = new LaughingAnimation(null, null, 1);
 	}
 
 	/// <summary>
@@ -353,9 +353,9 @@ public class UberManager : MonoBehaviour
 		SecuredPlayerPrefs.SetSecretKey("YOUR_SECRET_KEY");
 		// The list must exist at full length before LoadStats, because LoadStats writes by index
 		// and reads only stats.Count names.
-		for (int i = 0; i < 23; i = checked(i + 1))
+		for (int i = 0; i < (int)Stat.NumberOfElements; i = checked(i + 1))
 		{
-			stats.Add((float)0);
+			stats.Add(0);
 		}
 		LoadStats();
 	}
@@ -374,9 +374,9 @@ public class UberManager : MonoBehaviour
 		// In FPS testing the counter runs for the whole session and qualityCheck stays set.
 		if (testingFPS)
 		{
-			((Behaviour)(FPS_Counter)base.gameObject.GetComponent(typeof(FPS_Counter))).enabled = true;
+			((FPS_Counter)base.gameObject.GetComponent(typeof(FPS_Counter))).enabled = true;
 			qualityCheck = true;
-			StartCoroutine_Auto(((FPS_Counter)(object)base.gameObject.GetComponent(typeof(FPS_Counter))).StartCounting());
+			StartCoroutine_Auto(((FPS_Counter)base.gameObject.GetComponent(typeof(FPS_Counter))).StartCounting());
 		}
 		// In GUI-bug testing the saved collection is replaced by the inspector list. The columns
 		// are left as loaded.
@@ -423,10 +423,10 @@ public class UberManager : MonoBehaviour
 		checked
 		{
 			int i = 0;
-			int num = stats.Count;
-			while (i < num)
+			int count = stats.Count;
+			while (i < count)
 			{
-				stats[i] = SecuredPlayerPrefs.GetFloat(names[i], (float)0);
+				stats[i] = SecuredPlayerPrefs.GetFloat(names[i], 0);
 				i++;
 			}
 			// dummyArray is the fallback when no saved column exists.
@@ -435,7 +435,6 @@ public class UberManager : MonoBehaviour
 			caughtColumn_3_Ints = (UnityScript.Lang.Array)SecuredPlayerPrefs.GetIntArray("caughtColumn_3_Ints", dummyArray);
 			caughtColumn_4_Ints = (UnityScript.Lang.Array)SecuredPlayerPrefs.GetIntArray("caughtColumn_4_Ints", dummyArray);
 			caughtColumn_5_Ints = (UnityScript.Lang.Array)SecuredPlayerPrefs.GetIntArray("caughtColumn_5_Ints", dummyArray);
-			names = null;
 			// Rebuilds the BugSpecies lists from the ints just loaded. It must come after the five
 			// column reads.
 			DefineCaughtSpecies();
@@ -449,23 +448,23 @@ public class UberManager : MonoBehaviour
 	public virtual void SetStatsAfterLoad()
 	{
 		Debug.Log("App Version Played Before: " + stats[Stat.appVersionPlayed.GetHashCode()]);
-		stats[Stat.appVersionPlayed.GetHashCode()] = (float)appVersion;
-		stats[Stat.numberOfStartups.GetHashCode()] = stats[Stat.numberOfStartups.GetHashCode()] + (float)1;
+		stats[Stat.appVersionPlayed.GetHashCode()] = appVersion;
+		stats[Stat.numberOfStartups.GetHashCode()] = stats[Stat.numberOfStartups.GetHashCode()] + 1;
 		// The startup count is 1 only on the very first run, so the 100 starting coins are granted
 		// once.
-		if (stats[Stat.numberOfStartups.GetHashCode()] == (float)1)
+		if (stats[Stat.numberOfStartups.GetHashCode()] == 1)
 		{
-			stats[Stat.coins.GetHashCode()] = (float)100;
+			stats[Stat.coins.GetHashCode()] = 100;
 		}
 		// Calls into GUI_Control, so "UI Root" must already exist in the scene.
 		SetMonsterLocks();
-		if (!(stats[Stat.quality.GetHashCode()] == (float)0))
+		if (!(stats[Stat.quality.GetHashCode()] == 0))
 		{
-			if (stats[Stat.quality.GetHashCode()] == (float)1)
+			if (stats[Stat.quality.GetHashCode()] == 1)
 			{
 				GUI_Control.quality = "Low";
 			}
-			else if (stats[Stat.quality.GetHashCode()] == (float)2)
+			else if (stats[Stat.quality.GetHashCode()] == 2)
 			{
 				GUI_Control.quality = "High";
 			}
@@ -474,13 +473,13 @@ public class UberManager : MonoBehaviour
 		{
 			GUI_Control.quality = "Undefined";
 		}
-		if (!(stats[Stat.quality.GetHashCode()] == (float)0))
+		if (!(stats[Stat.quality.GetHashCode()] == 0))
 		{
-			if (stats[Stat.quality.GetHashCode()] == (float)1)
+			if (stats[Stat.quality.GetHashCode()] == 1)
 			{
 				GUI_Control.quality = "Low";
 			}
-			else if (stats[Stat.quality.GetHashCode()] == (float)2)
+			else if (stats[Stat.quality.GetHashCode()] == 2)
 			{
 				GUI_Control.quality = "High";
 			}
@@ -499,17 +498,17 @@ public class UberManager : MonoBehaviour
 	{
 		if (iosQuality == "Low")
 		{
-			stats[Stat.quality.GetHashCode()] = (float)1;
+			stats[Stat.quality.GetHashCode()] = 1;
 			GUI_Control.quality = "Low";
 		}
 		else if (iosQuality == "High")
 		{
-			stats[Stat.quality.GetHashCode()] = (float)2;
+			stats[Stat.quality.GetHashCode()] = 2;
 			GUI_Control.quality = "High";
 		}
 		else if (iosQuality == "Medium")
 		{
-			stats[Stat.quality.GetHashCode()] = (float)2;
+			stats[Stat.quality.GetHashCode()] = 2;
 			GUI_Control.quality = "High";
 			doIosMediumQuality = true;
 		}
@@ -525,20 +524,20 @@ public class UberManager : MonoBehaviour
 		Statics.canControl = checked(Statics.canControl - 1);
 		Statics.GUI_Controllable = checked(Statics.GUI_Controllable - 1);
 		qualityCheck = true;
-		((Behaviour)(FPS_Counter)base.gameObject.GetComponent(typeof(FPS_Counter))).enabled = true;
+		((FPS_Counter)base.gameObject.GetComponent(typeof(FPS_Counter))).enabled = true;
 		StartCoroutine_Auto(((FPS_Counter)base.gameObject.GetComponent(typeof(FPS_Counter))).StartCounting());
 		// The monster is set up first so that the measured frames render the real scene.
 		SetLoadedMonster();
 		minAccumFps = 10000;
-		float timer = (float)0;
-		while (timer <= (float)6)
+		float timer = 0;
+		while (timer <= 6)
 		{
 			timer += Time.deltaTime;
 			// The bar runs from 0 to 1 over the full 10 seconds, across all three wait loops.
-			qualityProgressBar.value = timer / (float)10;
+			qualityProgressBar.value = timer / 10;
 			// The first 3 seconds are ignored, presumably as warm-up, so only the minimum between
 			// 3 and 6 seconds counts.
-			if (!(timer <= (float)3) && !(FPS_Counter.fpsMin >= minAccumFps))
+			if (!(timer <= 3) && !(FPS_Counter.fpsMin >= minAccumFps))
 			{
 				minAccumFps = FPS_Counter.fpsMin;
 			}
@@ -546,9 +545,9 @@ public class UberManager : MonoBehaviour
 		}
 		// Any dip below 30 fps in the sampled window selects Low. For example, a minimum of 29.5
 		// gives quality 1.
-		if (!(minAccumFps >= (float)30))
+		if (!(minAccumFps >= 30))
 		{
-			stats[Stat.quality.GetHashCode()] = (float)1;
+			stats[Stat.quality.GetHashCode()] = 1;
 			// Saved under the literal key "quality", which must match the Stat name read by
 			// LoadStats.
 			SecuredPlayerPrefs.SetFloat("quality", stats[Stat.quality.GetHashCode()]);
@@ -556,32 +555,32 @@ public class UberManager : MonoBehaviour
 		}
 		else
 		{
-			stats[Stat.quality.GetHashCode()] = (float)2;
+			stats[Stat.quality.GetHashCode()] = 2;
 			SecuredPlayerPrefs.SetFloat("quality", stats[Stat.quality.GetHashCode()]);
 			GUI_Control.quality = "High";
 		}
 		SecuredPlayerPrefs.Save();
 		if (!testingFPS)
 		{
-			((Behaviour)(FPS_Counter)base.gameObject.GetComponent(typeof(FPS_Counter))).enabled = false;
+			((FPS_Counter)base.gameObject.GetComponent(typeof(FPS_Counter))).enabled = false;
 		}
 		// The main camera is turned off after measuring, before the new quality settings are
 		// applied.
-		if ((bool)Camera.main)
+		if (Camera.main)
 		{
 			Camera.main.enabled = false;
 		}
-		while (timer <= (float)8)
+		while (timer <= 8)
 		{
 			timer += Time.deltaTime;
-			qualityProgressBar.value = timer / (float)10;
+			qualityProgressBar.value = timer / 10;
 			yield return null;
 		}
 		SetQuality();
-		while (timer <= (float)10)
+		while (timer <= 10)
 		{
 			timer += Time.deltaTime;
-			qualityProgressBar.value = timer / (float)10;
+			qualityProgressBar.value = timer / 10;
 			yield return null;
 		}
 		// The lights are detached from their parent before the level load.
@@ -590,7 +589,7 @@ public class UberManager : MonoBehaviour
 		// LoadLevel completes on the next frame. The 2-second wait lets the new scene's objects
 		// exist before SetLoadedMonster looks them up by name.
 		Application.LoadLevel(2);
-		yield return new WaitForSeconds((float)2);
+		yield return new WaitForSeconds(2);
 		SetLoadedMonster();
 		Statics.canControl = checked(Statics.canControl + 1);
 		Statics.GUI_Controllable = checked(Statics.GUI_Controllable + 1);
@@ -633,8 +632,8 @@ public class UberManager : MonoBehaviour
 			monsterEyelidsMtl = (Material)Resources.Load("EyeLidMat_Low");
 			monsterEyeMtl = (Material)Resources.Load("EyeMat_Lowest");
 			trunkMtl = (Material)Resources.Load("Trunk_Low");
-			((Component)supportLight).gameObject.SetActive(true);
-			((Component)mainLight).gameObject.SetActive(true);
+			supportLight.gameObject.SetActive(true);
+			mainLight.gameObject.SetActive(true);
 			supportLight.shadows = LightShadows.None;
 			mainLight.shadows = LightShadows.None;
 		}
@@ -645,11 +644,11 @@ public class UberManager : MonoBehaviour
 			monsterEyelidsMtl = (Material)Resources.Load("EyeLidMat_High");
 			monsterEyeMtl = (Material)Resources.Load("EyeMat_Medium");
 			trunkMtl = (Material)Resources.Load("Trunk_High");
-			((Component)supportLight).gameObject.SetActive(true);
-			((Component)mainLight).gameObject.SetActive(true);
+			supportLight.gameObject.SetActive(true);
+			mainLight.gameObject.SetActive(true);
 			supportLight.shadows = LightShadows.None;
 			mainLight.shadows = LightShadows.Hard;
-			mainLight.shadowBias = (float)0.15;
+			mainLight.shadowBias = 0.15f;
 		}
 	}
 
@@ -661,22 +660,22 @@ public class UberManager : MonoBehaviour
 	{
 		checked
 		{
-			if (stats[Stat.monster_2_unlocked.GetHashCode()] == (float)1)
+			if (stats[Stat.monster_2_unlocked.GetHashCode()] == 1)
 			{
 				monster_2_priceLoc = 0;
 			}
-			if (stats[Stat.monster_3_unlocked.GetHashCode()] == (float)1)
+			if (stats[Stat.monster_3_unlocked.GetHashCode()] == 1)
 			{
 				monster_3_priceLoc = 0;
 			}
-			if (stats[Stat.monster_4_unlocked.GetHashCode()] == (float)1)
+			if (stats[Stat.monster_4_unlocked.GetHashCode()] == 1)
 			{
 				monster_4_priceLoc = 0;
 			}
 			monster_2_price = monster_2_priceLoc;
 			monster_3_price = monster_3_priceLoc;
 			monster_4_price = monster_4_priceLoc;
-			((GUI_Control)(object)GameObject.Find("UI Root").GetComponent(typeof(GUI_Control))).SetMonsterLocks(monster_2_priceLoc, monster_3_priceLoc, monster_4_priceLoc);
+			((GUI_Control)GameObject.Find("UI Root").GetComponent(typeof(GUI_Control))).SetMonsterLocks(monster_2_priceLoc, monster_3_priceLoc, monster_4_priceLoc);
 		}
 	}
 
@@ -687,8 +686,8 @@ public class UberManager : MonoBehaviour
 	/// </summary>
 	public virtual void SetLoadedMonster()
 	{
-		MonsterController monsterController = (MonsterController)(object)GameObject.Find("__MonsterController").GetComponent(typeof(MonsterController));
-		HideAndSeek hideAndSeek = (HideAndSeek)(object)GameObject.Find("__Gameplay").GetComponent(typeof(HideAndSeek));
+		MonsterController monsterController = (MonsterController)GameObject.Find("__MonsterController").GetComponent(typeof(MonsterController));
+		HideAndSeek hideAndSeek = (HideAndSeek)GameObject.Find("__Gameplay").GetComponent(typeof(HideAndSeek));
 		AutoDilate.light = mainLight;
 		Color color = default(Color);
 		if (loadedMonster == 1)
@@ -718,23 +717,23 @@ public class UberManager : MonoBehaviour
 		// material.
 		bkgndMtl = (Material)Resources.Load("Background");
 		GameObject.Find("Quad_Background").renderer.material = bkgndMtl;
-		int hDresLimit = ((GUI_Control)(object)GameObject.Find("UI Root").GetComponent(typeof(GUI_Control))).HDresLimit;
+		int hDresLimit = ((GUI_Control)GameObject.Find("UI Root").GetComponent(typeof(GUI_Control))).HDresLimit;
 		// Screens at or above the GUI HD height limit always get the high textures, even when
 		// quality is Low.
 		if (Screen.height >= hDresLimit)
 		{
-			trunkMtl.mainTexture = (Texture)(Resources.Load("trunk_clr_High") as Texture2D);
-			bkgndMtl.mainTexture = (Texture)(Resources.Load("Background_Game_High") as Texture2D);
+			trunkMtl.mainTexture = Resources.Load("trunk_clr_High") as Texture2D;
+			bkgndMtl.mainTexture = Resources.Load("Background_Game_High") as Texture2D;
 		}
 		else if (GUI_Control.quality == "Low")
 		{
-			trunkMtl.mainTexture = (Texture)(Resources.Load("trunk_clr_Low") as Texture2D);
-			bkgndMtl.mainTexture = (Texture)(Resources.Load("Background_Game_Low") as Texture2D);
+			trunkMtl.mainTexture = Resources.Load("trunk_clr_Low") as Texture2D;
+			bkgndMtl.mainTexture = Resources.Load("Background_Game_Low") as Texture2D;
 		}
 		else
 		{
-			trunkMtl.mainTexture = (Texture)(Resources.Load("trunk_clr_High") as Texture2D);
-			bkgndMtl.mainTexture = (Texture)(Resources.Load("Background_Game_High") as Texture2D);
+			trunkMtl.mainTexture = Resources.Load("trunk_clr_High") as Texture2D;
+			bkgndMtl.mainTexture = Resources.Load("Background_Game_High") as Texture2D;
 		}
 		// Cleared and refilled below. Without this, colours from a previously loaded monster would
 		// remain.
@@ -768,16 +767,16 @@ public class UberManager : MonoBehaviour
 			// this indexing throws.
 			laugh_S.laughAnim = m1_laughingAnimations[0];
 			laugh_S.laughAudio = (Resources.Load("Laugh/Neeko/-14248_neeko_short_laughter_Edit") as AudioClip);
-			laugh_S.laughPitch = (float)1.22;
+			laugh_S.laughPitch = 1.22f;
 			laugh_M.laughAnim = m1_laughingAnimations[1];
 			laugh_M.laughAudio = (Resources.Load("Laugh/Neeko/-14247_neeko_mid_short_laughter_Edit") as AudioClip);
-			laugh_M.laughPitch = (float)1.18;
+			laugh_M.laughPitch = 1.18f;
 			laugh_L.laughAnim = m1_laughingAnimations[2];
 			laugh_L.laughAudio = (Resources.Load("Laugh/Neeko/-14246_neeko_mid_laughter_Edit") as AudioClip);
-			laugh_L.laughPitch = (float)1.18;
+			laugh_L.laughPitch = 1.18f;
 			laugh_XL.laughAnim = m1_laughingAnimations[3];
 			laugh_XL.laughAudio = (Resources.Load("Laugh/Neeko/14235_cartoon_long_hilarious_boy_laughter_Edit") as AudioClip);
-			laugh_XL.laughPitch = (float)1.15;
+			laugh_XL.laughPitch = 1.15f;
 		}
 		else if (loadedMonster == 2)
 		{
@@ -803,16 +802,16 @@ public class UberManager : MonoBehaviour
 			Statics.monsterAudioDef = "_Little";
 			laugh_S.laughAnim = m2_laughingAnimations[0];
 			laugh_S.laughAudio = (Resources.Load("Laugh/Little/14153_cartoon_little_short_laughter_Edit") as AudioClip);
-			laugh_S.laughPitch = (float)1;
+			laugh_S.laughPitch = 1;
 			laugh_M.laughAnim = m2_laughingAnimations[1];
 			laugh_M.laughAudio = (Resources.Load("Laugh/Little/14154_cartoon_little_mid_short_laughter_Edit") as AudioClip);
-			laugh_M.laughPitch = (float)1;
+			laugh_M.laughPitch = 1;
 			laugh_L.laughAnim = m2_laughingAnimations[2];
 			laugh_L.laughAudio = (Resources.Load("Laugh/Little/14155_cartoon_little_mid_laughter_Edit") as AudioClip);
-			laugh_L.laughPitch = (float)1;
+			laugh_L.laughPitch = 1;
 			laugh_XL.laughAnim = m2_laughingAnimations[3];
 			laugh_XL.laughAudio = (Resources.Load("Laugh/Little/14152_cartoon_little_spasmatic_laughter_Edit_2") as AudioClip);
-			laugh_XL.laughPitch = (float)1;
+			laugh_XL.laughPitch = 1;
 		}
 		else if (loadedMonster == 3)
 		{
@@ -837,16 +836,16 @@ public class UberManager : MonoBehaviour
 			Statics.monsterAudioDef = "_Goofy";
 			laugh_S.laughAnim = m3_laughingAnimations[0];
 			laugh_S.laughAudio = (Resources.Load("Laugh/Goofy/14151_cartoon_goofy_short_laughter_Edit") as AudioClip);
-			laugh_S.laughPitch = (float)1;
+			laugh_S.laughPitch = 1;
 			laugh_M.laughAnim = m3_laughingAnimations[1];
 			laugh_M.laughAudio = (Resources.Load("Laugh/Goofy/-14202_cartoon_goofy_creature_mid_short_laughter_Edit") as AudioClip);
-			laugh_M.laughPitch = (float)1;
+			laugh_M.laughPitch = 1;
 			laugh_L.laughAnim = m3_laughingAnimations[2];
 			laugh_L.laughAudio = (Resources.Load("Laugh/Goofy/-14203_cartoon_goofy_creature_mid_laughter_Edit") as AudioClip);
-			laugh_L.laughPitch = (float)1;
+			laugh_L.laughPitch = 1;
 			laugh_XL.laughAnim = m3_laughingAnimations[3];
 			laugh_XL.laughAudio = (Resources.Load("Laugh/Goofy/14150_cartoon_goofy_spasmatic_laughter_Edit") as AudioClip);
-			laugh_XL.laughPitch = (float)1;
+			laugh_XL.laughPitch = 1;
 		}
 		else if (loadedMonster == 4)
 		{
@@ -871,16 +870,16 @@ public class UberManager : MonoBehaviour
 			Statics.monsterAudioDef = "_Angry";
 			laugh_S.laughAnim = m4_laughingAnimations[0];
 			laugh_S.laughAudio = (Resources.Load("Laugh/Angry/-14208_cartoon_angry_creature_short_laughter_Edit_2") as AudioClip);
-			laugh_S.laughPitch = (float)1;
+			laugh_S.laughPitch = 1;
 			laugh_M.laughAnim = m4_laughingAnimations[1];
 			laugh_M.laughAudio = (Resources.Load("Laugh/Angry/-14209_cartoon_angry_creature_mid_short_laughter_Edit") as AudioClip);
-			laugh_M.laughPitch = (float)1;
+			laugh_M.laughPitch = 1;
 			laugh_L.laughAnim = m4_laughingAnimations[2];
 			laugh_L.laughAudio = (Resources.Load("Laugh/Angry/-14210_cartoon_angry_creature_mid_laughter_Edit") as AudioClip);
-			laugh_L.laughPitch = (float)1;
+			laugh_L.laughPitch = 1;
 			laugh_XL.laughAnim = m4_laughingAnimations[3];
 			laugh_XL.laughAudio = (Resources.Load("Laugh/Angry/14149_cartoon_angry_spasmatic_laughter_Edit_2") as AudioClip);
-			laugh_XL.laughPitch = (float)1;
+			laugh_XL.laughPitch = 1;
 		}
 		// The same four LaughingAnimation objects are reused for every monster, and only their
 		// fields are overwritten.
@@ -926,7 +925,7 @@ public class UberManager : MonoBehaviour
 		// species that is not hidden gives -1 and the GUI lookup throws.
 		int index = hiddenSpecies.IndexOf(caughtSpecie);
 		hiddenSpecies.Remove(caughtSpecie);
-		((Bug)(object)hiddenGuiBugs[index].GetComponent(typeof(Bug))).Iconize(boost: true);
+		((Bug)hiddenGuiBugs[index].GetComponent(typeof(Bug))).Iconize(boost: true);
 		hiddenGuiBugs.RemoveAt(index);
 		caughtSpecies.Add(caughtSpecie);
 		// The bug goes into the shortest column to keep the storage grid balanced.
@@ -935,12 +934,12 @@ public class UberManager : MonoBehaviour
 		caughtInPlaythrough = checked(caughtInPlaythrough + 1);
 		if (hiddenSpecies.Count == 0)
 		{
-			((MonsterController)(object)GameObject.Find("__MonsterController").GetComponent(typeof(MonsterController))).BugHuntEnded(success: true, finished: true);
+			((MonsterController)GameObject.Find("__MonsterController").GetComponent(typeof(MonsterController))).BugHuntEnded(success: true, finished: true);
 			GameObject.Find("UI Root").SendMessage("FinishPlay", caughtInPlaythrough);
 		}
 		else
 		{
-			((MonsterController)(object)GameObject.Find("__MonsterController").GetComponent(typeof(MonsterController))).BugHuntEnded(success: true, finished: false);
+			((MonsterController)GameObject.Find("__MonsterController").GetComponent(typeof(MonsterController))).BugHuntEnded(success: true, finished: false);
 		}
 	}
 
@@ -952,18 +951,18 @@ public class UberManager : MonoBehaviour
 	{
 		int index = hiddenSpecies.IndexOf(caughtSpecie);
 		hiddenSpecies.Remove(caughtSpecie);
-		((Bug)(object)hiddenGuiBugs[index].GetComponent(typeof(Bug))).Iconize(boost: true);
+		((Bug)hiddenGuiBugs[index].GetComponent(typeof(Bug))).Iconize(boost: true);
 		hiddenGuiBugs.RemoveAt(index);
 		UpdateStorageLabels();
 		caughtInPlaythrough = checked(caughtInPlaythrough + 1);
 		if (hiddenSpecies.Count == 0)
 		{
-			((MonsterController)(object)GameObject.Find("__MonsterController").GetComponent(typeof(MonsterController))).BugHuntEnded(success: true, finished: true);
+			((MonsterController)GameObject.Find("__MonsterController").GetComponent(typeof(MonsterController))).BugHuntEnded(success: true, finished: true);
 			GameObject.Find("UI Root").SendMessage("FinishPlay", caughtInPlaythrough);
 		}
 		else
 		{
-			((MonsterController)(object)GameObject.Find("__MonsterController").GetComponent(typeof(MonsterController))).BugHuntEnded(success: true, finished: false);
+			((MonsterController)GameObject.Find("__MonsterController").GetComponent(typeof(MonsterController))).BugHuntEnded(success: true, finished: false);
 		}
 	}
 
@@ -974,16 +973,16 @@ public class UberManager : MonoBehaviour
 	{
 		int index = hiddenSpecies.IndexOf(escapedSpecie);
 		hiddenSpecies.Remove(escapedSpecie);
-		((Bug)(object)hiddenGuiBugs[index].GetComponent(typeof(Bug))).Iconize(boost: false);
+		((Bug)hiddenGuiBugs[index].GetComponent(typeof(Bug))).Iconize(boost: false);
 		hiddenGuiBugs.RemoveAt(index);
 		if (hiddenSpecies.Count == 0)
 		{
-			((MonsterController)(object)GameObject.Find("__MonsterController").GetComponent(typeof(MonsterController))).BugHuntEnded(success: false, finished: true);
+			((MonsterController)GameObject.Find("__MonsterController").GetComponent(typeof(MonsterController))).BugHuntEnded(success: false, finished: true);
 			GameObject.Find("UI Root").SendMessage("FinishPlay", caughtInPlaythrough);
 		}
 		else
 		{
-			((MonsterController)(object)GameObject.Find("__MonsterController").GetComponent(typeof(MonsterController))).BugHuntEnded(success: false, finished: false);
+			((MonsterController)GameObject.Find("__MonsterController").GetComponent(typeof(MonsterController))).BugHuntEnded(success: false, finished: false);
 		}
 	}
 
@@ -999,7 +998,7 @@ public class UberManager : MonoBehaviour
 		caughtColumn_4_Ints.Clear();
 		caughtColumn_5_Ints.Clear();
 		BugSpecies bugSpecies = default(BugSpecies);
-		int num = default(int);
+		int packedBug1 = default(int);
 		IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(caughtColumn_1);
 		while (enumerator.MoveNext())
 		{
@@ -1011,13 +1010,13 @@ public class UberManager : MonoBehaviour
 			bugSpecies = (BugSpecies)current;
 			checked
 			{
-				num = bugSpecies.eyes * 100 + bugSpecies.nose * 10 + bugSpecies.color;
+				packedBug1 = bugSpecies.eyes * 100 + bugSpecies.nose * 10 + bugSpecies.color;
 				UnityRuntimeServices.Update(enumerator, bugSpecies);
-				caughtColumn_1_Ints.Add(num);
+				caughtColumn_1_Ints.Add(packedBug1);
 			}
 		}
 		BugSpecies bugSpecies2 = default(BugSpecies);
-		int num2 = default(int);
+		int packedBug2 = default(int);
 		IEnumerator enumerator2 = UnityRuntimeServices.GetEnumerator(caughtColumn_2);
 		while (enumerator2.MoveNext())
 		{
@@ -1029,13 +1028,13 @@ public class UberManager : MonoBehaviour
 			bugSpecies2 = (BugSpecies)current2;
 			checked
 			{
-				num2 = bugSpecies2.eyes * 100 + bugSpecies2.nose * 10 + bugSpecies2.color;
+				packedBug2 = bugSpecies2.eyes * 100 + bugSpecies2.nose * 10 + bugSpecies2.color;
 				UnityRuntimeServices.Update(enumerator2, bugSpecies2);
-				caughtColumn_2_Ints.Add(num2);
+				caughtColumn_2_Ints.Add(packedBug2);
 			}
 		}
 		BugSpecies bugSpecies3 = default(BugSpecies);
-		int num3 = default(int);
+		int packedBug3 = default(int);
 		IEnumerator enumerator3 = UnityRuntimeServices.GetEnumerator(caughtColumn_3);
 		while (enumerator3.MoveNext())
 		{
@@ -1047,13 +1046,13 @@ public class UberManager : MonoBehaviour
 			bugSpecies3 = (BugSpecies)current3;
 			checked
 			{
-				num3 = bugSpecies3.eyes * 100 + bugSpecies3.nose * 10 + bugSpecies3.color;
+				packedBug3 = bugSpecies3.eyes * 100 + bugSpecies3.nose * 10 + bugSpecies3.color;
 				UnityRuntimeServices.Update(enumerator3, bugSpecies3);
-				caughtColumn_3_Ints.Add(num3);
+				caughtColumn_3_Ints.Add(packedBug3);
 			}
 		}
 		BugSpecies bugSpecies4 = default(BugSpecies);
-		int num4 = default(int);
+		int packedBug4 = default(int);
 		IEnumerator enumerator4 = UnityRuntimeServices.GetEnumerator(caughtColumn_4);
 		while (enumerator4.MoveNext())
 		{
@@ -1065,13 +1064,13 @@ public class UberManager : MonoBehaviour
 			bugSpecies4 = (BugSpecies)current4;
 			checked
 			{
-				num4 = bugSpecies4.eyes * 100 + bugSpecies4.nose * 10 + bugSpecies4.color;
+				packedBug4 = bugSpecies4.eyes * 100 + bugSpecies4.nose * 10 + bugSpecies4.color;
 				UnityRuntimeServices.Update(enumerator4, bugSpecies4);
-				caughtColumn_4_Ints.Add(num4);
+				caughtColumn_4_Ints.Add(packedBug4);
 			}
 		}
 		BugSpecies bugSpecies5 = default(BugSpecies);
-		int num5 = default(int);
+		int packedBug5 = default(int);
 		IEnumerator enumerator5 = UnityRuntimeServices.GetEnumerator(caughtColumn_5);
 		while (enumerator5.MoveNext())
 		{
@@ -1083,9 +1082,9 @@ public class UberManager : MonoBehaviour
 			bugSpecies5 = (BugSpecies)current5;
 			checked
 			{
-				num5 = bugSpecies5.eyes * 100 + bugSpecies5.nose * 10 + bugSpecies5.color;
+				packedBug5 = bugSpecies5.eyes * 100 + bugSpecies5.nose * 10 + bugSpecies5.color;
 				UnityRuntimeServices.Update(enumerator5, bugSpecies5);
-				caughtColumn_5_Ints.Add(num5);
+				caughtColumn_5_Ints.Add(packedBug5);
 			}
 		}
 	}
@@ -1099,26 +1098,20 @@ public class UberManager : MonoBehaviour
 		checked
 		{
 			string[] names = Enum.GetNames(typeof(Stat));
-			int num = 0;
-			int num2 = stats.Count;
-			while (num < num2)
+			int i = 0;
+			int count = stats.Count;
+			while (i < count)
 			{
-				SecuredPlayerPrefs.SetFloat(names[num], stats[num]);
-				num++;
+				SecuredPlayerPrefs.SetFloat(names[i], stats[i]);
+				i++;
 			}
 			// Repacks first, so the saved arrays reflect the current column lists.
 			CaughtToInt();
-			int[] array = (int[])caughtColumn_1_Ints.ToBuiltin(typeof(int));
-			SecuredPlayerPrefs.SetIntArray("caughtColumn_1_Ints", array);
-			int[] array2 = (int[])caughtColumn_2_Ints.ToBuiltin(typeof(int));
-			SecuredPlayerPrefs.SetIntArray("caughtColumn_2_Ints", array2);
-			int[] array3 = (int[])caughtColumn_3_Ints.ToBuiltin(typeof(int));
-			SecuredPlayerPrefs.SetIntArray("caughtColumn_3_Ints", array3);
-			int[] array4 = (int[])caughtColumn_4_Ints.ToBuiltin(typeof(int));
-			SecuredPlayerPrefs.SetIntArray("caughtColumn_4_Ints", array4);
-			int[] array5 = (int[])caughtColumn_5_Ints.ToBuiltin(typeof(int));
-			SecuredPlayerPrefs.SetIntArray("caughtColumn_5_Ints", array5);
-			names = null;
+			SecuredPlayerPrefs.SetIntArray("caughtColumn_1_Ints", (int[])caughtColumn_1_Ints.ToBuiltin(typeof(int)));
+			SecuredPlayerPrefs.SetIntArray("caughtColumn_2_Ints", (int[])caughtColumn_2_Ints.ToBuiltin(typeof(int)));
+			SecuredPlayerPrefs.SetIntArray("caughtColumn_3_Ints", (int[])caughtColumn_3_Ints.ToBuiltin(typeof(int)));
+			SecuredPlayerPrefs.SetIntArray("caughtColumn_4_Ints", (int[])caughtColumn_4_Ints.ToBuiltin(typeof(int)));
+			SecuredPlayerPrefs.SetIntArray("caughtColumn_5_Ints", (int[])caughtColumn_5_Ints.ToBuiltin(typeof(int)));
 			SecuredPlayerPrefs.Save();
 		}
 	}
@@ -1132,80 +1125,77 @@ public class UberManager : MonoBehaviour
 		checked
 		{
 			caughtSpecies.Clear();
-			int num = 0;
-			int num2 = default(int);
-			num2 = 0;
-			int num3 = default(int);
-			num3 = 0;
-			int num4 = default(int);
-			num4 = 0;
+			int row = 0;
+			int eyes = 0;
+			int nose = 0;
+			int color = 0;
 			// Tutorial bugs are seeded only on a save with no caught bugs at all, and only once,
 			// guarded by the placedTutorialBugs stat.
-			if (caughtColumn_1_Ints.length == 0 && caughtColumn_2_Ints.length == 0 && caughtColumn_3_Ints.length == 0 && caughtColumn_4_Ints.length == 0 && caughtColumn_5_Ints.length == 0 && stats[Stat.placedTutorialBugs.GetHashCode()] == (float)0)
+			if (caughtColumn_1_Ints.length == 0 && caughtColumn_2_Ints.length == 0 && caughtColumn_3_Ints.length == 0 && caughtColumn_4_Ints.length == 0 && caughtColumn_5_Ints.length == 0 && stats[Stat.placedTutorialBugs.GetHashCode()] == 0)
 			{
 				AddTutorialBugs();
 			}
-			num = 0;
-			while (num < caughtColumn_1_Ints.length)
+			row = 0;
+			while (row < caughtColumn_1_Ints.length)
 			{
-				int num5 = RuntimeServices.UnboxInt32(caughtColumn_1_Ints[num]);
+				int packedBug = RuntimeServices.UnboxInt32(caughtColumn_1_Ints[row]);
 				// The integer division already truncates, so Floor has no effect. For example, 123
 				// gives eyes 1, nose (123-100)/10 = 2 and color 3.
-				num2 = (int)Mathf.Floor(num5 / 100);
-				num3 = (int)Mathf.Floor((num5 - num2 * 100) / 10);
-				num4 = num5 - num2 * 100 - num3 * 10;
-				BugSpecies bugSpecies = new BugSpecies(num2, num3, num4, num, 0, num, hiddenInGUI: false);
+				eyes = (int)Mathf.Floor(packedBug / 100);
+				nose = (int)Mathf.Floor((packedBug - eyes * 100) / 10);
+				color = packedBug - eyes * 100 - nose * 10;
+				BugSpecies bugSpecies = new BugSpecies(eyes, nose, color, row, 0, row, hiddenInGUI: false);
 				caughtColumn_1.Add(bugSpecies);
 				caughtSpecies.Add(bugSpecies);
-				num++;
+				row++;
 			}
-			num = 0;
-			while (num < caughtColumn_2_Ints.length)
+			row = 0;
+			while (row < caughtColumn_2_Ints.length)
 			{
-				int num6 = RuntimeServices.UnboxInt32(caughtColumn_2_Ints[num]);
-				num2 = (int)Mathf.Floor(num6 / 100);
-				num3 = (int)Mathf.Floor((num6 - num2 * 100) / 10);
-				num4 = num6 - num2 * 100 - num3 * 10;
-				BugSpecies bugSpecies2 = new BugSpecies(num2, num3, num4, num, 1, num, hiddenInGUI: false);
+				int packedBug = RuntimeServices.UnboxInt32(caughtColumn_2_Ints[row]);
+				eyes = (int)Mathf.Floor(packedBug / 100);
+				nose = (int)Mathf.Floor((packedBug - eyes * 100) / 10);
+				color = packedBug - eyes * 100 - nose * 10;
+				BugSpecies bugSpecies2 = new BugSpecies(eyes, nose, color, row, 1, row, hiddenInGUI: false);
 				caughtColumn_2.Add(bugSpecies2);
 				caughtSpecies.Add(bugSpecies2);
-				num++;
+				row++;
 			}
-			num = 0;
-			while (num < caughtColumn_3_Ints.length)
+			row = 0;
+			while (row < caughtColumn_3_Ints.length)
 			{
-				int num7 = RuntimeServices.UnboxInt32(caughtColumn_3_Ints[num]);
-				num2 = (int)Mathf.Floor(num7 / 100);
-				num3 = (int)Mathf.Floor((num7 - num2 * 100) / 10);
-				num4 = num7 - num2 * 100 - num3 * 10;
-				BugSpecies bugSpecies3 = new BugSpecies(num2, num3, num4, num, 2, num, hiddenInGUI: false);
+				int packedBug = RuntimeServices.UnboxInt32(caughtColumn_3_Ints[row]);
+				eyes = (int)Mathf.Floor(packedBug / 100);
+				nose = (int)Mathf.Floor((packedBug - eyes * 100) / 10);
+				color = packedBug - eyes * 100 - nose * 10;
+				BugSpecies bugSpecies3 = new BugSpecies(eyes, nose, color, row, 2, row, hiddenInGUI: false);
 				caughtColumn_3.Add(bugSpecies3);
 				caughtSpecies.Add(bugSpecies3);
-				num++;
+				row++;
 			}
-			num = 0;
-			while (num < caughtColumn_4_Ints.length)
+			row = 0;
+			while (row < caughtColumn_4_Ints.length)
 			{
-				int num8 = RuntimeServices.UnboxInt32(caughtColumn_4_Ints[num]);
-				num2 = (int)Mathf.Floor(num8 / 100);
-				num3 = (int)Mathf.Floor((num8 - num2 * 100) / 10);
-				num4 = num8 - num2 * 100 - num3 * 10;
-				BugSpecies bugSpecies4 = new BugSpecies(num2, num3, num4, num, 3, num, hiddenInGUI: false);
+				int packedBug = RuntimeServices.UnboxInt32(caughtColumn_4_Ints[row]);
+				eyes = (int)Mathf.Floor(packedBug / 100);
+				nose = (int)Mathf.Floor((packedBug - eyes * 100) / 10);
+				color = packedBug - eyes * 100 - nose * 10;
+				BugSpecies bugSpecies4 = new BugSpecies(eyes, nose, color, row, 3, row, hiddenInGUI: false);
 				caughtColumn_4.Add(bugSpecies4);
 				caughtSpecies.Add(bugSpecies4);
-				num++;
+				row++;
 			}
-			num = 0;
-			while (num < caughtColumn_5_Ints.length)
+			row = 0;
+			while (row < caughtColumn_5_Ints.length)
 			{
-				int num9 = RuntimeServices.UnboxInt32(caughtColumn_5_Ints[num]);
-				num2 = (int)Mathf.Floor(num9 / 100);
-				num3 = (int)Mathf.Floor((num9 - num2 * 100) / 10);
-				num4 = num9 - num2 * 100 - num3 * 10;
-				BugSpecies bugSpecies5 = new BugSpecies(num2, num3, num4, num, 4, num, hiddenInGUI: false);
+				int packedBug = RuntimeServices.UnboxInt32(caughtColumn_5_Ints[row]);
+				eyes = (int)Mathf.Floor(packedBug / 100);
+				nose = (int)Mathf.Floor((packedBug - eyes * 100) / 10);
+				color = packedBug - eyes * 100 - nose * 10;
+				BugSpecies bugSpecies5 = new BugSpecies(eyes, nose, color, row, 4, row, hiddenInGUI: false);
 				caughtColumn_5.Add(bugSpecies5);
 				caughtSpecies.Add(bugSpecies5);
-				num++;
+				row++;
 			}
 			// The columns are registered here, after they are filled, for AddToSmallestColumn to
 			// use.
@@ -1223,16 +1213,16 @@ public class UberManager : MonoBehaviour
 	/// </summary>
 	public static void AddToSmallestColumn(BugSpecies addedSpecie)
 	{
-		List<BugSpecies> list = new List<BugSpecies>();
-		int num = Mathf.Min(caughtColumn_1.Count, caughtColumn_2.Count, caughtColumn_3.Count, caughtColumn_4.Count, caughtColumn_5.Count);
-		for (int num2 = checked(caughtColumns.Count - 1); num2 >= 0; num2 = checked(num2 + -1))
+		List<BugSpecies> smallestColumn = new List<BugSpecies>();
+		int minCount = Mathf.Min(caughtColumn_1.Count, caughtColumn_2.Count, caughtColumn_3.Count, caughtColumn_4.Count, caughtColumn_5.Count);
+		for (int columnIndex = checked(caughtColumns.Count - 1); columnIndex >= 0; columnIndex = checked(columnIndex + -1))
 		{
-			if (caughtColumns[num2].Count == num)
+			if (caughtColumns[columnIndex].Count == minCount)
 			{
-				list = caughtColumns[num2];
+				smallestColumn = caughtColumns[columnIndex];
 			}
 		}
-		list.Add(addedSpecie);
+		smallestColumn.Add(addedSpecie);
 	}
 
 	public static int FindLargestColumnSize()
@@ -1246,8 +1236,7 @@ public class UberManager : MonoBehaviour
 	/// </summary>
 	public static void RemoveCollected()
 	{
-		bool collected = true;
-		List<BugSpecies> list = new List<BugSpecies>();
+		List<BugSpecies> collectedBugs = new List<BugSpecies>();
 		BugSpecies bugSpecies = default(BugSpecies);
 		IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(caughtSpecies);
 		while (enumerator.MoveNext())
@@ -1258,14 +1247,14 @@ public class UberManager : MonoBehaviour
 				current = RuntimeServices.Coerce(current, typeof(BugSpecies));
 			}
 			bugSpecies = (BugSpecies)current;
-			if (bugSpecies.collected == collected)
+			if (bugSpecies.collected)
 			{
-				list.Add(bugSpecies);
+				collectedBugs.Add(bugSpecies);
 				UnityRuntimeServices.Update(enumerator, bugSpecies);
 			}
 		}
 		BugSpecies bugSpecie = default(BugSpecies);
-		IEnumerator enumerator2 = UnityRuntimeServices.GetEnumerator(list);
+		IEnumerator enumerator2 = UnityRuntimeServices.GetEnumerator(collectedBugs);
 		while (enumerator2.MoveNext())
 		{
 			object current2 = enumerator2.Current;
@@ -1307,7 +1296,7 @@ public class UberManager : MonoBehaviour
 	public virtual void DeleteSavedGame()
 	{
 		SecuredPlayerPrefs.DeleteAll();
-		Debug.Log((string)"Deleted GameSaved Data");
+		Debug.Log("Deleted GameSaved Data");
 		Application.Quit();
 	}
 
@@ -1319,13 +1308,13 @@ public class UberManager : MonoBehaviour
 	{
 		if (GUI_Control.quality == "High")
 		{
-			stats[Stat.quality.GetHashCode()] = (float)1;
+			stats[Stat.quality.GetHashCode()] = 1;
 			SecuredPlayerPrefs.SetFloat("quality", stats[Stat.quality.GetHashCode()]);
 			GUI_Control.quality = "Low";
 		}
 		else
 		{
-			stats[Stat.quality.GetHashCode()] = (float)2;
+			stats[Stat.quality.GetHashCode()] = 2;
 			SecuredPlayerPrefs.SetFloat("quality", stats[Stat.quality.GetHashCode()]);
 			GUI_Control.quality = "High";
 		}
@@ -1342,13 +1331,13 @@ public class UberManager : MonoBehaviour
 	{
 		if (GUI_Control.quality == "High")
 		{
-			stats[Stat.quality.GetHashCode()] = (float)1;
+			stats[Stat.quality.GetHashCode()] = 1;
 			SecuredPlayerPrefs.SetFloat("quality", stats[Stat.quality.GetHashCode()]);
 			GUI_Control.quality = "Low";
 		}
 		else
 		{
-			stats[Stat.quality.GetHashCode()] = (float)2;
+			stats[Stat.quality.GetHashCode()] = 2;
 			SecuredPlayerPrefs.SetFloat("quality", stats[Stat.quality.GetHashCode()]);
 			GUI_Control.quality = "High";
 		}
@@ -1358,7 +1347,7 @@ public class UberManager : MonoBehaviour
 
 	public static void UpdateStorageLabels()
 	{
-		((GUI_Control)(object)GameObject.Find("UI Root").GetComponent(typeof(GUI_Control))).UpdateStorageLabels();
+		((GUI_Control)GameObject.Find("UI Root").GetComponent(typeof(GUI_Control))).UpdateStorageLabels();
 	}
 
 	/// <summary>
@@ -1390,36 +1379,36 @@ public class UberManager : MonoBehaviour
 		{
 			if (on)
 			{
-				stats[Stat.musicOn.GetHashCode()] = (float)0;
-				((AudioSource)(object)GameObject.Find("MusicManager").GetComponent(typeof(AudioSource))).Play();
+				stats[Stat.musicOn.GetHashCode()] = 0;
+				((AudioSource)GameObject.Find("MusicManager").GetComponent(typeof(AudioSource))).Play();
 			}
 			else
 			{
-				stats[Stat.musicOn.GetHashCode()] = (float)(-1);
-				((AudioSource)(object)GameObject.Find("MusicManager").GetComponent(typeof(AudioSource))).Stop();
+				stats[Stat.musicOn.GetHashCode()] = -1;
+				((AudioSource)GameObject.Find("MusicManager").GetComponent(typeof(AudioSource))).Stop();
 			}
 		}
 	}
 
 	public static void TurnSfx(bool on)
 	{
-		// SFX are muted first and the returned flag decides the follow-up call, so the final state
+		// SFX are muted first and the returned sfxMuted decides the follow-up call, so the final state
 		// follows `on`.
-		bool flag = SoundManager.MuteSFX(aval: true);
+		bool sfxMuted = SoundManager.MuteSFX(aval: true);
 		checked
 		{
 			if (on)
 			{
-				stats[Stat.sfxOn.GetHashCode()] = (float)0;
-				if (flag)
+				stats[Stat.sfxOn.GetHashCode()] = 0;
+				if (sfxMuted)
 				{
 					SoundManager.MuteSFX(aval: false);
 				}
 			}
 			else
 			{
-				stats[Stat.sfxOn.GetHashCode()] = (float)(-1);
-				if (!flag)
+				stats[Stat.sfxOn.GetHashCode()] = -1;
+				if (!sfxMuted)
 				{
 					SoundManager.MuteSFX(aval: true);
 				}
@@ -1434,7 +1423,7 @@ public class UberManager : MonoBehaviour
 	{
 		checked
 		{
-			if (stats[Stat.musicOn.GetHashCode()] == (float)0)
+			if (stats[Stat.musicOn.GetHashCode()] == 0)
 			{
 				TurnMusic(on: true);
 			}
@@ -1442,7 +1431,7 @@ public class UberManager : MonoBehaviour
 			{
 				TurnMusic(on: false);
 			}
-			if (stats[Stat.sfxOn.GetHashCode()] == (float)0)
+			if (stats[Stat.sfxOn.GetHashCode()] == 0)
 			{
 				TurnSfx(on: true);
 			}
@@ -1458,12 +1447,12 @@ public class UberManager : MonoBehaviour
 		checked
 		{
 			// The slider's 0 to 1 range maps to a specular strength of 0 to 100.
-			float num = gStrSlider.value * (float)100;
-			if ((bool)monsterEyeMtl)
+			float specStrength = gStrSlider.value * 100;
+			if (monsterEyeMtl)
 			{
-				monsterEyeMtl.SetFloat("_SpecStr", num);
+				monsterEyeMtl.SetFloat("_SpecStr", specStrength);
 			}
-			gStrLbl.text = "G Strength: " + num.ToString();
+			gStrLbl.text = "G Strength: " + specStrength.ToString();
 		}
 	}
 
@@ -1472,12 +1461,12 @@ public class UberManager : MonoBehaviour
 		checked
 		{
 			// The slider's 0 to 1 range maps to a specular power of 0 to 150.
-			float num = gSzSlider.value * (float)150;
-			if ((bool)monsterEyeMtl)
+			float specPower = gSzSlider.value * 150;
+			if (monsterEyeMtl)
 			{
-				monsterEyeMtl.SetFloat("_SpecPower", num);
+				monsterEyeMtl.SetFloat("_SpecPower", specPower);
 			}
-			gSzLbl.text = "G Size: " + num.ToString();
+			gSzLbl.text = "G Size: " + specPower.ToString();
 		}
 	}
 
@@ -1491,30 +1480,30 @@ public class UberManager : MonoBehaviour
 		float value = growthSzSlider.value;
 		checked
 		{
-			float num = (float)30 + (float)10 * ((float)1 - value);
-			GameObject gameObject = GameObject.Find("Quad_Background");
-			if ((bool)gameObject)
+			float backgroundScale = 30 + 10 * (1 - value);
+			GameObject background = GameObject.Find("Quad_Background");
+			if (background)
 			{
-				gameObject.transform.localScale = Vector3.one * num;
+				background.transform.localScale = Vector3.one * backgroundScale;
 			}
-			float num2 = (float)0.22 + (float)0.1 * ((float)1 - value);
-			float num3 = (float)1.75 + (float)0.8 * ((float)1 - value);
-			GameObject gameObject2 = GameObject.Find("Trunk");
-			if ((bool)gameObject2)
+			float trunkWidth = 0.22f + 0.1f * (1 - value);
+			float trunkHeight = 1.75f + 0.8f * (1 - value);
+			GameObject trunk = GameObject.Find("Trunk");
+			if (trunk)
 			{
-				gameObject2.transform.localScale = new Vector3(num2, num3, num2);
+				trunk.transform.localScale = new Vector3(trunkWidth, trunkHeight, trunkWidth);
 			}
-			GameObject gameObject3 = GameObject.Find("__MonsterController");
-			if ((bool)gameObject3)
+			GameObject monsterControllerObject = GameObject.Find("__MonsterController");
+			if (monsterControllerObject)
 			{
-				((MonsterController)(object)gameObject3.GetComponent(typeof(MonsterController))).SetGrowth(value);
+				((MonsterController)monsterControllerObject.GetComponent(typeof(MonsterController))).SetGrowth(value);
 			}
 		}
 	}
 
 	public virtual void SetNm1()
 	{
-		if ((bool)monsterEyeMtl)
+		if (monsterEyeMtl)
 		{
 			monsterEyeMtl.SetTexture("_BumpMap2", nm1);
 		}
@@ -1522,7 +1511,7 @@ public class UberManager : MonoBehaviour
 
 	public virtual void SetNm2()
 	{
-		if ((bool)monsterEyeMtl)
+		if (monsterEyeMtl)
 		{
 			monsterEyeMtl.SetTexture("_BumpMap2", nm2);
 		}
@@ -1530,7 +1519,7 @@ public class UberManager : MonoBehaviour
 
 	public virtual void SetNm3()
 	{
-		if ((bool)monsterEyeMtl)
+		if (monsterEyeMtl)
 		{
 			monsterEyeMtl.SetTexture("_BumpMap2", nm3);
 		}
@@ -1538,7 +1527,7 @@ public class UberManager : MonoBehaviour
 
 	public virtual void SetNm4()
 	{
-		if ((bool)monsterEyeMtl)
+		if (monsterEyeMtl)
 		{
 			monsterEyeMtl.SetTexture("_BumpMap2", nm4);
 		}
@@ -1546,7 +1535,7 @@ public class UberManager : MonoBehaviour
 
 	public virtual void SetNm5()
 	{
-		if ((bool)monsterEyeMtl)
+		if (monsterEyeMtl)
 		{
 			monsterEyeMtl.SetTexture("_BumpMap2", nm5);
 		}
@@ -1620,7 +1609,7 @@ public class UberManager : MonoBehaviour
 			caughtColumn_5.Add(bugSpecies);
 			caughtSpecies.Add(bugSpecies);
 			AddToTotalBugs(bugSpecies);
-			stats[Stat.placedTutorialBugs.GetHashCode()] = (float)1;
+			stats[Stat.placedTutorialBugs.GetHashCode()] = 1;
 		}
 	}
 
@@ -1632,50 +1621,49 @@ public class UberManager : MonoBehaviour
 	{
 		checked
 		{
-			int num = 25;
+			int testingBugCount = 25;
 			if (caughtSpecies.Count < Statics.storageLimit)
 			{
 				BugSpecies item = null;
-				int num2 = 0;
-				num2 = 0;
-				while ((float)num2 < Mathf.Round(num / 5))
+				int i = 0;
+				while (i < Mathf.Round(testingBugCount / 5))
 				{
 					item = new BugSpecies(1, 1, 1, 0, 0, 0, hiddenInGUI: false);
 					caughtColumn_1.Add(item);
 					caughtSpecies.Add(item);
-					num2++;
+					i++;
 				}
-				num2 = 0;
-				while ((float)num2 < Mathf.Round(num / 5))
+				i = 0;
+				while (i < Mathf.Round(testingBugCount / 5))
 				{
 					item = new BugSpecies(1, 1, 1, 0, 0, 0, hiddenInGUI: false);
 					caughtColumn_2.Add(item);
 					caughtSpecies.Add(item);
-					num2++;
+					i++;
 				}
-				num2 = 0;
-				while ((float)num2 < Mathf.Round(num / 5))
+				i = 0;
+				while (i < Mathf.Round(testingBugCount / 5))
 				{
 					item = new BugSpecies(1, 1, 1, 0, 0, 0, hiddenInGUI: false);
 					caughtColumn_3.Add(item);
 					caughtSpecies.Add(item);
-					num2++;
+					i++;
 				}
-				num2 = 0;
-				while ((float)num2 < Mathf.Round(num / 5))
+				i = 0;
+				while (i < Mathf.Round(testingBugCount / 5))
 				{
 					item = new BugSpecies(1, 1, 1, 0, 0, 0, hiddenInGUI: false);
 					caughtColumn_4.Add(item);
 					caughtSpecies.Add(item);
-					num2++;
+					i++;
 				}
-				num2 = 0;
-				while ((float)num2 < Mathf.Round(num / 5))
+				i = 0;
+				while (i < Mathf.Round(testingBugCount / 5))
 				{
 					item = new BugSpecies(1, 1, 1, 0, 0, 0, hiddenInGUI: false);
 					caughtColumn_5.Add(item);
 					caughtSpecies.Add(item);
-					num2++;
+					i++;
 				}
 				UpdateStorageLabels();
 			}
@@ -1690,26 +1678,26 @@ public class UberManager : MonoBehaviour
 	{
 		checked
 		{
-			stats[Stat.totalBugsHunted.GetHashCode()] = stats[Stat.totalBugsHunted.GetHashCode()] + (float)1;
+			stats[Stat.totalBugsHunted.GetHashCode()] = stats[Stat.totalBugsHunted.GetHashCode()] + 1;
 			if (totalBugSpecie.color == 1)
 			{
-				stats[Stat.totalOrangeBugsHunted.GetHashCode()] = stats[Stat.totalOrangeBugsHunted.GetHashCode()] + (float)1;
+				stats[Stat.totalOrangeBugsHunted.GetHashCode()] = stats[Stat.totalOrangeBugsHunted.GetHashCode()] + 1;
 			}
 			if (totalBugSpecie.color == 2)
 			{
-				stats[Stat.totalPurpleBugsHunted.GetHashCode()] = stats[Stat.totalPurpleBugsHunted.GetHashCode()] + (float)1;
+				stats[Stat.totalPurpleBugsHunted.GetHashCode()] = stats[Stat.totalPurpleBugsHunted.GetHashCode()] + 1;
 			}
 			if (totalBugSpecie.color == 3)
 			{
-				stats[Stat.totalBlueBugsHunted.GetHashCode()] = stats[Stat.totalBlueBugsHunted.GetHashCode()] + (float)1;
+				stats[Stat.totalBlueBugsHunted.GetHashCode()] = stats[Stat.totalBlueBugsHunted.GetHashCode()] + 1;
 			}
 			if (totalBugSpecie.color == 4)
 			{
-				stats[Stat.totalRedBugsHunted.GetHashCode()] = stats[Stat.totalRedBugsHunted.GetHashCode()] + (float)1;
+				stats[Stat.totalRedBugsHunted.GetHashCode()] = stats[Stat.totalRedBugsHunted.GetHashCode()] + 1;
 			}
 			if (totalBugSpecie.color == 5)
 			{
-				stats[Stat.totalGreenBugsHunted.GetHashCode()] = stats[Stat.totalGreenBugsHunted.GetHashCode()] + (float)1;
+				stats[Stat.totalGreenBugsHunted.GetHashCode()] = stats[Stat.totalGreenBugsHunted.GetHashCode()] + 1;
 			}
 		}
 	}
