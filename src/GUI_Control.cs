@@ -222,7 +222,7 @@ public class GUI_Control : MonoBehaviour
 	{
 		this.menuContainers = new List<GameObject>();
 		this.menuIndexSequence = new List<int>();
-		this.currentContainerIndex = 1;
+		this.currentContainerIndex = (int)Containers.MainMenu;
 		this.guiBugsInRow = 3;
 		this.guiBugRelativeSize = 0.8f;
 		this.guiBugRowOffset = 0.1f;
@@ -247,8 +247,8 @@ public class GUI_Control : MonoBehaviour
 	{
 		UnityEngine.Object.DontDestroyOnLoad(this.gameObject);
 		Statics.finishedGuiSetup = false;
-		this.currentContainerIndex = 1;
-		this.menuIndexSequence.Add(1);
+		this.currentContainerIndex = (int)Containers.MainMenu;
+		this.menuIndexSequence.Add((int)Containers.MainMenu);
 		this.SetAtlas();
 	}
 
@@ -267,19 +267,19 @@ public class GUI_Control : MonoBehaviour
 		yield return null;
 		if (GUI_Control.quality == "Undefined")
 		{
-			((Component)this.qualitySwitch).gameObject.SetActive(false);
+			this.qualitySwitch.gameObject.SetActive(false);
 		}
-		yield return new WaitForSeconds((float)1);
+		yield return new WaitForSeconds(1);
 		this.dimmer.Play(true);
 		UberManager.SetMusicAndSfx();
-		// Opens the starting container directly without SwitchContainers. Its index 1 was already
+		// Opens the starting container directly without SwitchContainers. MainMenu was already
 		// pushed onto menuIndexSequence in Awake.
-		this.menuContainers[unchecked(this.currentContainerIndex)].SetActive(true);
-		UIPlayTween firstTweener = (UIPlayTween)this.menuContainers[unchecked(this.currentContainerIndex)].GetComponent(typeof(UIPlayTween));
+		this.menuContainers[this.currentContainerIndex].SetActive(true);
+		UIPlayTween firstTweener = (UIPlayTween)this.menuContainers[this.currentContainerIndex].GetComponent(typeof(UIPlayTween));
 		// The opening tween only plays when no rating prompt has been shown yet.
 		if (!Statics.promptedRating)
 		{
-			((Behaviour)firstTweener).enabled = true;
+			firstTweener.enabled = true;
 			firstTweener.tweenGroup = 5;
 			firstTweener.includeChildren = true;
 			firstTweener.disableWhenFinished = AnimationOrTween.DisableCondition.DoNotDisable;
@@ -320,9 +320,9 @@ public class GUI_Control : MonoBehaviour
 
 	public virtual IEnumerator StartGame()
 	{
-		// -1 keeps the screen awake during play. -2 in Pause and Back sets it back to the system
-		// timeout.
-		UnityEngine.Screen.sleepTimeout = -1;
+		// NeverSleep keeps the screen awake during play. SystemSetting in Pause and Back sets it
+		// back to the system timeout.
+		UnityEngine.Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		Statics.GUI_Controllable--;
 		// Shows the loading screen before the game scene is loaded. MonsterReady takes over once
 		// the monster exists.
@@ -331,7 +331,7 @@ public class GUI_Control : MonoBehaviour
 		{
 			// In UI testing no scene is loaded, so a fixed wait stands in for loading and the
 			// monster and bugs are set up here.
-			yield return new WaitForSeconds((float)3);
+			yield return new WaitForSeconds(3);
 			yield return this.StartCoroutine_Auto(this.SwitchContainers(Containers.InGame.GetHashCode(), 1));
 			((UberManager)GameObject.Find("__UberManager").GetComponent(typeof(UberManager))).SetLoadedMonster();
 			((HideAndSeek)GameObject.Find("__Gameplay").GetComponent(typeof(HideAndSeek))).SetBugs();
@@ -371,16 +371,16 @@ public class GUI_Control : MonoBehaviour
 		// tutorial panel open.
 		if (UberManager.stats[Stat.everSeenScriptedTutorial.GetHashCode()] == 0)
 		{
-			((Component)this.tutorialHand.transform.parent).gameObject.SetActive(false);
+			this.tutorialHand.transform.parent.gameObject.SetActive(false);
 		}
 		else if (UberManager.stats[Stat.everSeenTutorial.GetHashCode()] == 0)
 		{
-			((Component)this.tutorialHand.transform.parent).gameObject.SetActive(false);
+			this.tutorialHand.transform.parent.gameObject.SetActive(false);
 			this.StartCoroutine_Auto(this.ForceTutorial());
 		}
 		else
 		{
-			((Component)this.tutorialHand.transform.parent).gameObject.SetActive(true);
+			this.tutorialHand.transform.parent.gameObject.SetActive(true);
 			this.DeactivateTutorialAtStart();
 			if (UberManager.stats[Stat.everClickedTutorial.GetHashCode()] == 0)
 			{
@@ -392,13 +392,13 @@ public class GUI_Control : MonoBehaviour
 			}
 		}
 		this.hideAndSeek.storageIcon = this.storageIcon;
-		if ((bool)UnityEngine.Camera.main)
+		if (UnityEngine.Camera.main)
 		{
-			((Behaviour)UnityEngine.Camera.main).enabled = true;
+			UnityEngine.Camera.main.enabled = true;
 		}
 		// In-game bugs face the main camera again. Storage and the end-of-round rewards point them
 		// at guiBugsLookAt instead.
-		UberManager.bugsLookAt = ((Component)UnityEngine.Camera.main).transform;
+		UberManager.bugsLookAt = UnityEngine.Camera.main.transform;
 		UberManager.caughtInPlaythrough = 0;
 		if (!this.testingUI)
 		{
@@ -424,7 +424,7 @@ public class GUI_Control : MonoBehaviour
 
 	public virtual IEnumerator Pause()
 	{
-		UnityEngine.Screen.sleepTimeout = -2;
+		UnityEngine.Screen.sleepTimeout = SleepTimeout.SystemSetting;
 		Statics.canControl--;
 		yield return this.StartCoroutine_Auto(this.SwitchContainers(Containers.Pause.GetHashCode(), 1));
 		// timeScale is only set to 0 after the slide, because SwitchContainers times itself with
@@ -440,21 +440,21 @@ public class GUI_Control : MonoBehaviour
 		// back later" message is shown on the visible storage label.
 		if (UberManager.stats[Stat.everSeenScriptedTutorial.GetHashCode()] == 0)
 		{
-			if (((Component)this.storageLblAtFinished).gameObject.activeInHierarchy)
+			if (this.storageLblAtFinished.gameObject.activeInHierarchy)
 			{
-				((Component)this.storageLblAtFinished).gameObject.SendMessage("CheckBackLater");
+				this.storageLblAtFinished.gameObject.SendMessage("CheckBackLater");
 			}
-			if (((Component)this.storageLblAtMainMenu).gameObject.activeInHierarchy)
+			if (this.storageLblAtMainMenu.gameObject.activeInHierarchy)
 			{
-				((Component)this.storageLblAtMainMenu).gameObject.SendMessage("CheckBackLater");
+				this.storageLblAtMainMenu.gameObject.SendMessage("CheckBackLater");
 			}
-			if (((Component)this.storageLblAtInGame).gameObject.activeInHierarchy)
+			if (this.storageLblAtInGame.gameObject.activeInHierarchy)
 			{
-				((Component)this.storageLblAtInGame).gameObject.SendMessage("CheckBackLater");
+				this.storageLblAtInGame.gameObject.SendMessage("CheckBackLater");
 			}
 			yield break;
 		}
-		UnityEngine.Screen.sleepTimeout = -1;
+		UnityEngine.Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		this.storageBugTut.SetActive(false);
 		this.noComboLbl.SetActive(false);
 		// Coming from the finished screen this stops the reward animations. The two frames let
@@ -476,22 +476,22 @@ public class GUI_Control : MonoBehaviour
 		Statics.stopFullAnimation = true;
 		Statics.atBugsMenu = true;
 		((UIScrollView)this.bugScrollView.GetComponent(typeof(UIScrollView))).ResetPosition();
-		Vector3 topPos = ((Component)this.bugsLimitTop).transform.localPosition;
+		Vector3 topPos = this.bugsLimitTop.transform.localPosition;
 		// Resets the scroll limits for a new grid. SetGuiBugs then pushes the bottom limit down to
 		// the lowest cell.
 		topPos.y = 259;
-		((Component)this.bugsLimitTop).transform.localPosition = topPos;
-		Vector3 bottomPos = ((Component)this.bugsLimitBottom).transform.localPosition;
+		this.bugsLimitTop.transform.localPosition = topPos;
+		Vector3 bottomPos = this.bugsLimitBottom.transform.localPosition;
 		bottomPos.y = -310.21f;
-		((Component)this.bugsLimitBottom).transform.localPosition = bottomPos;
+		this.bugsLimitBottom.transform.localPosition = bottomPos;
 		// Recorded here so SetGuiBugs can add any later scroll shift to each cell's position.
 		this.bugsHolderOriginalPos = this.guiBugsHolder.position.y;
-		if ((bool)UnityEngine.Camera.main)
+		if (UnityEngine.Camera.main)
 		{
-			((Behaviour)UnityEngine.Camera.main).enabled = false;
+			UnityEngine.Camera.main.enabled = false;
 		}
-		((Behaviour)((InputController)this.gameObject.GetComponent(typeof(InputController))).scrollCollider).enabled = false;
-		((Behaviour)((InputController)this.gameObject.GetComponent(typeof(InputController))).scrollCollider).enabled = true;
+		((InputController)this.gameObject.GetComponent(typeof(InputController))).scrollCollider.enabled = false;
+		((InputController)this.gameObject.GetComponent(typeof(InputController))).scrollCollider.enabled = true;
 		yield return this.StartCoroutine_Auto(this.SetGuiBugs());
 		if (UberManager.stats[Stat.everSeenStorageTutorial.GetHashCode()] == 0)
 		{
@@ -500,8 +500,7 @@ public class GUI_Control : MonoBehaviour
 		}
 		if (0 < this.guiBugs.Count)
 		{
-			bool combinationPossible = false;
-			combinationPossible = this.CheckCombinations();
+			bool combinationPossible = this.CheckCombinations();
 			if (!combinationPossible)
 			{
 				this.ShowNoCombo();
@@ -550,11 +549,11 @@ public class GUI_Control : MonoBehaviour
 		}
 		if (GUI_Control.quality == "Undefined")
 		{
-			((Component)this.qualitySwitch).gameObject.SetActive(false);
+			this.qualitySwitch.gameObject.SetActive(false);
 		}
 		else
 		{
-			((Component)this.qualitySwitch).gameObject.SetActive(true);
+			this.qualitySwitch.gameObject.SetActive(true);
 		}
 		// The rating prompt only shows after a storage clear, when the clear count rounds to more
 		// than 1 and this version has not been rated.
@@ -573,9 +572,9 @@ public class GUI_Control : MonoBehaviour
 		Statics.stopAwardBugsAnim = false;
 		UberManager.awardedSpecies.Clear();
 		this.storageTutHand.SetActive(false);
-		((Component)this.failedLabelTwn).gameObject.SetActive(false);
-		((Component)this.greatLabelTwn).gameObject.SetActive(false);
-		((Component)this.awesomeLabelTwn).gameObject.SetActive(false);
+		this.failedLabelTwn.gameObject.SetActive(false);
+		this.greatLabelTwn.gameObject.SetActive(false);
+		this.awesomeLabelTwn.gameObject.SetActive(false);
 		int i = 0;
 		GameObject[] buttons = this.finishButtons;
 		for (int count = buttons.Length; i < count; i++)
@@ -595,19 +594,19 @@ public class GUI_Control : MonoBehaviour
 		else if (caughtInPlaythrough < 10 && UberManager.stats[Stat.everSeenScriptedTutorial.GetHashCode()] == 1)
 		{
 			this.greatLabelTwn.Play(true);
-			((UILabel)((Component)((Component)this.greatLabelTwn).transform.Find("Lbl_BonusMultiplier")).gameObject.GetComponent(typeof(UILabel))).text = "+" + Statics.greatReward.ToString();
+			((UILabel)this.greatLabelTwn.transform.Find("Lbl_BonusMultiplier").gameObject.GetComponent(typeof(UILabel))).text = "+" + Statics.greatReward.ToString();
 			SoundManager.PlaySFX(SoundManager.Load("Good luck instant"), 0.9f, 1);
 		}
 		else if (10 <= caughtInPlaythrough || UberManager.stats[Stat.everSeenScriptedTutorial.GetHashCode()] == 0)
 		{
 			this.awesomeLabelTwn.Play(true);
-			((UILabel)((Component)((Component)this.awesomeLabelTwn).transform.Find("Lbl_BonusMultiplier")).gameObject.GetComponent(typeof(UILabel))).text = "+" + Statics.awesomeReward.ToString();
+			((UILabel)this.awesomeLabelTwn.transform.Find("Lbl_BonusMultiplier").gameObject.GetComponent(typeof(UILabel))).text = "+" + Statics.awesomeReward.ToString();
 			SoundManager.PlaySFX(SoundManager.Load("Victory"), 0.9f, 1);
 		}
 		this.DeleteHiddenGuiBugs();
 		if (caughtInPlaythrough < 10 && UberManager.stats[Stat.everSeenScriptedTutorial.GetHashCode()] == 1)
 		{
-			this.AwardBonusSpecies((int)Statics.greatReward);
+			this.AwardBonusSpecies(Statics.greatReward);
 		}
 		else if (10 <= caughtInPlaythrough || UberManager.stats[Stat.everSeenScriptedTutorial.GetHashCode()] == 0)
 		{
@@ -620,7 +619,7 @@ public class GUI_Control : MonoBehaviour
 			}
 			else
 			{
-				this.AwardBonusSpecies((int)Statics.awesomeReward);
+				this.AwardBonusSpecies(Statics.awesomeReward);
 			}
 		}
 		Statics.GUI_Controllable++;
@@ -704,7 +703,7 @@ public class GUI_Control : MonoBehaviour
 					}
 					// awardedBug keeps the previous bug when an entry is null, so the previous bug
 					// can be sent to move a second time.
-					if ((bool)awardedBug)
+					if (awardedBug)
 					{
 						this.StartCoroutine_Auto(this.MoveAwardedBug(awardedBug, bugNo));
 					}
@@ -724,7 +723,7 @@ public class GUI_Control : MonoBehaviour
 			initialScale = awardedBug.transform.localScale;
 			Vector3 toPos = new Vector3(this.storageAtFinished.position.x, this.storageAtFinished.position.y, awardedBug.transform.position.z);
 			Vector3 toScale = awardedBug.transform.localScale / 2;
-			float lerp = (float)0;
+			float lerp = 0;
 			// Slerp between positions treated as vectors from the origin, run at 2.3 per second,
 			// so the flight takes about 0.43 s.
 			while (!(1 < lerp) && (!Statics.stopWhiles && !Statics.stopAwardBugsAnim))
@@ -764,7 +763,7 @@ public class GUI_Control : MonoBehaviour
 				SoundManager.PlaySFX(SoundManager.Load("poing_03"), 1, randomPitch);
 			}
 		}
-		if ((bool)awardedBug && Statics.stopAwardBugsAnim)
+		if (awardedBug && Statics.stopAwardBugsAnim)
 		{
 			UnityEngine.Object.Destroy(awardedBug);
 		}
@@ -795,18 +794,16 @@ public class GUI_Control : MonoBehaviour
 		while (bugRejecterAnim.isPlaying && !Statics.stopAwardBugsAnim)
 		{
 			Vector3 bugPosX = rejectedBug.transform.position;
-			float rejecterX = bugRejecterFinished.transform.position.x;
-			bugPosX.x = rejecterX;
+			bugPosX.x = bugRejecterFinished.transform.position.x;
 			rejectedBug.transform.position = bugPosX;
 			Vector3 bugPosY = rejectedBug.transform.position;
-			float rejecterY = bugRejecterFinished.transform.position.y;
-			bugPosY.y = rejecterY;
+			bugPosY.y = bugRejecterFinished.transform.position.y;
 			rejectedBug.transform.position = bugPosY;
 			yield return null;
 		}
 		bugRejecterAnim.Stop();
 		bugRejecterAnim.Rewind();
-		if ((bool)rejectedBug)
+		if (rejectedBug)
 		{
 			UnityEngine.Object.Destroy(rejectedBug);
 		}
@@ -865,24 +862,24 @@ public class GUI_Control : MonoBehaviour
 				this.StopBugsDiscoDance();
 			}
 			// The second-last entry of menuIndexSequence is the screen Back returns to.
-			if (this.menuIndexSequence[unchecked(this.menuIndexSequence.Count - 2)] != Containers.InGame.GetHashCode())
+			if (this.menuIndexSequence[this.menuIndexSequence.Count - 2] != Containers.InGame.GetHashCode())
 			{
-				UnityEngine.Screen.sleepTimeout = -2;
+				UnityEngine.Screen.sleepTimeout = SleepTimeout.SystemSetting;
 			}
 			// Going back from storage to the finished screen returns to the main menu instead. The
 			// finish buttons are hidden first so they do not show during the slide.
-			if (this.menuIndexSequence[unchecked(this.menuIndexSequence.Count - 2)] == Containers.Finished.GetHashCode())
+			if (this.menuIndexSequence[this.menuIndexSequence.Count - 2] == Containers.Finished.GetHashCode())
 			{
-				((Component)this.failedLabelTwn).gameObject.SetActive(false);
-				((Component)this.greatLabelTwn).gameObject.SetActive(false);
-				((Component)this.awesomeLabelTwn).gameObject.SetActive(false);
+				this.failedLabelTwn.gameObject.SetActive(false);
+				this.greatLabelTwn.gameObject.SetActive(false);
+				this.awesomeLabelTwn.gameObject.SetActive(false);
 				int i = 0;
 				GameObject[] buttons = this.finishButtons;
 				for (int count = buttons.Length; i < count; i++)
 				{
 					buttons[i].SetActive(false);
 				}
-				yield return this.StartCoroutine_Auto(this.SwitchContainers(this.menuIndexSequence[unchecked(this.menuIndexSequence.Count - 2)], -1));
+				yield return this.StartCoroutine_Auto(this.SwitchContainers(this.menuIndexSequence[this.menuIndexSequence.Count - 2], -1));
 				((GUI_Background)this.menuContainers[Containers.Background.GetHashCode()].GetComponent(typeof(GUI_Background))).ToMainBackground();
 				this.DeleteGuiBugs();
 				UberManager.RemoveCollected();
@@ -894,7 +891,7 @@ public class GUI_Control : MonoBehaviour
 				this.StartCoroutine_Auto(this.Home());
 				yield break;
 			}
-			yield return this.StartCoroutine_Auto(this.SwitchContainers(this.menuIndexSequence[unchecked(this.menuIndexSequence.Count - 2)], -1));
+			yield return this.StartCoroutine_Auto(this.SwitchContainers(this.menuIndexSequence[this.menuIndexSequence.Count - 2], -1));
 			((GUI_Background)this.menuContainers[Containers.Background.GetHashCode()].GetComponent(typeof(GUI_Background))).ToMainBackground();
 			this.DeleteGuiBugs();
 			UberManager.RemoveCollected();
@@ -903,7 +900,7 @@ public class GUI_Control : MonoBehaviour
 			UberManager.UpdateStorageLabels();
 			Statics.canControl++;
 			Statics.GUI_Controllable++;
-			if (this.menuIndexSequence[unchecked(this.menuIndexSequence.Count - 1)] == Containers.MainMenu.GetHashCode() && this.justCleared && !(Mathf.Round(UberManager.stats[Stat.totalClearedTimes.GetHashCode()]) <= 1) && !UniRate.Instance.ratedThisVersion)
+			if (this.menuIndexSequence[this.menuIndexSequence.Count - 1] == Containers.MainMenu.GetHashCode() && this.justCleared && !(Mathf.Round(UberManager.stats[Stat.totalClearedTimes.GetHashCode()]) <= 1) && !UniRate.Instance.ratedThisVersion)
 			{
 				UniRate.Instance.PromptIfNetworkAvailable();
 			}
@@ -920,9 +917,9 @@ public class GUI_Control : MonoBehaviour
 		}
 		else if (this.currentContainerIndex == Containers.Pause.GetHashCode())
 		{
-			UnityEngine.Screen.sleepTimeout = -1;
+			UnityEngine.Screen.sleepTimeout = SleepTimeout.NeverSleep;
 			UnityEngine.Time.timeScale = 1;
-			yield return this.StartCoroutine_Auto(this.SwitchContainers(this.menuIndexSequence[unchecked(this.menuIndexSequence.Count - 2)], -1));
+			yield return this.StartCoroutine_Auto(this.SwitchContainers(this.menuIndexSequence[this.menuIndexSequence.Count - 2], -1));
 			if (null != typeof(SoundManager))
 			{
 				SoundManager.UnPause();
@@ -946,7 +943,7 @@ public class GUI_Control : MonoBehaviour
 		}
 		else
 		{
-			this.StartCoroutine_Auto(this.SwitchContainers(this.menuIndexSequence[unchecked(this.menuIndexSequence.Count - 2)], -1));
+			this.StartCoroutine_Auto(this.SwitchContainers(this.menuIndexSequence[this.menuIndexSequence.Count - 2], -1));
 			this.HideNoCoins();
 		}
 	}
@@ -1097,10 +1094,9 @@ public class GUI_Control : MonoBehaviour
 
 	public virtual void StopBugTut()
 	{
-		GameObject manualPrevious = null;
 		// SwitchTut(null) overwrites previousTut, so it is saved and put back. ReturnToPreviousTut
 		// can then still reach the guide that was showing before.
-		manualPrevious = this.tutorialSwitch.previousTut;
+		GameObject manualPrevious = this.tutorialSwitch.previousTut;
 		this.bugTutHand.myParent = null;
 		this.tutorialSwitch.SwitchTut(null);
 		this.tutorialSwitch.previousTut = manualPrevious;
@@ -1127,7 +1123,6 @@ public class GUI_Control : MonoBehaviour
 
 	public virtual int CountCellsNeededForGridded()
 	{
-		int cellsNeeded = 0;
 		int highestColumn = -1;
 		int highestRow = -1;
 		int highestColumnRow = -1;
@@ -1175,8 +1170,7 @@ public class GUI_Control : MonoBehaviour
 		// part of that row. Example: with 3 bugs in a row, highest row 2 and highest column in
 		// that row 1, this gives 2*3 + (1+1) = 8. With an empty list both stay -1, giving -1*3 + 0
 		// = -3.
-		cellsNeeded = highestRow * this.guiBugsInRow + (highestColumnRow + 1);
-		return cellsNeeded;
+		return highestRow * this.guiBugsInRow + (highestColumnRow + 1);
 	}
 
 	public virtual IEnumerator SetGuiBugs()
@@ -1207,7 +1201,7 @@ public class GUI_Control : MonoBehaviour
 		// Starts one cell to the left of and above the top-left corner. The row loop steps down
 		// one cell and the column loop steps right one cell before placing, so the first bug sits
 		// one cell in from the corner.
-		Vector3 bugPosition = new Vector3(GUI_Control.pgTopLeft.x - quadSizeWorld / 2, GUI_Control.pgTopLeft.y - quadSizeWorld * 1.5f + quadSizeWorld, (float)0);
+		Vector3 bugPosition = new Vector3(GUI_Control.pgTopLeft.x - quadSizeWorld / 2, GUI_Control.pgTopLeft.y - quadSizeWorld * 1.5f + quadSizeWorld, 0);
 		GameObject thisBugCell = null;
 		GameObject thisBugCoin = null;
 		GameObject thisBugTransformer = null;
@@ -1235,7 +1229,7 @@ public class GUI_Control : MonoBehaviour
 					// goes below 0, so large storages fill faster. Example: it starts at 0.049 and
 					// reaches 0 after 50 cells.
 					timer = timerWas - 0.001f;
-					timer = Mathf.Clamp(timer, (float)0, 10f);
+					timer = Mathf.Clamp(timer, 0, 10f);
 					timerWas = timer;
 					bugPosition.x = bugPosition.x + quadSizeWorld;
 					bugRelativePosition = bugPosition;
@@ -1269,7 +1263,7 @@ public class GUI_Control : MonoBehaviour
 						UnityRuntimeServices.Update(enumerator, caughtColumn);
 					}
 					this.columns[columnIndex].bugs.Add(newGuiBug);
-					if ((bool)newGuiBug)
+					if (newGuiBug)
 					{
 						newGuiBug.transform.localScale = Vector3.one * (quadSizeWorld * this.guiBugRelativeSize);
 					}
@@ -1278,11 +1272,10 @@ public class GUI_Control : MonoBehaviour
 					if (!(this.bugsLimitBottom.position.y <= bugRelativePosition.y))
 					{
 						Vector3 limitPos = this.bugsLimitBottom.position;
-						float limitY = bugRelativePosition.y;
-						limitPos.y = limitY;
+						limitPos.y = bugRelativePosition.y;
 						this.bugsLimitBottom.position = limitPos;
 					}
-					if ((bool)newGuiBug)
+					if (newGuiBug)
 					{
 						newGuiBug.name = newGuiBug.name + (rowIndex.ToString() + ", " + columnIndex.ToString());
 						this.guiBugs.Add(newGuiBug);
@@ -1337,12 +1330,12 @@ public class GUI_Control : MonoBehaviour
 		this.hiddenBugCells.Clear();
 		float timer = 0.08f;
 		float timerWas = timer;
-		float hdRowOffset = GUI_Control.guiPlaygroundSize.x * this.hiddenBugRowOffset;
-		float hiddenBugRowWidth = GUI_Control.guiPlaygroundSize.x - hdRowOffset * 2;
+		float hiddenRowOffset = GUI_Control.guiPlaygroundSize.x * this.hiddenBugRowOffset;
+		float hiddenBugRowWidth = GUI_Control.guiPlaygroundSize.x - hiddenRowOffset * 2;
 		float quadSizeWorld = hiddenBugRowWidth / this.hiddenBugsInRow;
 		// Hidden bugs are laid out right to left in one row from the top-right corner. The step
 		// happens before placing, so the first bug lands half a cell inside the margin.
-		Vector3 bugPosition = new Vector3(GUI_Control.pgTopRight.x - hdRowOffset + quadSizeWorld / 2, GUI_Control.pgTopRight.y - hdRowOffset - quadSizeWorld / 2, (float)0);
+		Vector3 bugPosition = new Vector3(GUI_Control.pgTopRight.x - hiddenRowOffset + quadSizeWorld / 2, GUI_Control.pgTopRight.y - hiddenRowOffset - quadSizeWorld / 2, 0);
 		int i = 0;
 		GameObject thisBugCell = null;
 		GameObject thisBugTransformer = null;
@@ -1354,7 +1347,7 @@ public class GUI_Control : MonoBehaviour
 			// The reveal delay drops by 0.01 s for each bug and never goes below 0. It starts at
 			// 0.07, so from about the eighth bug on there is no wait.
 			timer = timerWas - 0.01f;
-			timer = Mathf.Clamp(timer, (float)0, 10f);
+			timer = Mathf.Clamp(timer, 0, 10f);
 			timerWas = timer;
 			bugPosition.x = bugPosition.x - quadSizeWorld;
 			bugRelativePosition = bugPosition;
@@ -1365,11 +1358,11 @@ public class GUI_Control : MonoBehaviour
 			GameObject hiddenBug = null;
 			thisBugTransformer = (GameObject)UnityEngine.Object.Instantiate(this.bugTransformer, thisBugCell.transform.position, Quaternion.identity);
 			hiddenBug = BugsManager.CreateBug(thisBugCell.transform.position, UberManager.hiddenSpecies[i]);
-			if ((bool)hiddenBug)
+			if (hiddenBug)
 			{
 				hiddenBug.transform.localScale = Vector3.one * (quadSizeWorld * this.hiddenBugRelativeSize);
 			}
-			if ((bool)hiddenBug)
+			if (hiddenBug)
 			{
 				UberManager.hiddenGuiBugs.Add(hiddenBug);
 				((SphereCollider)hiddenBug.GetComponent(typeof(SphereCollider))).enabled = false;
@@ -1408,8 +1401,8 @@ public class GUI_Control : MonoBehaviour
 	public virtual GameObject CloneHiddenGuiBug(GameObject bugToClone)
 	{
 		// The bug sits under transformer and then cell, so this copies its whole cell.
-		GameObject copyFrom = ((Component)bugToClone.transform.parent.parent).gameObject;
-		GameObject newBug = NGUITools.AddChild(((Component)this.hiddenBugsHolder).gameObject, copyFrom);
+		GameObject copyFrom = bugToClone.transform.parent.parent.gameObject;
+		GameObject newBug = NGUITools.AddChild(this.hiddenBugsHolder.gameObject, copyFrom);
 		newBug.transform.localScale = copyFrom.transform.localScale;
 		newBug.transform.localPosition = copyFrom.transform.localPosition;
 		return newBug;
@@ -1422,10 +1415,10 @@ public class GUI_Control : MonoBehaviour
 		int count = this.hiddenBugCells.Count;
 		for (int i = 0; i < count; i++)
 		{
-			GameObject t = this.hiddenBugCells[i];
-			if ((bool)t)
+			GameObject hiddenCell = this.hiddenBugCells[i];
+			if (hiddenCell)
 			{
-				UnityEngine.Object.Destroy(t);
+				UnityEngine.Object.Destroy(hiddenCell);
 			}
 		}
 		UberManager.hiddenGuiBugs.Clear();
@@ -1441,14 +1434,14 @@ public class GUI_Control : MonoBehaviour
 			IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(this.guiBugs);
 			while (enumerator.MoveNext())
 			{
-				object i = enumerator.Current;
-				if (!(i is GameObject))
+				object current = enumerator.Current;
+				if (!(current is GameObject))
 				{
-					i = RuntimeServices.Coerce(i, typeof(GameObject));
+					current = RuntimeServices.Coerce(current, typeof(GameObject));
 				}
-				GameObject g = (GameObject)i;
-				bugsCoordsPass.Add(((Bug)g.GetComponent(typeof(Bug))).myPlaceInGrid);
-				UnityRuntimeServices.Update(enumerator, g);
+				GameObject guiBug = (GameObject)current;
+				bugsCoordsPass.Add(((Bug)guiBug.GetComponent(typeof(Bug))).myPlaceInGrid);
+				UnityRuntimeServices.Update(enumerator, guiBug);
 			}
 			this.CollectBugs(bugsCoordsPass);
 		}
@@ -1458,7 +1451,7 @@ public class GUI_Control : MonoBehaviour
 	{
 		Statics.GUI_Controllable--;
 		Statics.canControl--;
-		int i = 0;
+		int collectedCount = 0;
 		float randomPitch = UnityEngine.Random.Range(0.9f, 1.1f);
 		SoundManager.PlaySFX(SoundManager.Load("BugSqeak"), 0.8f, randomPitch);
 		IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(bugsCoords);
@@ -1473,7 +1466,7 @@ public class GUI_Control : MonoBehaviour
 			this.columns[(int)placeToCollect.y].bugs[(int)placeToCollect.x] = null;
 			UnityRuntimeServices.Update(enumerator, placeToCollect);
 			((GUI_BugCell)toRemove.GetComponent(typeof(GUI_BugCell))).myBug = null;
-			i++;
+			collectedCount++;
 			this.StartCoroutine_Auto(this.CollectBug(collectedBug));
 			// Only the first five column indices map to a saved column list. A bug in any higher
 			// column is not removed from a column list here.
@@ -1502,7 +1495,7 @@ public class GUI_Control : MonoBehaviour
 			UberManager.caughtSpecies[((Bug)collectedBug.GetComponent(typeof(Bug))).mySpeciesDef.caughtIndex].collected = true;
 		}
 		// Shows one entry per bug collected, at 10 per bug. Example: 4 bugs give (4, 40).
-		this.StartCoroutine_Auto(((GUI_CoinGainEffect)UnityEngine.Object.Instantiate(this.coinGainEffect)).DisplayCoinGain(i, i * 10));
+		this.StartCoroutine_Auto(((GUI_CoinGainEffect)UnityEngine.Object.Instantiate(this.coinGainEffect)).DisplayCoinGain(collectedCount, collectedCount * 10));
 		this.StartCoroutine_Auto(this.MoveBugs());
 		if (Statics.bugTutActive)
 		{
@@ -1515,14 +1508,14 @@ public class GUI_Control : MonoBehaviour
 	public virtual IEnumerator CollectBug(GameObject collectedBug)
 	{
 		Statics.movingBugs++;
-		((Component)((Bug)collectedBug.GetComponent(typeof(Bug))).myTransformer).transform.parent = null;
+		((Bug)collectedBug.GetComponent(typeof(Bug))).myTransformer.transform.parent = null;
 		this.guiBugs.Remove(collectedBug);
 		yield return this.StartCoroutine_Auto(((Bug)collectedBug.GetComponent(typeof(Bug))).Fade(-1, 4f, true));
 		if (UberManager.visibleGuiBugs.Contains(collectedBug))
 		{
 			UberManager.visibleGuiBugs.Remove(collectedBug);
 		}
-		UnityEngine.Object.Destroy(((Component)((Bug)collectedBug.GetComponent(typeof(Bug))).myTransformer).gameObject);
+		UnityEngine.Object.Destroy(((Bug)collectedBug.GetComponent(typeof(Bug))).myTransformer.gameObject);
 		UnityEngine.Object.Destroy(collectedBug);
 		Statics.movingBugs--;
 	}
@@ -1540,7 +1533,7 @@ public class GUI_Control : MonoBehaviour
 	{
 		// "### ### ##0" groups digits in threes with spaces. A value of 0 comes out as "0".
 		GUI_Control.coinLabelStatic.text = UberManager.stats[Stat.coins.GetHashCode()].ToString("### ### ##0");
-		((UIPlayTween)((Component)GUI_Control.coinLabelStatic).gameObject.GetComponent(typeof(UIPlayTween))).Play(true);
+		((UIPlayTween)GUI_Control.coinLabelStatic.gameObject.GetComponent(typeof(UIPlayTween))).Play(true);
 	}
 
 	public virtual IEnumerator MoveBugs()
@@ -1561,7 +1554,7 @@ public class GUI_Control : MonoBehaviour
 			// goes to 1 and the bug at 4 goes to 2.
 			while (colSortIdx < sortColumn.bugCells.Count)
 			{
-				if (0 < moveByPlaces && (bool)((GUI_BugCell)sortColumn.bugCells[colSortIdx].GetComponent(typeof(GUI_BugCell))).myBug)
+				if (0 < moveByPlaces && ((GUI_BugCell)sortColumn.bugCells[colSortIdx].GetComponent(typeof(GUI_BugCell))).myBug)
 				{
 					this.StartCoroutine_Auto(this.MoveBug(((GUI_BugCell)sortColumn.bugCells[colSortIdx].GetComponent(typeof(GUI_BugCell))).myBug, sortColumn.bugCells[colSortIdx], sortColumn.bugCells[colSortIdx - moveByPlaces]));
 					UnityRuntimeServices.Update(enumerator, sortColumn);
@@ -1570,7 +1563,7 @@ public class GUI_Control : MonoBehaviour
 				}
 				// This check runs after the move, so the cell just passed to MoveBug still counts
 				// as filled. MoveBug clears its myBug only one frame later.
-				if (!(bool)((GUI_BugCell)sortColumn.bugCells[colSortIdx].GetComponent(typeof(GUI_BugCell))).myBug)
+				if (!((GUI_BugCell)sortColumn.bugCells[colSortIdx].GetComponent(typeof(GUI_BugCell))).myBug)
 				{
 					moveByPlaces++;
 				}
@@ -1589,8 +1582,7 @@ public class GUI_Control : MonoBehaviour
 		this.ClearUnusedCells(false);
 		if (0 < this.guiBugs.Count)
 		{
-			bool combinationPossible = false;
-			combinationPossible = this.CheckCombinations();
+			bool combinationPossible = this.CheckCombinations();
 			if (!combinationPossible)
 			{
 				this.ShowNoCombo();
@@ -1621,8 +1613,7 @@ public class GUI_Control : MonoBehaviour
 			Column combColumn = (Column)current;
 			for (int guiBugIndex = 0; guiBugIndex < combColumn.bugs.Count; guiBugIndex++)
 			{
-				bool foundACombination = false;
-				foundACombination = this.CheckNeighbours(combColumn.bugs[guiBugIndex], combColumn.columnNo, guiBugIndex);
+				bool foundACombination = this.CheckNeighbours(combColumn.bugs[guiBugIndex], combColumn.columnNo, guiBugIndex);
 				UnityRuntimeServices.Update(enumerator, combColumn);
 				if (foundACombination)
 				{
@@ -1663,8 +1654,7 @@ public class GUI_Control : MonoBehaviour
 		// Lowers canControl while the label shows. HideNoCombo raises it only when the label is
 		// active.
 		Statics.canControl--;
-		TweenScale scaleTween = null;
-		scaleTween = (TweenScale)this.noComboLbl.GetComponent(typeof(TweenScale));
+		TweenScale scaleTween = (TweenScale)this.noComboLbl.GetComponent(typeof(TweenScale));
 		scaleTween.from = new Vector3(0.1f, 0.1f, 0.1f);
 		scaleTween.to = new Vector3(1, 1, 1);
 		this.noComboLbl.SetActive(true);
@@ -1673,8 +1663,7 @@ public class GUI_Control : MonoBehaviour
 
 	public virtual void ShowNoCoins()
 	{
-		TweenScale scaleTween = null;
-		scaleTween = (TweenScale)this.noCoinsSprt.GetComponent(typeof(TweenScale));
+		TweenScale scaleTween = (TweenScale)this.noCoinsSprt.GetComponent(typeof(TweenScale));
 		scaleTween.from = new Vector3(0.1f, 0.1f, 0.1f);
 		scaleTween.to = new Vector3(1, 1, 1);
 		this.noCoinsDimmer.SetActive(true);
@@ -1719,7 +1708,7 @@ public class GUI_Control : MonoBehaviour
 			bugsToClear.Clear();
 			for (int bugCellIndex = 0; bugCellIndex < clearColumn.bugCells.Count; bugCellIndex++)
 			{
-				if (!(bool)((GUI_BugCell)clearColumn.bugCells[bugCellIndex].GetComponent(typeof(GUI_BugCell))).myBug)
+				if (!((GUI_BugCell)clearColumn.bugCells[bugCellIndex].GetComponent(typeof(GUI_BugCell))).myBug)
 				{
 					emptyCellsForCoins.Add(clearColumn.bugCells[bugCellIndex]);
 					UnityRuntimeServices.Update(enumerator, clearColumn);
@@ -1763,7 +1752,7 @@ public class GUI_Control : MonoBehaviour
 				current = RuntimeServices.Coerce(current, typeof(GameObject));
 			}
 			GameObject emptyCell = (GameObject)current;
-			GameObject bugCoinForMtl = ((GUI_BugCell)emptyCell.GetComponent(typeof(GUI_BugCell))).myCoin;
+			GameObject cellCoin = ((GUI_BugCell)emptyCell.GetComponent(typeof(GUI_BugCell))).myCoin;
 			UnityRuntimeServices.Update(enumerator3, emptyCell);
 			// When coins are kept, the coin is moved onto the holder before its cell is destroyed,
 			// so it outlives the cell and can still be cashed in by StorageCleared. When coins are
@@ -1771,12 +1760,12 @@ public class GUI_Control : MonoBehaviour
 			// it belongs to.
 			if (!deleteCoins)
 			{
-				bugCoinForMtl.transform.parent = this.guiBugsHolder;
+				cellCoin.transform.parent = this.guiBugsHolder;
 			}
 			else
 			{
 				// myCoords.x is the row index, so this finds the coin row the cell was built in.
-				this.coinRows[(int)((GUI_BugCell)emptyCell.GetComponent(typeof(GUI_BugCell))).myCoords.x].bugCoins.Remove(bugCoinForMtl);
+				this.coinRows[(int)((GUI_BugCell)emptyCell.GetComponent(typeof(GUI_BugCell))).myCoords.x].bugCoins.Remove(cellCoin);
 				UnityRuntimeServices.Update(enumerator3, emptyCell);
 			}
 			UnityEngine.Object.Destroy(emptyCell);
@@ -1794,15 +1783,14 @@ public class GUI_Control : MonoBehaviour
 		yield return null;
 		((GUI_BugCell)moveFromCell.GetComponent(typeof(GUI_BugCell))).myBug = null;
 		Transform movedTransformer = ((Bug)bugMoved.GetComponent(typeof(Bug))).myTransformer;
-		float lerp = (float)0;
+		float lerp = 0;
 		while (!(1 < lerp) && !Statics.stopWhiles)
 		{
 			// Lerp runs from the current position each frame, not the start, so the bug eases in
 			// and reaches the target in under a second of unscaled time.
 			lerp += RealTime.deltaTime;
 			Vector3 transformerPos = movedTransformer.position;
-			float newY = Mathf.Lerp(movedTransformer.position.y, moveToCell.transform.position.y, lerp);
-			transformerPos.y = newY;
+			transformerPos.y = Mathf.Lerp(movedTransformer.position.y, moveToCell.transform.position.y, lerp);
 			movedTransformer.position = transformerPos;
 			yield return null;
 		}
@@ -1835,9 +1823,9 @@ public class GUI_Control : MonoBehaviour
 			this.StartCoroutine_Auto(((Bug)disappearBug.GetComponent(typeof(Bug))).Fade(-1, 4f, false));
 			UnityRuntimeServices.Update(enumerator, disappearBug);
 		}
-		if ((bool)GameObject.Find("_Camera_Main"))
+		if (GameObject.Find("_Camera_Main"))
 		{
-			((Behaviour)(Camera)GameObject.Find("_Camera_Main").GetComponent(typeof(Camera))).enabled = true;
+			((Camera)GameObject.Find("_Camera_Main").GetComponent(typeof(Camera))).enabled = true;
 		}
 	}
 
@@ -1847,27 +1835,27 @@ public class GUI_Control : MonoBehaviour
 		int count = this.guiBugs.Count;
 		for (int i = 0; i < count; i++)
 		{
-			GameObject t = this.guiBugs[i];
-			GameObject tLbl = null;
+			GameObject guiBug = this.guiBugs[i];
+			GameObject guiBugLabel = null;
 			// Assumes guiBugCells is at least as long as guiBugs, and that guiBugLabels is either
 			// empty or as long as guiBugs.
-			GameObject tCell = this.guiBugCells[i];
+			GameObject guiBugCell = this.guiBugCells[i];
 			if (0 < this.guiBugLabels.Count)
 			{
-				tLbl = this.guiBugLabels[i];
+				guiBugLabel = this.guiBugLabels[i];
 			}
-			if ((bool)t)
+			if (guiBug)
 			{
-				UnityEngine.Object.Destroy(((Component)((Bug)t.GetComponent(typeof(Bug))).myTransformer).gameObject);
-				UnityEngine.Object.Destroy(t);
+				UnityEngine.Object.Destroy(((Bug)guiBug.GetComponent(typeof(Bug))).myTransformer.gameObject);
+				UnityEngine.Object.Destroy(guiBug);
 			}
-			if ((bool)tLbl)
+			if (guiBugLabel)
 			{
-				UnityEngine.Object.Destroy(tLbl);
+				UnityEngine.Object.Destroy(guiBugLabel);
 			}
-			if ((bool)tCell)
+			if (guiBugCell)
 			{
-				UnityEngine.Object.Destroy(tCell);
+				UnityEngine.Object.Destroy(guiBugCell);
 			}
 		}
 		IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(this.guiBugCoins);
@@ -1879,15 +1867,15 @@ public class GUI_Control : MonoBehaviour
 				current = RuntimeServices.Coerce(current, typeof(GameObject));
 			}
 			GameObject coinToDelete = (GameObject)current;
-			if ((bool)coinToDelete)
+			if (coinToDelete)
 			{
 				UnityEngine.Object.Destroy(coinToDelete);
 				UnityRuntimeServices.Update(enumerator, coinToDelete);
 			}
 		}
-		if ((bool)UnityEngine.Camera.main)
+		if (UnityEngine.Camera.main)
 		{
-			UberManager.bugsLookAt = ((Component)UnityEngine.Camera.main).transform;
+			UberManager.bugsLookAt = UnityEngine.Camera.main.transform;
 		}
 		this.columns.Clear();
 		this.guiBugs.Clear();
@@ -1931,7 +1919,7 @@ public class GUI_Control : MonoBehaviour
 				current = RuntimeServices.Coerce(current, typeof(GameObject));
 			}
 			GameObject bugCoinForMtl = (GameObject)current;
-			if ((bool)bugCoinForMtl)
+			if (bugCoinForMtl)
 			{
 				((GUI_BugCoin)bugCoinForMtl.GetComponent(typeof(GUI_BugCoin))).ChangeMtl(this.realCoinMtl);
 				UnityRuntimeServices.Update(enumerator, bugCoinForMtl);
@@ -1946,7 +1934,7 @@ public class GUI_Control : MonoBehaviour
 		float usedStorageClearingSpeed = 0.9f;
 		// Column height is in local units. Auto-scrolling to the bottom and back only happens when
 		// it is more than 600, which means the grid is taller than the view.
-		float columnHeight = ((Component)this.bugsLimitTop).transform.localPosition.y - ((Component)this.bugsLimitBottom).transform.localPosition.y;
+		float columnHeight = this.bugsLimitTop.transform.localPosition.y - this.bugsLimitBottom.transform.localPosition.y;
 		float scrollStep = 1 / columnHeight;
 		if (!(columnHeight <= 600f))
 		{
@@ -1977,7 +1965,7 @@ public class GUI_Control : MonoBehaviour
 			coinRow = (CoinRow)current;
 			// Rows below the camera centre are cashed first, from the lowest upward. Each row
 			// plays a sound at a rising pitch and gives bugCoinValue coins for every coin in it.
-			if (!(coinRow.bugCoins[0].transform.position.y >= ((Component)this.nGuiCam_).transform.position.y))
+			if (!(coinRow.bugCoins[0].transform.position.y >= this.nGuiCam_.transform.position.y))
 			{
 				rowsBelow.Add(coinRow);
 				UnityRuntimeServices.Update(enumerator2, coinRow);
@@ -2017,7 +2005,7 @@ public class GUI_Control : MonoBehaviour
 				// below the camera centre. Rows above the centre are cashed afterwards.
 				scrollLerp -= RealTime.deltaTime * (this.storageClearingSpeed * scrollStep);
 				this.bugScrollBar.value = scrollLerp;
-				if (!(this.coinRows[this.coinRows.Count - 1].bugCoins[0].transform.position.y >= ((Component)this.nGuiCam_).transform.position.y))
+				if (!(this.coinRows[this.coinRows.Count - 1].bugCoins[0].transform.position.y >= this.nGuiCam_.transform.position.y))
 				{
 					SoundManager.PlaySFX(SoundManager.Load("Score Count 4"), 0.63f, audioPitch);
 					audioPitch += audioPitchGain;
@@ -2050,7 +2038,7 @@ public class GUI_Control : MonoBehaviour
 				current = RuntimeServices.Coerce(current, typeof(CoinRow));
 			}
 			coinRow = (CoinRow)current;
-			if (!(coinRow.bugCoins[0].transform.position.y <= ((Component)this.nGuiCam_).transform.position.y))
+			if (!(coinRow.bugCoins[0].transform.position.y <= this.nGuiCam_.transform.position.y))
 			{
 				rowsAbove.Add(coinRow);
 				UnityRuntimeServices.Update(enumerator5, coinRow);
@@ -2079,12 +2067,11 @@ public class GUI_Control : MonoBehaviour
 			}
 			yield return new WaitForSeconds(0.15f);
 		}
-		Vector3 bottomPos = ((Component)this.bugsLimitBottom).transform.localPosition;
+		Vector3 bottomPos = this.bugsLimitBottom.transform.localPosition;
 		// Moving the bottom limit up to just under the top shrinks the scroll area once the grid
 		// is empty.
-		float bottomY = ((Component)this.bugsLimitTop).transform.localPosition.y - 10;
-		bottomPos.y = bottomY;
-		((Component)this.bugsLimitBottom).transform.localPosition = bottomPos;
+		bottomPos.y = this.bugsLimitTop.transform.localPosition.y - 10;
+		this.bugsLimitBottom.transform.localPosition = bottomPos;
 		((UIScrollView)this.bugScrollView.GetComponent(typeof(UIScrollView))).UpdateScrollbars(true);
 		this.clearanceCoinsLbl.text = coinsGainedForClearance.ToString("### ### ###");
 		this.StartBugsDiscoDance();
@@ -2095,14 +2082,14 @@ public class GUI_Control : MonoBehaviour
 
 	public virtual void StartBugsDiscoDance()
 	{
-		AudioSource des = (AudioSource)GameObject.Find("MusicManager").GetComponent(typeof(AudioSource));
+		AudioSource musicSource = (AudioSource)GameObject.Find("MusicManager").GetComponent(typeof(AudioSource));
 		Statics.playingBugsDiscoDance = true;
 		// A musicOn stat of 0 is what lets the disco track play here and in StopBugsDiscoDance.
 		if (UberManager.stats[Stat.musicOn.GetHashCode()] == 0)
 		{
-			des.clip = this.discoMusic;
-			des.volume = 1f;
-			des.Play();
+			musicSource.clip = this.discoMusic;
+			musicSource.volume = 1f;
+			musicSource.Play();
 		}
 		this.clearLabel.SetActive(true);
 		((UIPlayTween)this.clearLabel.GetComponent(typeof(UIPlayTween))).Play(true);
@@ -2111,13 +2098,13 @@ public class GUI_Control : MonoBehaviour
 
 	public virtual void StopBugsDiscoDance()
 	{
-		AudioSource des = (AudioSource)GameObject.Find("MusicManager").GetComponent(typeof(AudioSource));
+		AudioSource musicSource = (AudioSource)GameObject.Find("MusicManager").GetComponent(typeof(AudioSource));
 		if (UberManager.stats[Stat.musicOn.GetHashCode()] == 0)
 		{
-			des.Stop();
-			des.clip = this.defaultMusic;
-			des.volume = UberManager.maxMusicVolume;
-			des.Play();
+			musicSource.Stop();
+			musicSource.clip = this.defaultMusic;
+			musicSource.volume = UberManager.maxMusicVolume;
+			musicSource.Play();
 		}
 		this.clearLabel.SetActive(false);
 		this.discoStuff.SetActive(false);
@@ -2130,7 +2117,7 @@ public class GUI_Control : MonoBehaviour
 		{
 			int randomBugIndex = UnityEngine.Random.Range(0, UberManager.visibleGuiBugs.Count);
 			int randomAction = NGUITools.RandomRange(0, 4);
-			if (UberManager.visibleGuiBugs[randomBugIndex] != (UnityEngine.Object)null)
+			if (UberManager.visibleGuiBugs[randomBugIndex] != null)
 			{
 				if (randomAction == 0)
 				{
@@ -2215,9 +2202,9 @@ public class GUI_Control : MonoBehaviour
 				}
 				if (nextTweeners.Count > tweenerIdx)
 				{
-					((Component)nextTweeners[tweenerIdx]).gameObject.SetActive(true);
-					((Component)nextTweeners[tweenerIdx]).gameObject.transform.localPosition = Vector3.zero;
-					((Behaviour)nextTweeners[tweenerIdx]).enabled = true;
+					nextTweeners[tweenerIdx].gameObject.SetActive(true);
+					nextTweeners[tweenerIdx].gameObject.transform.localPosition = Vector3.zero;
+					nextTweeners[tweenerIdx].enabled = true;
 					nextTweeners[tweenerIdx].tweenGroup = 5;
 					nextTweeners[tweenerIdx].includeChildren = true;
 					nextTweeners[tweenerIdx].disableWhenFinished = AnimationOrTween.DisableCondition.DoNotDisable;
@@ -2235,9 +2222,9 @@ public class GUI_Control : MonoBehaviour
 				}
 				if (nextTweeners.Count > tweenerIdx)
 				{
-					((Component)nextTweeners[tweenerIdx]).gameObject.SetActive(true);
-					((Component)nextTweeners[tweenerIdx]).gameObject.transform.localPosition = Vector3.zero;
-					((Behaviour)nextTweeners[tweenerIdx]).enabled = true;
+					nextTweeners[tweenerIdx].gameObject.SetActive(true);
+					nextTweeners[tweenerIdx].gameObject.transform.localPosition = Vector3.zero;
+					nextTweeners[tweenerIdx].enabled = true;
 					nextTweeners[tweenerIdx].tweenGroup = 1;
 					nextTweeners[tweenerIdx].includeChildren = false;
 					nextTweeners[tweenerIdx].disableWhenFinished = AnimationOrTween.DisableCondition.DoNotDisable;
@@ -2276,9 +2263,9 @@ public class GUI_Control : MonoBehaviour
 				current = RuntimeServices.Coerce(current, typeof(UIPlayTween));
 			}
 			UIPlayTween currentContainerDsbl = (UIPlayTween)current;
-			if ((bool)currentContainerDsbl && (bool)((Component)currentContainerDsbl).gameObject)
+			if (currentContainerDsbl && currentContainerDsbl.gameObject)
 			{
-				((Component)currentContainerDsbl).gameObject.SetActive(false);
+				currentContainerDsbl.gameObject.SetActive(false);
 				UnityRuntimeServices.Update(enumerator, currentContainerDsbl);
 			}
 		}
@@ -2295,7 +2282,7 @@ public class GUI_Control : MonoBehaviour
 		}
 		else
 		{
-			this.menuIndexSequence.RemoveAt(unchecked(this.menuIndexSequence.Count - 1));
+			this.menuIndexSequence.RemoveAt(this.menuIndexSequence.Count - 1);
 		}
 		Statics.GUI_Controllable++;
 		Statics.canControl++;
@@ -2306,9 +2293,9 @@ public class GUI_Control : MonoBehaviour
 		this.storageLblAtFinished.text = UberManager.caughtSpecies.Count.ToString();
 		this.storageLblAtMainMenu.text = UberManager.caughtSpecies.Count.ToString();
 		this.storageLblAtInGame.text = UberManager.caughtSpecies.Count.ToString();
-		((GUI_StorageLabel)((Component)this.storageLblAtFinished).gameObject.GetComponent(typeof(GUI_StorageLabel))).UpdateLimitAnimations();
-		((GUI_StorageLabel)((Component)this.storageLblAtMainMenu).gameObject.GetComponent(typeof(GUI_StorageLabel))).UpdateLimitAnimations();
-		((GUI_StorageLabel)((Component)this.storageLblAtInGame).gameObject.GetComponent(typeof(GUI_StorageLabel))).UpdateLimitAnimations();
+		((GUI_StorageLabel)this.storageLblAtFinished.gameObject.GetComponent(typeof(GUI_StorageLabel))).UpdateLimitAnimations();
+		((GUI_StorageLabel)this.storageLblAtMainMenu.gameObject.GetComponent(typeof(GUI_StorageLabel))).UpdateLimitAnimations();
+		((GUI_StorageLabel)this.storageLblAtInGame.gameObject.GetComponent(typeof(GUI_StorageLabel))).UpdateLimitAnimations();
 	}
 
 	public virtual void ShakeStorage()
@@ -2321,11 +2308,11 @@ public class GUI_Control : MonoBehaviour
 			((UIPlayTween)this.storageIcon.GetComponent(typeof(UIPlayTween))).Play(true);
 			this.storageParticles.Play();
 		}
-		else if (((Component)this.storageAtFinished).gameObject.activeInHierarchy)
+		else if (this.storageAtFinished.gameObject.activeInHierarchy)
 		{
-			colorTween = (TweenColor)((Component)this.storageAtFinished).GetComponent(typeof(TweenColor));
+			colorTween = (TweenColor)this.storageAtFinished.GetComponent(typeof(TweenColor));
 			colorTween.tweenGroup = 3;
-			((UIPlayTween)((Component)this.storageAtFinished).GetComponent(typeof(UIPlayTween))).Play(true);
+			((UIPlayTween)this.storageAtFinished.GetComponent(typeof(UIPlayTween))).Play(true);
 		}
 	}
 
@@ -2339,11 +2326,11 @@ public class GUI_Control : MonoBehaviour
 			((UIPlayTween)this.storageIcon.GetComponent(typeof(UIPlayTween))).Play(true);
 			this.storageParticles.Play();
 		}
-		else if (((Component)this.storageAtFinished).gameObject.activeInHierarchy)
+		else if (this.storageAtFinished.gameObject.activeInHierarchy)
 		{
-			colorTween = (TweenColor)((Component)this.storageAtFinished).gameObject.GetComponent(typeof(TweenColor));
+			colorTween = (TweenColor)this.storageAtFinished.gameObject.GetComponent(typeof(TweenColor));
 			colorTween.tweenGroup = 1;
-			((UIPlayTween)((Component)this.storageAtFinished).gameObject.GetComponent(typeof(UIPlayTween))).Play(true);
+			((UIPlayTween)this.storageAtFinished.gameObject.GetComponent(typeof(UIPlayTween))).Play(true);
 		}
 	}
 
@@ -2580,7 +2567,7 @@ public class GUI_Control : MonoBehaviour
 	public virtual void AwardScriptedBonusSpecies()
 	{
 		UberManager.bugsLookAt = this.guiBugsLookAt;
-		// Fixed reward for the scripted tutorial: ten set species in this order.
+		// Fixed reward for the scripted tutorial: ten set bs in this order.
 		BugSpecies bs = new BugSpecies(1, 1, 3, 0, 0, 0, false);
 		UberManager.AddToTotalBugs(bs);
 		UberManager.awardedSpecies.Add(bs);
@@ -2631,10 +2618,10 @@ public class GUI_Control : MonoBehaviour
 
 	public virtual void CancelRate()
 	{
-		((Component)UniRate.Instance).SendMessage("UniRateUserWantRemind");
+		UniRate.Instance.SendMessage("UniRateUserWantRemind");
 		Statics.promptedRating = false;
 		// Goes back to the screen that was showing before the rating screen.
-		this.StartCoroutine_Auto(this.SwitchContainers(this.menuIndexSequence[unchecked(this.menuIndexSequence.Count - 2)], -1));
+		this.StartCoroutine_Auto(this.SwitchContainers(this.menuIndexSequence[this.menuIndexSequence.Count - 2], -1));
 	}
 
 	public virtual void DoRate()
@@ -2648,10 +2635,10 @@ public class GUI_Control : MonoBehaviour
 		SoundManager.PlaySFX(SoundManager.Load("Yeah"), 0.85f, 1f);
 		((GUI_RateDialog)((GUI_Container)this.menuContainers[Containers.Rate.GetHashCode()].GetComponent(typeof(GUI_Container))).myPanels[0].GetComponent(typeof(GUI_RateDialog))).SayThanks();
 		// Shows the thanks message for 2 s before UniRate opens the store.
-		yield return new WaitForSeconds((float)2);
-		((Component)UniRate.Instance).SendMessage("UniRateUserWantToRate");
+		yield return new WaitForSeconds(2);
+		UniRate.Instance.SendMessage("UniRateUserWantToRate");
 		Statics.promptedRating = false;
-		this.StartCoroutine_Auto(this.SwitchContainers(this.menuIndexSequence[unchecked(this.menuIndexSequence.Count - 2)], -1));
+		this.StartCoroutine_Auto(this.SwitchContainers(this.menuIndexSequence[this.menuIndexSequence.Count - 2], -1));
 		Statics.GUI_Controllable++;
 	}
 }
