@@ -326,13 +326,13 @@ public class GUI_Control : MonoBehaviour
 		Statics.GUI_Controllable--;
 		// Shows the loading screen before the game scene is loaded. MonsterReady takes over once
 		// the monster exists.
-		yield return this.StartCoroutine_Auto(this.SwitchContainers(Containers.Loading.GetHashCode(), 1));
+		yield return this.StartCoroutine_Auto(this.SwitchContainers((int)Containers.Loading, 1));
 		if (this.testingUI)
 		{
 			// In UI testing no scene is loaded, so a fixed wait stands in for loading and the
 			// monster and bugs are set up here.
 			yield return new WaitForSeconds(3);
-			yield return this.StartCoroutine_Auto(this.SwitchContainers(Containers.InGame.GetHashCode(), 1));
+			yield return this.StartCoroutine_Auto(this.SwitchContainers((int)Containers.InGame, 1));
 			((UberManager)GameObject.Find("__UberManager").GetComponent(typeof(UberManager))).SetLoadedMonster();
 			((HideAndSeek)GameObject.Find("__Gameplay").GetComponent(typeof(HideAndSeek))).SetBugs();
 			this.StartCoroutine_Auto(this.SetHiddenGuiBugs());
@@ -356,24 +356,24 @@ public class GUI_Control : MonoBehaviour
 		// continues into the game.
 		if (!this.testingUI && GUI_Control.quality == "Undefined")
 		{
-			this.StartCoroutine_Auto(this.SwitchContainers(Containers.QualityCheck.GetHashCode(), 1));
+			this.StartCoroutine_Auto(this.SwitchContainers((int)Containers.QualityCheck, 1));
 			this.StartCoroutine_Auto(((UberManager)GameObject.Find("__UberManager").GetComponent(typeof(UberManager))).CheckQuality());
 		}
 		else if (!this.testingUI)
 		{
 			((UberManager)GameObject.Find("__UberManager").GetComponent(typeof(UberManager))).SetLoadedMonster();
 			this.hideAndSeek.SetBugs();
-			yield return this.StartCoroutine_Auto(this.SwitchContainers(Containers.InGame.GetHashCode(), 1));
+			yield return this.StartCoroutine_Auto(this.SwitchContainers((int)Containers.InGame, 1));
 			this.StartCoroutine_Auto(this.SetHiddenGuiBugs());
 		}
 		// The tutorial panel starts hidden for players who have not finished the scripted
 		// tutorial, which brings up its own guides. The first normal round after that forces the
 		// tutorial panel open.
-		if (UberManager.stats[Stat.everSeenScriptedTutorial.GetHashCode()] == 0)
+		if (UberManager.stats[(int)Stat.everSeenScriptedTutorial] == 0)
 		{
 			this.tutorialHand.transform.parent.gameObject.SetActive(false);
 		}
-		else if (UberManager.stats[Stat.everSeenTutorial.GetHashCode()] == 0)
+		else if (UberManager.stats[(int)Stat.everSeenTutorial] == 0)
 		{
 			this.tutorialHand.transform.parent.gameObject.SetActive(false);
 			this.StartCoroutine_Auto(this.ForceTutorial());
@@ -382,7 +382,7 @@ public class GUI_Control : MonoBehaviour
 		{
 			this.tutorialHand.transform.parent.gameObject.SetActive(true);
 			this.DeactivateTutorialAtStart();
-			if (UberManager.stats[Stat.everClickedTutorial.GetHashCode()] == 0)
+			if (UberManager.stats[(int)Stat.everClickedTutorial] == 0)
 			{
 				this.tutorialHand.SetActive(true);
 			}
@@ -408,25 +408,25 @@ public class GUI_Control : MonoBehaviour
 
 	public virtual IEnumerator RemoveQualityMenu()
 	{
-		yield return this.StartCoroutine_Auto(this.SwitchContainers(Containers.InGame.GetHashCode(), 1));
+		yield return this.StartCoroutine_Auto(this.SwitchContainers((int)Containers.InGame, 1));
 		this.StartCoroutine_Auto(this.SetHiddenGuiBugs());
 	}
 
 	public virtual void Settings()
 	{
-		this.StartCoroutine_Auto(this.SwitchContainers(Containers.Settings.GetHashCode(), 1));
+		this.StartCoroutine_Auto(this.SwitchContainers((int)Containers.Settings, 1));
 	}
 
 	public virtual void Monsters()
 	{
-		this.StartCoroutine_Auto(this.SwitchContainers(Containers.Monsters.GetHashCode(), 1));
+		this.StartCoroutine_Auto(this.SwitchContainers((int)Containers.Monsters, 1));
 	}
 
 	public virtual IEnumerator Pause()
 	{
 		UnityEngine.Screen.sleepTimeout = SleepTimeout.SystemSetting;
 		Statics.canControl--;
-		yield return this.StartCoroutine_Auto(this.SwitchContainers(Containers.Pause.GetHashCode(), 1));
+		yield return this.StartCoroutine_Auto(this.SwitchContainers((int)Containers.Pause, 1));
 		// timeScale is only set to 0 after the slide, because SwitchContainers times itself with
 		// unscaled time and would run anyway, but the menu should appear first.
 		UnityEngine.Time.timeScale = 0;
@@ -438,7 +438,7 @@ public class GUI_Control : MonoBehaviour
 		this.justCleared = false;
 		// Until the scripted tutorial is done, the storage cannot be opened, and only a "check
 		// back later" message is shown on the visible storage label.
-		if (UberManager.stats[Stat.everSeenScriptedTutorial.GetHashCode()] == 0)
+		if (UberManager.stats[(int)Stat.everSeenScriptedTutorial] == 0)
 		{
 			if (this.storageLblAtFinished.gameObject.activeInHierarchy)
 			{
@@ -459,7 +459,7 @@ public class GUI_Control : MonoBehaviour
 		this.noComboLbl.SetActive(false);
 		// Coming from the finished screen this stops the reward animations. The two frames let
 		// those coroutines see the flag and restore their canControl decrements first.
-		if (this.currentContainerIndex == Containers.Finished.GetHashCode())
+		if (this.currentContainerIndex == (int)Containers.Finished)
 		{
 			Statics.stopAwardBugsAnim = true;
 			yield return null;
@@ -471,8 +471,8 @@ public class GUI_Control : MonoBehaviour
 				Statics.scriptedTutorialActive = false;
 			}
 		}
-		((GUI_Background)this.menuContainers[Containers.Background.GetHashCode()].GetComponent(typeof(GUI_Background))).ToStorageBackground();
-		yield return this.StartCoroutine_Auto(this.SwitchContainers(Containers.Storage.GetHashCode(), 1));
+		((GUI_Background)this.menuContainers[(int)Containers.Background].GetComponent(typeof(GUI_Background))).ToStorageBackground();
+		yield return this.StartCoroutine_Auto(this.SwitchContainers((int)Containers.Storage, 1));
 		Statics.stopFullAnimation = true;
 		Statics.atBugsMenu = true;
 		((UIScrollView)this.bugScrollView.GetComponent(typeof(UIScrollView))).ResetPosition();
@@ -493,7 +493,7 @@ public class GUI_Control : MonoBehaviour
 		((InputController)this.gameObject.GetComponent(typeof(InputController))).scrollCollider.enabled = false;
 		((InputController)this.gameObject.GetComponent(typeof(InputController))).scrollCollider.enabled = true;
 		yield return this.StartCoroutine_Auto(this.SetGuiBugs());
-		if (UberManager.stats[Stat.everSeenStorageTutorial.GetHashCode()] == 0)
+		if (UberManager.stats[(int)Stat.everSeenStorageTutorial] == 0)
 		{
 			this.storageBugTut.SetActive(true);
 			Statics.bugTutActive = true;
@@ -517,7 +517,7 @@ public class GUI_Control : MonoBehaviour
 		yield return null;
 		Statics.GUI_Controllable++;
 		UnityEngine.Time.timeScale = 1;
-		if (this.currentContainerIndex == Containers.Finished.GetHashCode())
+		if (this.currentContainerIndex == (int)Containers.Finished)
 		{
 			Statics.stopAwardBugsAnim = true;
 		}
@@ -541,7 +541,7 @@ public class GUI_Control : MonoBehaviour
 			Application.LoadLevel(1);
 		}
 		UberManager.UpdateStorageLabels();
-		yield return this.StartCoroutine_Auto(this.SwitchContainers(Containers.MainMenu.GetHashCode(), 1));
+		yield return this.StartCoroutine_Auto(this.SwitchContainers((int)Containers.MainMenu, 1));
 		// typeof is never null, so this always unpauses.
 		if (null != typeof(SoundManager))
 		{
@@ -557,7 +557,7 @@ public class GUI_Control : MonoBehaviour
 		}
 		// The rating prompt only shows after a storage clear, when the clear count rounds to more
 		// than 1 and this version has not been rated.
-		if (this.justCleared && !(Mathf.Round(UberManager.stats[Stat.totalClearedTimes.GetHashCode()]) <= 1) && !UniRate.Instance.ratedThisVersion)
+		if (this.justCleared && !(Mathf.Round(UberManager.stats[(int)Stat.totalClearedTimes]) <= 1) && !UniRate.Instance.ratedThisVersion)
 		{
 			UniRate.Instance.PromptIfNetworkAvailable();
 		}
@@ -581,9 +581,9 @@ public class GUI_Control : MonoBehaviour
 		{
 			buttons[i].SetActive(true);
 		}
-		yield return this.StartCoroutine_Auto(this.SwitchContainers(Containers.Finished.GetHashCode(), 1));
+		yield return this.StartCoroutine_Auto(this.SwitchContainers((int)Containers.Finished, 1));
 		this.tutorialLbl.SetActive(false);
-		bool firstRound = UberManager.stats[Stat.everSeenScriptedTutorial.GetHashCode()] == 0;
+		bool firstRound = UberManager.stats[(int)Stat.everSeenScriptedTutorial] == 0;
 		// 0 caught counts as failed. Fewer than 10 counts as great once the scripted tutorial has
 		// been seen. 10 or more, or the first round of the scripted tutorial, counts as awesome.
 		if (0 == caughtInPlaythrough)
@@ -591,30 +591,30 @@ public class GUI_Control : MonoBehaviour
 			this.failedLabelTwn.Play(true);
 			SoundManager.PlaySFX(SoundManager.Load("Fail"), 0.9f, 0.9f);
 		}
-		else if (caughtInPlaythrough < 10 && UberManager.stats[Stat.everSeenScriptedTutorial.GetHashCode()] == 1)
+		else if (caughtInPlaythrough < 10 && UberManager.stats[(int)Stat.everSeenScriptedTutorial] == 1)
 		{
 			this.greatLabelTwn.Play(true);
 			((UILabel)this.greatLabelTwn.transform.Find("Lbl_BonusMultiplier").gameObject.GetComponent(typeof(UILabel))).text = "+" + Statics.greatReward.ToString();
 			SoundManager.PlaySFX(SoundManager.Load("Good luck instant"), 0.9f, 1);
 		}
-		else if (10 <= caughtInPlaythrough || UberManager.stats[Stat.everSeenScriptedTutorial.GetHashCode()] == 0)
+		else if (10 <= caughtInPlaythrough || UberManager.stats[(int)Stat.everSeenScriptedTutorial] == 0)
 		{
 			this.awesomeLabelTwn.Play(true);
 			((UILabel)this.awesomeLabelTwn.transform.Find("Lbl_BonusMultiplier").gameObject.GetComponent(typeof(UILabel))).text = "+" + Statics.awesomeReward.ToString();
 			SoundManager.PlaySFX(SoundManager.Load("Victory"), 0.9f, 1);
 		}
 		this.DeleteHiddenGuiBugs();
-		if (caughtInPlaythrough < 10 && UberManager.stats[Stat.everSeenScriptedTutorial.GetHashCode()] == 1)
+		if (caughtInPlaythrough < 10 && UberManager.stats[(int)Stat.everSeenScriptedTutorial] == 1)
 		{
 			this.AwardBonusSpecies(Statics.greatReward);
 		}
-		else if (10 <= caughtInPlaythrough || UberManager.stats[Stat.everSeenScriptedTutorial.GetHashCode()] == 0)
+		else if (10 <= caughtInPlaythrough || UberManager.stats[(int)Stat.everSeenScriptedTutorial] == 0)
 		{
 			// The first finish marks the scripted tutorial as seen and hands out a fixed set of
 			// bugs instead of random ones.
-			if (UberManager.stats[Stat.everSeenScriptedTutorial.GetHashCode()] == 0)
+			if (UberManager.stats[(int)Stat.everSeenScriptedTutorial] == 0)
 			{
-				UberManager.stats[Stat.everSeenScriptedTutorial.GetHashCode()] = 1;
+				UberManager.stats[(int)Stat.everSeenScriptedTutorial] = 1;
 				this.AwardScriptedBonusSpecies();
 			}
 			else
@@ -640,7 +640,7 @@ public class GUI_Control : MonoBehaviour
 			else if (10 <= caughtInPlaythrough || firstRound)
 			{
 				// The flag was already set above, so the first round is told by firstRound.
-				UberManager.stats[Stat.everSeenScriptedTutorial.GetHashCode()] = 1;
+				UberManager.stats[(int)Stat.everSeenScriptedTutorial] = 1;
 				yield return this.StartCoroutine_Auto(this.AnimateAwardedBugs(this.awesomeBugSpawner));
 			}
 			if (Statics.scriptedTutorialActive)
@@ -687,7 +687,7 @@ public class GUI_Control : MonoBehaviour
 					if (!RuntimeServices.EqualityOperator(UberManager.awardedSpecies[bugNo], null))
 					{
 						awardedBug = BugsManager.CreateBug(spawner.position - new Vector3(0, 0, 1), UberManager.awardedSpecies[bugNo]);
-						UberManager.SetLayerRecursively(awardedBug, Layers.GuiBugs.GetHashCode());
+						UberManager.SetLayerRecursively(awardedBug, (int)Layers.GuiBugs);
 						awardedBug.transform.parent = this.finishedPanel;
 						awardedBug.transform.localScale = Vector3.one * this.awardedBugRelativeSize;
 						Bug awardedBugClass = (Bug)awardedBug.GetComponent(typeof(Bug));
@@ -827,7 +827,7 @@ public class GUI_Control : MonoBehaviour
 
 	public virtual void Restart()
 	{
-		if (this.currentContainerIndex == Containers.Finished.GetHashCode())
+		if (this.currentContainerIndex == (int)Containers.Finished)
 		{
 			Statics.stopAwardBugsAnim = true;
 		}
@@ -849,7 +849,7 @@ public class GUI_Control : MonoBehaviour
 
 	public virtual IEnumerator Back()
 	{
-		if (this.currentContainerIndex == Containers.Storage.GetHashCode())
+		if (this.currentContainerIndex == (int)Containers.Storage)
 		{
 			UberManager.visibleGuiBugs.Clear();
 			this.HideNoCombo();
@@ -862,13 +862,13 @@ public class GUI_Control : MonoBehaviour
 				this.StopBugsDiscoDance();
 			}
 			// The second-last entry of menuIndexSequence is the screen Back returns to.
-			if (this.menuIndexSequence[this.menuIndexSequence.Count - 2] != Containers.InGame.GetHashCode())
+			if (this.menuIndexSequence[this.menuIndexSequence.Count - 2] != (int)Containers.InGame)
 			{
 				UnityEngine.Screen.sleepTimeout = SleepTimeout.SystemSetting;
 			}
 			// Going back from storage to the finished screen returns to the main menu instead. The
 			// finish buttons are hidden first so they do not show during the slide.
-			if (this.menuIndexSequence[this.menuIndexSequence.Count - 2] == Containers.Finished.GetHashCode())
+			if (this.menuIndexSequence[this.menuIndexSequence.Count - 2] == (int)Containers.Finished)
 			{
 				this.failedLabelTwn.gameObject.SetActive(false);
 				this.greatLabelTwn.gameObject.SetActive(false);
@@ -880,7 +880,7 @@ public class GUI_Control : MonoBehaviour
 					buttons[i].SetActive(false);
 				}
 				yield return this.StartCoroutine_Auto(this.SwitchContainers(this.menuIndexSequence[this.menuIndexSequence.Count - 2], -1));
-				((GUI_Background)this.menuContainers[Containers.Background.GetHashCode()].GetComponent(typeof(GUI_Background))).ToMainBackground();
+				((GUI_Background)this.menuContainers[(int)Containers.Background].GetComponent(typeof(GUI_Background))).ToMainBackground();
 				this.DeleteGuiBugs();
 				UberManager.RemoveCollected();
 				Statics.atBugsMenu = false;
@@ -892,7 +892,7 @@ public class GUI_Control : MonoBehaviour
 				yield break;
 			}
 			yield return this.StartCoroutine_Auto(this.SwitchContainers(this.menuIndexSequence[this.menuIndexSequence.Count - 2], -1));
-			((GUI_Background)this.menuContainers[Containers.Background.GetHashCode()].GetComponent(typeof(GUI_Background))).ToMainBackground();
+			((GUI_Background)this.menuContainers[(int)Containers.Background].GetComponent(typeof(GUI_Background))).ToMainBackground();
 			this.DeleteGuiBugs();
 			UberManager.RemoveCollected();
 			Statics.atBugsMenu = false;
@@ -900,22 +900,22 @@ public class GUI_Control : MonoBehaviour
 			UberManager.UpdateStorageLabels();
 			Statics.canControl++;
 			Statics.GUI_Controllable++;
-			if (this.menuIndexSequence[this.menuIndexSequence.Count - 1] == Containers.MainMenu.GetHashCode() && this.justCleared && !(Mathf.Round(UberManager.stats[Stat.totalClearedTimes.GetHashCode()]) <= 1) && !UniRate.Instance.ratedThisVersion)
+			if (this.menuIndexSequence[this.menuIndexSequence.Count - 1] == (int)Containers.MainMenu && this.justCleared && !(Mathf.Round(UberManager.stats[(int)Stat.totalClearedTimes]) <= 1) && !UniRate.Instance.ratedThisVersion)
 			{
 				UniRate.Instance.PromptIfNetworkAvailable();
 			}
 			this.justCleared = false;
 		}
-		else if (this.currentContainerIndex == Containers.InGame.GetHashCode())
+		else if (this.currentContainerIndex == (int)Containers.InGame)
 		{
 			this.StartCoroutine_Auto(this.Pause());
 		}
-		else if (this.currentContainerIndex == Containers.MainMenu.GetHashCode())
+		else if (this.currentContainerIndex == (int)Containers.MainMenu)
 		{
 			// On the main menu, Back asks whether to quit, with Back as the answer for no.
-			this.SetRusr(GUI_LabelReader.labels[LabelText.QuitGame.GetHashCode()], "QuitApp", "Back");
+			this.SetRusr(GUI_LabelReader.labels[(int)LabelText.QuitGame], "QuitApp", "Back");
 		}
-		else if (this.currentContainerIndex == Containers.Pause.GetHashCode())
+		else if (this.currentContainerIndex == (int)Containers.Pause)
 		{
 			UnityEngine.Screen.sleepTimeout = SleepTimeout.NeverSleep;
 			UnityEngine.Time.timeScale = 1;
@@ -926,18 +926,18 @@ public class GUI_Control : MonoBehaviour
 			}
 			Statics.canControl++;
 		}
-		else if (this.currentContainerIndex == Containers.Finished.GetHashCode())
+		else if (this.currentContainerIndex == (int)Containers.Finished)
 		{
 			this.justCleared = false;
 			this.StartCoroutine_Auto(this.Home());
 		}
-		else if (this.currentContainerIndex == Containers.Loading.GetHashCode())
+		else if (this.currentContainerIndex == (int)Containers.Loading)
 		{
 		}
-		else if (this.currentContainerIndex == Containers.QualityCheck.GetHashCode())
+		else if (this.currentContainerIndex == (int)Containers.QualityCheck)
 		{
 		}
-		else if (this.currentContainerIndex == Containers.Rate.GetHashCode())
+		else if (this.currentContainerIndex == (int)Containers.Rate)
 		{
 			this.CancelRate();
 		}
@@ -962,12 +962,12 @@ public class GUI_Control : MonoBehaviour
 		this.rusrLabel.text = rusrText;
 		this.rusrYes.@event = rusrCommand;
 		this.rusrNo.@event = backCommand;
-		this.StartCoroutine_Auto(this.SwitchContainers(Containers.rSUR.GetHashCode(), 1));
+		this.StartCoroutine_Auto(this.SwitchContainers((int)Containers.rSUR, 1));
 	}
 
 	public virtual void DeactivateTutorialAtStart()
 	{
-		((GUI_Container)this.menuContainers[Containers.InGame.GetHashCode()].GetComponent(typeof(GUI_Container))).myPanels[1].SetActive(false);
+		((GUI_Container)this.menuContainers[(int)Containers.InGame].GetComponent(typeof(GUI_Container))).myPanels[1].SetActive(false);
 		Statics.tutorialActive = false;
 		this.tutorialSwitch.DeactivateAll();
 		this.tutorialSwitch.SwitchTut(this.tutorialSwitch.tutMain);
@@ -977,8 +977,8 @@ public class GUI_Control : MonoBehaviour
 	{
 		Statics.canControl--;
 		yield return new WaitForSeconds(0.5f);
-		((GUI_Container)this.menuContainers[Containers.InGame.GetHashCode()].GetComponent(typeof(GUI_Container))).myPanels[1].SetActive(true);
-		UberManager.stats[Stat.everSeenTutorial.GetHashCode()] = 1;
+		((GUI_Container)this.menuContainers[(int)Containers.InGame].GetComponent(typeof(GUI_Container))).myPanels[1].SetActive(true);
+		UberManager.stats[(int)Stat.everSeenTutorial] = 1;
 		Statics.tutorialActive = true;
 		this.SwitchGuiViewToMain();
 		Statics.canControl++;
@@ -988,13 +988,13 @@ public class GUI_Control : MonoBehaviour
 	{
 		if (!Statics.tutorialActive)
 		{
-			((GUI_Container)this.menuContainers[Containers.InGame.GetHashCode()].GetComponent(typeof(GUI_Container))).myPanels[1].SetActive(true);
-			UberManager.stats[Stat.everClickedTutorial.GetHashCode()] = 1;
+			((GUI_Container)this.menuContainers[(int)Containers.InGame].GetComponent(typeof(GUI_Container))).myPanels[1].SetActive(true);
+			UberManager.stats[(int)Stat.everClickedTutorial] = 1;
 			Statics.tutorialActive = true;
 		}
 		else
 		{
-			((GUI_Container)this.menuContainers[Containers.InGame.GetHashCode()].GetComponent(typeof(GUI_Container))).myPanels[1].SetActive(false);
+			((GUI_Container)this.menuContainers[(int)Containers.InGame].GetComponent(typeof(GUI_Container))).myPanels[1].SetActive(false);
 			this.tutorialHand.SetActive(false);
 			Statics.tutorialActive = false;
 		}
@@ -1002,19 +1002,19 @@ public class GUI_Control : MonoBehaviour
 
 	public virtual void SwitchGuiViewToScriptedTutorial_Arm()
 	{
-		((GUI_Container)this.menuContainers[Containers.InGame.GetHashCode()].GetComponent(typeof(GUI_Container))).myPanels[1].SetActive(true);
+		((GUI_Container)this.menuContainers[(int)Containers.InGame].GetComponent(typeof(GUI_Container))).myPanels[1].SetActive(true);
 		this.tutorialSwitch.SwitchTut(this.tutorialSwitch.tutScriptedArm);
 	}
 
 	public virtual void SwitchGuiViewToScriptedHead()
 	{
-		((GUI_Container)this.menuContainers[Containers.InGame.GetHashCode()].GetComponent(typeof(GUI_Container))).myPanels[1].SetActive(true);
+		((GUI_Container)this.menuContainers[(int)Containers.InGame].GetComponent(typeof(GUI_Container))).myPanels[1].SetActive(true);
 		this.tutorialSwitch.SwitchTut(this.tutorialSwitch.tutScriptedHead);
 	}
 
 	public virtual void SwitchGuiViewToScriptedPolyps()
 	{
-		((GUI_Container)this.menuContainers[Containers.InGame.GetHashCode()].GetComponent(typeof(GUI_Container))).myPanels[1].SetActive(true);
+		((GUI_Container)this.menuContainers[(int)Containers.InGame].GetComponent(typeof(GUI_Container))).myPanels[1].SetActive(true);
 		this.tutorialSwitch.SwitchTut(this.tutorialSwitch.tutScriptedPolyps);
 	}
 
@@ -1280,7 +1280,7 @@ public class GUI_Control : MonoBehaviour
 						newGuiBug.name = newGuiBug.name + (rowIndex.ToString() + ", " + columnIndex.ToString());
 						this.guiBugs.Add(newGuiBug);
 						((SphereCollider)newGuiBug.GetComponent(typeof(SphereCollider))).radius = 0.6f;
-						UberManager.SetLayerRecursively(newGuiBug, Layers.GuiBugs.GetHashCode());
+						UberManager.SetLayerRecursively(newGuiBug, (int)Layers.GuiBugs);
 						thisBugCell.transform.parent = this.guiBugsHolder;
 						thisBugTransformer.transform.parent = thisBugCell.transform;
 						newGuiBug.transform.parent = thisBugTransformer.transform;
@@ -1366,7 +1366,7 @@ public class GUI_Control : MonoBehaviour
 			{
 				UberManager.hiddenGuiBugs.Add(hiddenBug);
 				((SphereCollider)hiddenBug.GetComponent(typeof(SphereCollider))).enabled = false;
-				UberManager.SetLayerRecursively(hiddenBug, Layers.GuiBugs.GetHashCode());
+				UberManager.SetLayerRecursively(hiddenBug, (int)Layers.GuiBugs);
 				thisBugCell.transform.parent = this.hiddenBugsHolder;
 				thisBugTransformer.transform.parent = thisBugCell.transform;
 				hiddenBug.transform.parent = thisBugTransformer.transform;
@@ -1391,7 +1391,7 @@ public class GUI_Control : MonoBehaviour
 		this.ClearUnusedCells(true);
 		Statics.GUI_Controllable++;
 		Statics.canControl++;
-		if (UberManager.stats[Stat.everSeenScriptedTutorial.GetHashCode()] == 0)
+		if (UberManager.stats[(int)Stat.everSeenScriptedTutorial] == 0)
 		{
 			this.StartCoroutine_Auto(((TutorialManager)GameObject.Find("__Gameplay").GetComponent(typeof(TutorialManager))).BeginScriptedTutorial());
 			this.tutorialLbl.SetActive(true);
@@ -1501,7 +1501,7 @@ public class GUI_Control : MonoBehaviour
 		{
 			this.storageBugTut.SetActive(false);
 			Statics.bugTutActive = false;
-			UberManager.stats[Stat.everSeenStorageTutorial.GetHashCode()] = 1;
+			UberManager.stats[(int)Stat.everSeenStorageTutorial] = 1;
 		}
 	}
 
@@ -1525,14 +1525,14 @@ public class GUI_Control : MonoBehaviour
 	/// </summary>
 	public static void AwardCoins(int coinsGained)
 	{
-		UberManager.stats[Stat.coins.GetHashCode()] = UberManager.stats[Stat.coins.GetHashCode()] + coinsGained;
+		UberManager.stats[(int)Stat.coins] = UberManager.stats[(int)Stat.coins] + coinsGained;
 		GUI_Control.UpdateCoinLabel();
 	}
 
 	public static void UpdateCoinLabel()
 	{
 		// "### ### ##0" groups digits in threes with spaces. A value of 0 comes out as "0".
-		GUI_Control.coinLabelStatic.text = UberManager.stats[Stat.coins.GetHashCode()].ToString("### ### ##0");
+		GUI_Control.coinLabelStatic.text = UberManager.stats[(int)Stat.coins].ToString("### ### ##0");
 		((UIPlayTween)GUI_Control.coinLabelStatic.gameObject.GetComponent(typeof(UIPlayTween))).Play(true);
 	}
 
@@ -1898,7 +1898,7 @@ public class GUI_Control : MonoBehaviour
 		Statics.GUI_Controllable--;
 		// The clear count goes up before anything is shown. The rating prompt in Home and Back
 		// only fires once this has been rounded to more than 1.
-		UberManager.stats[Stat.totalClearedTimes.GetHashCode()] = UberManager.stats[Stat.totalClearedTimes.GetHashCode()] + 1;
+		UberManager.stats[(int)Stat.totalClearedTimes] = UberManager.stats[(int)Stat.totalClearedTimes] + 1;
 		int coinsGainedForClearance = 0;
 		yield return new WaitForSeconds(0.5f);
 		float alphaLerp = this.bugCoinMtl.color.a;
@@ -1926,7 +1926,7 @@ public class GUI_Control : MonoBehaviour
 			}
 		}
 		SoundManager.PlaySFX(SoundManager.Load("Vinyl record scratch - 5"), 1, 1);
-		if (UberManager.stats[Stat.musicOn.GetHashCode()] == 0)
+		if (UberManager.stats[(int)Stat.musicOn] == 0)
 		{
 			((AudioSource)GameObject.Find("MusicManager").GetComponent(typeof(AudioSource))).Stop();
 		}
@@ -2085,7 +2085,7 @@ public class GUI_Control : MonoBehaviour
 		AudioSource musicSource = (AudioSource)GameObject.Find("MusicManager").GetComponent(typeof(AudioSource));
 		Statics.playingBugsDiscoDance = true;
 		// A musicOn stat of 0 is what lets the disco track play here and in StopBugsDiscoDance.
-		if (UberManager.stats[Stat.musicOn.GetHashCode()] == 0)
+		if (UberManager.stats[(int)Stat.musicOn] == 0)
 		{
 			musicSource.clip = this.discoMusic;
 			musicSource.volume = 1f;
@@ -2099,7 +2099,7 @@ public class GUI_Control : MonoBehaviour
 	public virtual void StopBugsDiscoDance()
 	{
 		AudioSource musicSource = (AudioSource)GameObject.Find("MusicManager").GetComponent(typeof(AudioSource));
-		if (UberManager.stats[Stat.musicOn.GetHashCode()] == 0)
+		if (UberManager.stats[(int)Stat.musicOn] == 0)
 		{
 			musicSource.Stop();
 			musicSource.clip = this.defaultMusic;
@@ -2359,7 +2359,7 @@ public class GUI_Control : MonoBehaviour
 
 	public virtual void Music()
 	{
-		if (UberManager.stats[Stat.musicOn.GetHashCode()] == 0)
+		if (UberManager.stats[(int)Stat.musicOn] == 0)
 		{
 			UberManager.TurnMusic(false);
 		}
@@ -2371,7 +2371,7 @@ public class GUI_Control : MonoBehaviour
 
 	public virtual void Sfx()
 	{
-		if (UberManager.stats[Stat.sfxOn.GetHashCode()] == 0)
+		if (UberManager.stats[(int)Stat.sfxOn] == 0)
 		{
 			UberManager.TurnSfx(false);
 		}
@@ -2428,14 +2428,14 @@ public class GUI_Control : MonoBehaviour
 			UberManager.loadedMonster = 2;
 			this.StartCoroutine_Auto(this.StartGame());
 		}
-		else if (!(UberManager.monster_2_price > UberManager.stats[Stat.coins.GetHashCode()]))
+		else if (!(UberManager.monster_2_price > UberManager.stats[(int)Stat.coins]))
 		{
-			this.SetRusr(GUI_LabelReader.labels[LabelText.BuyMonster.GetHashCode()] + "\n" + "\n" + UberManager.monster_2_price.ToString("### ###") + "\n" + GUI_LabelReader.labels[LabelText.Coins.GetHashCode()] + "?", "BuyMonster_2", "Back");
+			this.SetRusr(GUI_LabelReader.labels[(int)LabelText.BuyMonster] + "\n" + "\n" + UberManager.monster_2_price.ToString("### ###") + "\n" + GUI_LabelReader.labels[(int)LabelText.Coins] + "?", "BuyMonster_2", "Back");
 		}
-		else if (!(UberManager.monster_2_price <= UberManager.stats[Stat.coins.GetHashCode()]))
+		else if (!(UberManager.monster_2_price <= UberManager.stats[(int)Stat.coins]))
 		{
 			this.ShowNoCoins();
-			this.StartCoroutine_Auto(((GUI_Label)this.noCoinsLbl.GetComponent(typeof(GUI_Label))).Replace("#", (UberManager.monster_2_price - UberManager.stats[Stat.coins.GetHashCode()]).ToString("### ###")));
+			this.StartCoroutine_Auto(((GUI_Label)this.noCoinsLbl.GetComponent(typeof(GUI_Label))).Replace("#", (UberManager.monster_2_price - UberManager.stats[(int)Stat.coins]).ToString("### ###")));
 		}
 	}
 
@@ -2445,7 +2445,7 @@ public class GUI_Control : MonoBehaviour
 		// price is now 0.
 		GUI_Control.AwardCoins(-UberManager.monster_2_price);
 		UberManager.monster_2_price = 0;
-		UberManager.stats[Stat.monster_2_unlocked.GetHashCode()] = 1;
+		UberManager.stats[(int)Stat.monster_2_unlocked] = 1;
 		UberManager.SaveStats();
 		this.SetMonsterLocks(UberManager.monster_2_price, UberManager.monster_3_price, UberManager.monster_4_price);
 		this.Monster_02();
@@ -2458,14 +2458,14 @@ public class GUI_Control : MonoBehaviour
 			UberManager.loadedMonster = 3;
 			this.StartCoroutine_Auto(this.StartGame());
 		}
-		else if (!(UberManager.monster_3_price > UberManager.stats[Stat.coins.GetHashCode()]))
+		else if (!(UberManager.monster_3_price > UberManager.stats[(int)Stat.coins]))
 		{
-			this.SetRusr(GUI_LabelReader.labels[LabelText.BuyMonster.GetHashCode()] + "\n" + "\n" + UberManager.monster_3_price.ToString("### ###") + "\n" + GUI_LabelReader.labels[LabelText.Coins.GetHashCode()] + "?", "BuyMonster_3", "Back");
+			this.SetRusr(GUI_LabelReader.labels[(int)LabelText.BuyMonster] + "\n" + "\n" + UberManager.monster_3_price.ToString("### ###") + "\n" + GUI_LabelReader.labels[(int)LabelText.Coins] + "?", "BuyMonster_3", "Back");
 		}
-		else if (!(UberManager.monster_3_price <= UberManager.stats[Stat.coins.GetHashCode()]))
+		else if (!(UberManager.monster_3_price <= UberManager.stats[(int)Stat.coins]))
 		{
 			this.ShowNoCoins();
-			this.StartCoroutine_Auto(((GUI_Label)this.noCoinsLbl.GetComponent(typeof(GUI_Label))).Replace("#", (UberManager.monster_3_price - UberManager.stats[Stat.coins.GetHashCode()]).ToString("### ###")));
+			this.StartCoroutine_Auto(((GUI_Label)this.noCoinsLbl.GetComponent(typeof(GUI_Label))).Replace("#", (UberManager.monster_3_price - UberManager.stats[(int)Stat.coins]).ToString("### ###")));
 		}
 	}
 
@@ -2473,7 +2473,7 @@ public class GUI_Control : MonoBehaviour
 	{
 		GUI_Control.AwardCoins(-UberManager.monster_3_price);
 		UberManager.monster_3_price = 0;
-		UberManager.stats[Stat.monster_3_unlocked.GetHashCode()] = 1;
+		UberManager.stats[(int)Stat.monster_3_unlocked] = 1;
 		UberManager.SaveStats();
 		this.SetMonsterLocks(UberManager.monster_2_price, UberManager.monster_3_price, UberManager.monster_4_price);
 		this.Monster_03();
@@ -2486,14 +2486,14 @@ public class GUI_Control : MonoBehaviour
 			UberManager.loadedMonster = 4;
 			this.StartCoroutine_Auto(this.StartGame());
 		}
-		else if (!(UberManager.monster_4_price > UberManager.stats[Stat.coins.GetHashCode()]))
+		else if (!(UberManager.monster_4_price > UberManager.stats[(int)Stat.coins]))
 		{
-			this.SetRusr(GUI_LabelReader.labels[LabelText.BuyMonster.GetHashCode()] + "\n" + "\n" + UberManager.monster_4_price.ToString("### ###") + "\n" + GUI_LabelReader.labels[LabelText.Coins.GetHashCode()] + "?", "BuyMonster_4", "Back");
+			this.SetRusr(GUI_LabelReader.labels[(int)LabelText.BuyMonster] + "\n" + "\n" + UberManager.monster_4_price.ToString("### ###") + "\n" + GUI_LabelReader.labels[(int)LabelText.Coins] + "?", "BuyMonster_4", "Back");
 		}
-		else if (!(UberManager.monster_4_price <= UberManager.stats[Stat.coins.GetHashCode()]))
+		else if (!(UberManager.monster_4_price <= UberManager.stats[(int)Stat.coins]))
 		{
 			this.ShowNoCoins();
-			this.StartCoroutine_Auto(((GUI_Label)this.noCoinsLbl.GetComponent(typeof(GUI_Label))).Replace("#", (UberManager.monster_4_price - UberManager.stats[Stat.coins.GetHashCode()]).ToString("### ###")));
+			this.StartCoroutine_Auto(((GUI_Label)this.noCoinsLbl.GetComponent(typeof(GUI_Label))).Replace("#", (UberManager.monster_4_price - UberManager.stats[(int)Stat.coins]).ToString("### ###")));
 		}
 	}
 
@@ -2501,7 +2501,7 @@ public class GUI_Control : MonoBehaviour
 	{
 		GUI_Control.AwardCoins(-UberManager.monster_4_price);
 		UberManager.monster_4_price = 0;
-		UberManager.stats[Stat.monster_4_unlocked.GetHashCode()] = 1;
+		UberManager.stats[(int)Stat.monster_4_unlocked] = 1;
 		UberManager.SaveStats();
 		this.SetMonsterLocks(UberManager.monster_2_price, UberManager.monster_3_price, UberManager.monster_4_price);
 		this.Monster_04();
@@ -2609,10 +2609,10 @@ public class GUI_Control : MonoBehaviour
 	{
 		// The rating screen only opens on screens where interrupting makes sense, and only once
 		// until it is cancelled or rated.
-		if (!Statics.promptedRating && currentContainerIndex != Containers.Storage.GetHashCode() && currentContainerIndex != Containers.InGame.GetHashCode() && currentContainerIndex != Containers.Monsters.GetHashCode() && currentContainerIndex != Containers.Loading.GetHashCode() && currentContainerIndex != Containers.QualityCheck.GetHashCode() && currentContainerIndex != Containers.rSUR.GetHashCode() && currentContainerIndex != Containers.Pause.GetHashCode())
+		if (!Statics.promptedRating && currentContainerIndex != (int)Containers.Storage && currentContainerIndex != (int)Containers.InGame && currentContainerIndex != (int)Containers.Monsters && currentContainerIndex != (int)Containers.Loading && currentContainerIndex != (int)Containers.QualityCheck && currentContainerIndex != (int)Containers.rSUR && currentContainerIndex != (int)Containers.Pause)
 		{
 			Statics.promptedRating = true;
-			yield return this.StartCoroutine_Auto(this.SwitchContainers(Containers.Rate.GetHashCode(), 1));
+			yield return this.StartCoroutine_Auto(this.SwitchContainers((int)Containers.Rate, 1));
 		}
 	}
 
@@ -2633,7 +2633,7 @@ public class GUI_Control : MonoBehaviour
 	{
 		Statics.GUI_Controllable--;
 		SoundManager.PlaySFX(SoundManager.Load("Yeah"), 0.85f, 1f);
-		((GUI_RateDialog)((GUI_Container)this.menuContainers[Containers.Rate.GetHashCode()].GetComponent(typeof(GUI_Container))).myPanels[0].GetComponent(typeof(GUI_RateDialog))).SayThanks();
+		((GUI_RateDialog)((GUI_Container)this.menuContainers[(int)Containers.Rate].GetComponent(typeof(GUI_Container))).myPanels[0].GetComponent(typeof(GUI_RateDialog))).SayThanks();
 		// Shows the thanks message for 2 s before UniRate opens the store.
 		yield return new WaitForSeconds(2);
 		UniRate.Instance.SendMessage("UniRateUserWantToRate");

@@ -447,24 +447,24 @@ public class UberManager : MonoBehaviour
 	/// </summary>
 	public virtual void SetStatsAfterLoad()
 	{
-		Debug.Log("App Version Played Before: " + stats[Stat.appVersionPlayed.GetHashCode()]);
-		stats[Stat.appVersionPlayed.GetHashCode()] = appVersion;
-		stats[Stat.numberOfStartups.GetHashCode()] = stats[Stat.numberOfStartups.GetHashCode()] + 1;
+		Debug.Log("App Version Played Before: " + stats[(int)Stat.appVersionPlayed]);
+		stats[(int)Stat.appVersionPlayed] = appVersion;
+		stats[(int)Stat.numberOfStartups] = stats[(int)Stat.numberOfStartups] + 1;
 		// The startup count is 1 only on the very first run, so the 100 starting coins are granted
 		// once.
-		if (stats[Stat.numberOfStartups.GetHashCode()] == 1)
+		if (stats[(int)Stat.numberOfStartups] == 1)
 		{
-			stats[Stat.coins.GetHashCode()] = 100;
+			stats[(int)Stat.coins] = 100;
 		}
 		// Calls into GUI_Control, so "UI Root" must already exist in the scene.
 		SetMonsterLocks();
-		if (!(stats[Stat.quality.GetHashCode()] == 0))
+		if (!(stats[(int)Stat.quality] == 0))
 		{
-			if (stats[Stat.quality.GetHashCode()] == 1)
+			if (stats[(int)Stat.quality] == 1)
 			{
 				GUI_Control.quality = "Low";
 			}
-			else if (stats[Stat.quality.GetHashCode()] == 2)
+			else if (stats[(int)Stat.quality] == 2)
 			{
 				GUI_Control.quality = "High";
 			}
@@ -473,13 +473,13 @@ public class UberManager : MonoBehaviour
 		{
 			GUI_Control.quality = "Undefined";
 		}
-		if (!(stats[Stat.quality.GetHashCode()] == 0))
+		if (!(stats[(int)Stat.quality] == 0))
 		{
-			if (stats[Stat.quality.GetHashCode()] == 1)
+			if (stats[(int)Stat.quality] == 1)
 			{
 				GUI_Control.quality = "Low";
 			}
-			else if (stats[Stat.quality.GetHashCode()] == 2)
+			else if (stats[(int)Stat.quality] == 2)
 			{
 				GUI_Control.quality = "High";
 			}
@@ -498,17 +498,17 @@ public class UberManager : MonoBehaviour
 	{
 		if (iosQuality == "Low")
 		{
-			stats[Stat.quality.GetHashCode()] = 1;
+			stats[(int)Stat.quality] = 1;
 			GUI_Control.quality = "Low";
 		}
 		else if (iosQuality == "High")
 		{
-			stats[Stat.quality.GetHashCode()] = 2;
+			stats[(int)Stat.quality] = 2;
 			GUI_Control.quality = "High";
 		}
 		else if (iosQuality == "Medium")
 		{
-			stats[Stat.quality.GetHashCode()] = 2;
+			stats[(int)Stat.quality] = 2;
 			GUI_Control.quality = "High";
 			doIosMediumQuality = true;
 		}
@@ -547,16 +547,16 @@ public class UberManager : MonoBehaviour
 		// gives quality 1.
 		if (!(minAccumFps >= 30))
 		{
-			stats[Stat.quality.GetHashCode()] = 1;
+			stats[(int)Stat.quality] = 1;
 			// Saved under the literal key "quality", which must match the Stat name read by
 			// LoadStats.
-			SecuredPlayerPrefs.SetFloat("quality", stats[Stat.quality.GetHashCode()]);
+			SecuredPlayerPrefs.SetFloat("quality", stats[(int)Stat.quality]);
 			GUI_Control.quality = "Low";
 		}
 		else
 		{
-			stats[Stat.quality.GetHashCode()] = 2;
-			SecuredPlayerPrefs.SetFloat("quality", stats[Stat.quality.GetHashCode()]);
+			stats[(int)Stat.quality] = 2;
+			SecuredPlayerPrefs.SetFloat("quality", stats[(int)Stat.quality]);
 			GUI_Control.quality = "High";
 		}
 		SecuredPlayerPrefs.Save();
@@ -660,15 +660,15 @@ public class UberManager : MonoBehaviour
 	{
 		checked
 		{
-			if (stats[Stat.monster_2_unlocked.GetHashCode()] == 1)
+			if (stats[(int)Stat.monster_2_unlocked] == 1)
 			{
 				monster_2_priceLoc = 0;
 			}
-			if (stats[Stat.monster_3_unlocked.GetHashCode()] == 1)
+			if (stats[(int)Stat.monster_3_unlocked] == 1)
 			{
 				monster_3_priceLoc = 0;
 			}
-			if (stats[Stat.monster_4_unlocked.GetHashCode()] == 1)
+			if (stats[(int)Stat.monster_4_unlocked] == 1)
 			{
 				monster_4_priceLoc = 0;
 			}
@@ -1131,7 +1131,7 @@ public class UberManager : MonoBehaviour
 			int color = 0;
 			// Tutorial bugs are seeded only on a save with no caught bugs at all, and only once,
 			// guarded by the placedTutorialBugs stat.
-			if (caughtColumn_1_Ints.length == 0 && caughtColumn_2_Ints.length == 0 && caughtColumn_3_Ints.length == 0 && caughtColumn_4_Ints.length == 0 && caughtColumn_5_Ints.length == 0 && stats[Stat.placedTutorialBugs.GetHashCode()] == 0)
+			if (caughtColumn_1_Ints.length == 0 && caughtColumn_2_Ints.length == 0 && caughtColumn_3_Ints.length == 0 && caughtColumn_4_Ints.length == 0 && caughtColumn_5_Ints.length == 0 && stats[(int)Stat.placedTutorialBugs] == 0)
 			{
 				AddTutorialBugs();
 			}
@@ -1308,14 +1308,14 @@ public class UberManager : MonoBehaviour
 	{
 		if (GUI_Control.quality == "High")
 		{
-			stats[Stat.quality.GetHashCode()] = 1;
-			SecuredPlayerPrefs.SetFloat("quality", stats[Stat.quality.GetHashCode()]);
+			stats[(int)Stat.quality] = 1;
+			SecuredPlayerPrefs.SetFloat("quality", stats[(int)Stat.quality]);
 			GUI_Control.quality = "Low";
 		}
 		else
 		{
-			stats[Stat.quality.GetHashCode()] = 2;
-			SecuredPlayerPrefs.SetFloat("quality", stats[Stat.quality.GetHashCode()]);
+			stats[(int)Stat.quality] = 2;
+			SecuredPlayerPrefs.SetFloat("quality", stats[(int)Stat.quality]);
 			GUI_Control.quality = "High";
 		}
 		SecuredPlayerPrefs.Save();
@@ -1331,14 +1331,14 @@ public class UberManager : MonoBehaviour
 	{
 		if (GUI_Control.quality == "High")
 		{
-			stats[Stat.quality.GetHashCode()] = 1;
-			SecuredPlayerPrefs.SetFloat("quality", stats[Stat.quality.GetHashCode()]);
+			stats[(int)Stat.quality] = 1;
+			SecuredPlayerPrefs.SetFloat("quality", stats[(int)Stat.quality]);
 			GUI_Control.quality = "Low";
 		}
 		else
 		{
-			stats[Stat.quality.GetHashCode()] = 2;
-			SecuredPlayerPrefs.SetFloat("quality", stats[Stat.quality.GetHashCode()]);
+			stats[(int)Stat.quality] = 2;
+			SecuredPlayerPrefs.SetFloat("quality", stats[(int)Stat.quality]);
 			GUI_Control.quality = "High";
 		}
 		SecuredPlayerPrefs.Save();
@@ -1379,12 +1379,12 @@ public class UberManager : MonoBehaviour
 		{
 			if (on)
 			{
-				stats[Stat.musicOn.GetHashCode()] = 0;
+				stats[(int)Stat.musicOn] = 0;
 				((AudioSource)GameObject.Find("MusicManager").GetComponent(typeof(AudioSource))).Play();
 			}
 			else
 			{
-				stats[Stat.musicOn.GetHashCode()] = -1;
+				stats[(int)Stat.musicOn] = -1;
 				((AudioSource)GameObject.Find("MusicManager").GetComponent(typeof(AudioSource))).Stop();
 			}
 		}
@@ -1399,7 +1399,7 @@ public class UberManager : MonoBehaviour
 		{
 			if (on)
 			{
-				stats[Stat.sfxOn.GetHashCode()] = 0;
+				stats[(int)Stat.sfxOn] = 0;
 				if (sfxMuted)
 				{
 					SoundManager.MuteSFX(aval: false);
@@ -1407,7 +1407,7 @@ public class UberManager : MonoBehaviour
 			}
 			else
 			{
-				stats[Stat.sfxOn.GetHashCode()] = -1;
+				stats[(int)Stat.sfxOn] = -1;
 				if (!sfxMuted)
 				{
 					SoundManager.MuteSFX(aval: true);
@@ -1423,7 +1423,7 @@ public class UberManager : MonoBehaviour
 	{
 		checked
 		{
-			if (stats[Stat.musicOn.GetHashCode()] == 0)
+			if (stats[(int)Stat.musicOn] == 0)
 			{
 				TurnMusic(on: true);
 			}
@@ -1431,7 +1431,7 @@ public class UberManager : MonoBehaviour
 			{
 				TurnMusic(on: false);
 			}
-			if (stats[Stat.sfxOn.GetHashCode()] == 0)
+			if (stats[(int)Stat.sfxOn] == 0)
 			{
 				TurnSfx(on: true);
 			}
@@ -1609,7 +1609,7 @@ public class UberManager : MonoBehaviour
 			caughtColumn_5.Add(bugSpecies);
 			caughtSpecies.Add(bugSpecies);
 			AddToTotalBugs(bugSpecies);
-			stats[Stat.placedTutorialBugs.GetHashCode()] = 1;
+			stats[(int)Stat.placedTutorialBugs] = 1;
 		}
 	}
 
@@ -1678,26 +1678,26 @@ public class UberManager : MonoBehaviour
 	{
 		checked
 		{
-			stats[Stat.totalBugsHunted.GetHashCode()] = stats[Stat.totalBugsHunted.GetHashCode()] + 1;
+			stats[(int)Stat.totalBugsHunted] = stats[(int)Stat.totalBugsHunted] + 1;
 			if (totalBugSpecie.color == 1)
 			{
-				stats[Stat.totalOrangeBugsHunted.GetHashCode()] = stats[Stat.totalOrangeBugsHunted.GetHashCode()] + 1;
+				stats[(int)Stat.totalOrangeBugsHunted] = stats[(int)Stat.totalOrangeBugsHunted] + 1;
 			}
 			if (totalBugSpecie.color == 2)
 			{
-				stats[Stat.totalPurpleBugsHunted.GetHashCode()] = stats[Stat.totalPurpleBugsHunted.GetHashCode()] + 1;
+				stats[(int)Stat.totalPurpleBugsHunted] = stats[(int)Stat.totalPurpleBugsHunted] + 1;
 			}
 			if (totalBugSpecie.color == 3)
 			{
-				stats[Stat.totalBlueBugsHunted.GetHashCode()] = stats[Stat.totalBlueBugsHunted.GetHashCode()] + 1;
+				stats[(int)Stat.totalBlueBugsHunted] = stats[(int)Stat.totalBlueBugsHunted] + 1;
 			}
 			if (totalBugSpecie.color == 4)
 			{
-				stats[Stat.totalRedBugsHunted.GetHashCode()] = stats[Stat.totalRedBugsHunted.GetHashCode()] + 1;
+				stats[(int)Stat.totalRedBugsHunted] = stats[(int)Stat.totalRedBugsHunted] + 1;
 			}
 			if (totalBugSpecie.color == 5)
 			{
-				stats[Stat.totalGreenBugsHunted.GetHashCode()] = stats[Stat.totalGreenBugsHunted.GetHashCode()] + 1;
+				stats[(int)Stat.totalGreenBugsHunted] = stats[(int)Stat.totalGreenBugsHunted] + 1;
 			}
 		}
 	}
