@@ -4,8 +4,8 @@ using System.Text.RegularExpressions;
 using Xunit;
 using static PlayerRun;
 
-// Jobs 8 to 12 (head search, foot search, laugh, camera, idle life) played through the player, as on a phone.
-public class Job11bTests
+// Head search, foot search, laugh, camera and idle life, played through the player, as on a phone.
+public class SearchLaughCameraAndIdleTests
 {
 	const string Start = "wait 2\nclick Btn_Monster_01\nwait 14\n";
 	// the first round's armpit bug caught, which opens the head search
@@ -40,7 +40,7 @@ public class Job11bTests
 	}
 
 	[Fact]
-	public void Job8_HeadSearchIsolatesThePolypsAndReturns()
+	public void HeadSearchIsolatesThePolypsAndReturns()
 	{
 		string o = Play("tap Head\nwait 2\ninspect Statics\n" + ArmpitBug
 			+ "tap Head\nwait 2\ninspect Statics\ninspect Head\ninspect Polyp_2\ninspect Eye_L\n"
@@ -67,7 +67,7 @@ public class Job11bTests
 	}
 
 	[Fact]
-	public void Job9_FootSearchIsolatesItsToesAndReturns()
+	public void FootSearchIsolatesItsToesAndReturns()
 	{
 		string o = Play("tap Foot_L\nwait 2\ninspect Statics\ninspect Foot_L\ninspect Toe_L0\ninspect Toe_R0\ninspect Arm_L\n"
 			+ "drag Toe_L0 0 -60 0.3\nwait 0.5\ninspect Limit_Toes\ntap Foot_L\nwait 2\ninspect Statics\ninspect Foot_L\ninspect Toe_L0\ninspect Arm_L\ninspect Belly\n"
@@ -92,7 +92,7 @@ public class Job11bTests
 	}
 
 	[Fact]
-	public void Job10_LaughStepsUpIsStoppedByAnArmAndRestarts()
+	public void LaughStepsUpIsStoppedByAnArmAndRestarts()
 	{
 		string o = Play("tap Belly\nwait 2\ntap Belly\nwait 0.3\ntap Arm_L\nwait 0.3\ninspect Statics\n"
 			+ "wait 4\ntap Belly\nwait 2\ntap Belly\nwait 3\ntap Belly\nwait 4\ntap Belly\nwait 0.5\n");
@@ -107,7 +107,7 @@ public class Job11bTests
 	}
 
 	[Fact]
-	public void Job11_CameraTurnsMonsterLooksAndComesBack()
+	public void CameraTurnsMonsterLooksAndComesBack()
 	{
 		string o = Play("drag Podest 300 0\ninspect _Camera_Main\ninspect __MonsterController\n"
 			+ "drag Podest 600 0\ninspect _Camera_Main\ninspect __MonsterController\n"
@@ -122,7 +122,7 @@ public class Job11bTests
 	}
 
 	[Fact]
-	public void Job12_IdleLifeDilationAndDance()
+	public void IdleLifeDilationAndDance()
 	{
 		string o = Play("inspect Eyeball_L\n" + "tap Arm_L\nwait 1.5\ninspect Eyeball_L\ntap Bug_1\nwait 2\ninspect Eyeball_L\n"
 			+ "tap Belly\nwait 5\ninspect __MonsterController\n"

@@ -4,8 +4,8 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
-// Jobs 1 (start), 2 (settings), 3 (monsters and buying), 18 (rating), 19 (quit), played through the player.
-public class Job9Tests
+// Start, settings, monsters and buying, rating and quit, played through the player.
+public class MainMenuTests
 {
 	// The first round: the quality check, the armpit bug, then the head bug (found by dragging the polyps).
 	const string FirstRound = "wait 2\nclick Btn_Monster_01\nwait 15\ntap Arm_L\nwait 1.5\ntap Bug_1\nwait 2\ntap Head\nwait 3\n"

@@ -4,8 +4,8 @@ using System.Linq;
 using Xunit;
 using static PlayerRun;
 
-// Job 21 (the debug and test tools) and job 15 (the tutorial), played through the player.
-public class Job14Tests
+// The debug and test tools and the tutorial, played through the player.
+public class DebugToolsAndTutorialTests
 {
 	// The scripted first round: the armpit bug, then the head bug, which hops among the polyps, so
 	// every polyp is searched twice; a drag that starts on the flying bug catches it too.

@@ -4,11 +4,11 @@ using System.Text.RegularExpressions;
 using Xunit;
 using static PlayerRun;
 
-// Job 17, the storage, played through the player. The seed-1 first round (the scripted tutorial)
+// The storage, played through the player. The seed-1 first round (the scripted tutorial)
 // leaves 27 bugs in five columns (O orange, P purple, B blue; row 0 on top):
 //   col 0: O P P B B B   col 1: O B B B O O   col 2: O P P B B   col 3: O B B P P   col 4: O O O B B
 // Only rows 0 and 1 are on screen. Bugs are named "Bug(Clone)R, C" after their first place.
-public class Job13Tests
+public class StorageTests
 {
 	// The scripted round is played once; each test starts from a copy of its saved game.
 	static readonly Lazy<Tuple<string, string>> Played = new Lazy<Tuple<string, string>>(() => {

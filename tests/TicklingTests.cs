@@ -5,8 +5,8 @@ using System.Text.RegularExpressions;
 using Xunit;
 using static PlayerRun;
 
-// Jobs 5 (mouth), 6 (eyes) and 7 (arms and tongue), played through the player in the first round.
-public class Job11aTests
+// The mouth, the eyes, the arms and the tongue, played through the player in the first round.
+public class TicklingTests
 {
 	const string InGame = "wait 2\nclick Btn_Monster_01\nwait 15\n";
 
@@ -45,7 +45,7 @@ public class Job11aTests
 	static float Dist(float[] a, float[] b) { return (float)Math.Sqrt(a.Zip(b, (x, y) => (x - y) * (x - y)).Sum()); }
 
 	[Fact]
-	public void Job5_MouthOpensStretchesSlapsBackAndCloses()
+	public void MouthOpensStretchesSlapsBackAndCloses()
 	{
 		string o = Play(
 			"tap Lip_00 # open\nwait 1.5\ninspect Statics # opened\ninspect Lip_10 # rest\n" +
@@ -106,7 +106,7 @@ public class Job11aTests
 	}
 
 	[Fact]
-	public void Job6_EyePokedStretchedSpringsBackAndOpens()
+	public void EyePokedStretchedSpringsBackAndOpens()
 	{
 		string o = Play(
 			"tap Eye_R # poke\nwait 1\ninspect Statics # poked\ninspect EyelidStretcher_Up_R # rest\n" +
@@ -150,7 +150,7 @@ public class Job11aTests
 	}
 
 	[Fact]
-	public void Job7_TongueRaisedSpringsBackAndATapNudgesIt()
+	public void TongueRaisedSpringsBackAndATapNudgesIt()
 	{
 		string o = Play(
 			"tap Lip_00\nwait 1.5\ndrag Tongue 0 500 0.5 # raise\nwait 1.5 # spring\ninspect Statics # down\n" +

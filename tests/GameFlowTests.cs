@@ -5,8 +5,8 @@ using System.Text.RegularExpressions;
 using Xunit;
 using static PlayerRun;
 
-// Jobs 4 (entering a game), 16 (pause and its exits) and 20 (save and reload), played through the player.
-public class Job10Tests
+// Entering a game, pause and its exits, save and reload, played through the player.
+public class GameFlowTests
 {
 	const string Enter = "wait 2\nclick Btn_Monster_01\nwait 15\n";
 	const string Look = "inspect Statics\ninspect Tooth_Upper_1\ninspect Tooth_Lower_1\ninspect Fang_R\nscreen\n";
@@ -29,7 +29,7 @@ public class Job10Tests
 	}
 
 	[Fact]
-	public void Job4_EnteringAGameShowsLoadingThenTheQualityCheckThenTheRound()
+	public void EnteringAGameShowsLoadingThenTheQualityCheckThenTheRound()
 	{
 		string output = PlayerRun.Run("wait 2\nclick Btn_Monster_01\nwait 0.3\nscreen\nwait 2\nscreen\nwait 13\nscreen\ninspect GUI_Control\ninspect UberManager\n");
 		NoException(output);
@@ -109,7 +109,7 @@ public class Job10Tests
 	}
 
 	[Fact]
-	public void Job16_PauseStopsTimeResumeStartsItRestartAndHome()
+	public void PauseStopsTimeResumeStartsItRestartAndHome()
 	{
 		string output = PlayerRun.Run(Enter + "tap Arm_L\nwait 1\nkey escape\nwait 10\nscreen\ninspect Time\nkey escape\nwait 1\nscreen\ninspect Time\nwait 10\nscreen\n"
 			+ "click Btn_Pause\nwait 1\nclick Btn_Restart\nwait 6\nscreen\ninspect Time\ntap Belly\nwait 1\n" + Home + "screen\ninspect __MonsterController\n");
@@ -135,7 +135,7 @@ public class Job10Tests
 	}
 
 	[Fact]
-	public void Job20_HomeSavesARestartGivesItBack_DeleteSavedGameStartsFresh()
+	public void HomeSavesARestartGivesItBack_DeleteSavedGameStartsFresh()
 	{
 		string data = PlayerRun.NewData();
 		string first = PlayerRun.Run(Enter + "tap Arm_L\nwait 1.5\ntap Bug_1\nwait 2\n" + Home + "screen\ninspect Body\n", data);

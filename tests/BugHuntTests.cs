@@ -4,8 +4,8 @@ using System.Text.RegularExpressions;
 using Xunit;
 using static PlayerRun;
 
-// Job 13 (bug hunt) and job 14 (round finish), played through the player.
-public class Job12Tests
+// The bug hunt and the round's finish, played through the player.
+public class BugHuntTests
 {
 	// The first round: quality check, the armpit bug flies out of the nudged arm.
 	const string FirstRound = "wait 2\nclick Btn_Monster_01\nwait 15\nscreen\ntap Arm_L\nwait 1.5\nscreen\n";
@@ -22,7 +22,7 @@ public class Job12Tests
 	}
 
 	[Fact]
-	public void Job13_FoundBugTappedIntoStorageAndRow_OneLeftAloneEscapes()
+	public void FoundBugTappedIntoStorageAndRow_OneLeftAloneEscapes()
 	{
 		string output = PlayerRun.Run(FirstRound + "tap Bug_1\nwait 2\nscreen\n" + HeadBug + Repeat("wait 1\nscreen", 12));
 		Assert.DoesNotContain("Exception", output);
@@ -61,7 +61,7 @@ public class Job12Tests
 	}
 
 	[Fact]
-	public void Job14_RoundFinish_AwardsIntoStorage_StorageFromFinished_Saved()
+	public void RoundFinish_AwardsIntoStorage_StorageFromFinished_Saved()
 	{
 		string data = PlayerRun.NewData();
 		string output = PlayerRun.Run(FirstRound + "tap Bug_1\nwait 2\n" + HeadBug + "tap Bug_2\nwait 2\ninspect MusicManager\nwait 2.5\nscreen\n"
