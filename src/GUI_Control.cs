@@ -2567,7 +2567,7 @@ public class GUI_Control : MonoBehaviour
 	public virtual void AwardScriptedBonusSpecies()
 	{
 		UberManager.bugsLookAt = this.guiBugsLookAt;
-		// Fixed reward for the scripted tutorial: ten set bs in this order.
+		// Fixed reward for the scripted tutorial: ten set species in this order.
 		BugSpecies bs = new BugSpecies(1, 1, 3, 0, 0, 0, false);
 		UberManager.AddToTotalBugs(bs);
 		UberManager.awardedSpecies.Add(bs);
